@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class CameraEffectsUseImage : CameraEffectsBase
+{
+	public GameObject[] images;
+
+	protected override bool doRender(float depth)
+	{
+		// With an empty array the base is never called, so the camera itself is not changed
+		// either.
+		if (this.images.Length > 0 && base.doRender(depth))
+		{
+			GameObject[] array = this.images;
+			for (int i = 0; i < array.Length; i++)
+			{
+				GameObject gameObject = array[i];
+				// Images follow the camera's enabled state, which the base just set.
+				gameObject.SetActive(this.mCamera.enabled);
+			}
+			return true;
+		}
+		return false;
+	}
+}

@@ -1,0 +1,67 @@
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+namespace HutongGames.PlayMaker.Actions
+{
+	/// <summary>
+	/// Base for actions that broadcast a Messenger event on enter, then every frame or every
+	/// everySeconds seconds.
+	/// </summary>
+	public abstract class MessengerPlayMakerBase : FsmStateAction
+	{
+		[RequiredField]
+		public FsmString messengerEvent;
+		public bool everyFrame;
+		public float everySeconds;
+		private float time;
+
+		protected MessengerPlayMakerBase()
+		{
+        }
+        
+		public abstract void DoMessenger();
+
+		public override void OnEnter()
+		{
+			bool isNone = this.messengerEvent.IsNone;
+			if (isNone)
+			{
+				NGUIDebug.Log(new object[]
+				{
+					"Messenger error!"
+				});
+			}
+			else
+			{
+				this.DoMessenger();
+			}
+			// With neither repeat option set, the action broadcasts once and finishes.
+			bool flag = !this.everyFrame && this.everySeconds <= 0f;
+			if (flag)
+			{
+				base.Finish();
+			}
+		}
+
+		public override void OnUpdate()
+		{
+			// everyFrame wins over everySeconds when both are set.
+			bool flag = this.everyFrame;
+			if (flag)
+			{
+				this.DoMessenger();
+			}
+			else
+			{
+				// time starts at zero, so the first timed repeat fires on the first update once
+				// Time.time exceeds everySeconds.
+				bool flag2 = this.everySeconds > 0f && Time.time - this.time > this.everySeconds;
+				if (flag2)
+				{
+					this.time = Time.time;
+					this.DoMessenger();
+				}
+			}
+		}
+	}
+}

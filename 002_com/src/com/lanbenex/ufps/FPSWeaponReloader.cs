@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace com.lanbenex.ufps
+{
+	public class FPSWeaponReloader : vp_FPWeaponReloader,IFPSWeaponSetting
+	{
+		public virtual void SetWeaponSetting(com.lanbenex.ufps.FPSWeaponSetting setting)
+		{
+            // The reload length comes from the gun model handed in.
+            ReloadDuration=setting.Gun.ReloadDuration;
+		}
+
+        /// <summary>
+        /// Used for summary effect to determine which clip did the weapon use.
+        /// </summary>
+        protected virtual AudioClip OnValue_CurrentWeaponReloadAudioClip
+        {
+            // Exposes this reloader's clip as the CurrentWeaponReloadAudioClip value.
+            get { return this.SoundReload; }
+        }
+	}
+}
