@@ -1,6 +1,8 @@
 using System;
 using HutongGames.PlayMaker;
 using UnityEngine;
+using HutongGames.PlayMaker.Actions;
+using SaleManager = GameManagerExtension.SaleManager;
 
 [ActionCategory("GameOverShow")]
 public class GOSSpecialSale : SaleWorker {

@@ -2,6 +2,8 @@ using UnityEngine;
 using Tapjoy;
 using IAP;
 
+namespace GameManagerExtension
+{
 /// <summary>
 /// Builds sale offers. The last GetSale call sets key and GunID, which are shared static state read
 /// by GetCurrentInfo.
@@ -184,4 +186,5 @@ public class SaleManager
 		public GunModel Gun;
 		public UIPopup.Type PopupType;
 	}
+}
 }

@@ -211,7 +211,7 @@ public class StaminaManager : MonoBehaviour
         // At exactly max, a "full" popup is shown instead of the offer.
         if (Stamina == MAX_STAMINA)
         {
-            UIPopup.ShowCustomized(UIPopup.Type.PowerIsFull, "msg-PowerIsFull");
+            UIPopup.ShowCustomized(UIPopup.Type.PowerIsFull, "msg-PowerIsFull", null);
             return;
         }
         if (!string.IsNullOrEmpty(prefixMsg))

@@ -2,11 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using HutongGames.PlayMaker;
-using Store = GameManagerExtension.StoreItemAbout;
-using Map = GameManagerExtension.MissionMapAbout;
-using Weapon = GameManagerExtension.WeaponAbout;
-using Ally = GameManagerExtension.AllyAbout;
-using Item = GameManagerExtension.GameItemAbout;
 
 /// <summary>
 /// Store detail panel; every button call goes to the action that the "FSM" PlayMaker state runs

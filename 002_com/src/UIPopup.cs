@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using HutongGames.PlayMaker;
 using DG.Tweening;
+using SaleManager = GameManagerExtension.SaleManager;
 
 /// <summary>
 /// Show various popup dialog boxs one after another from a queue.

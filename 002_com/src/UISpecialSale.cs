@@ -1,6 +1,5 @@
 using UnityEngine;
 using SaleManager = GameManagerExtension.SaleManager;
-using GameMsgCode = GameManagerExtension.GameMsgCode;
 
 /// <summary>
 /// 特惠出售

@@ -1,6 +1,7 @@
 using App;
 using Common;
 using System;
+using SaleManager = GameManagerExtension.SaleManager;
 
 namespace HutongGames.PlayMaker.Actions
 {

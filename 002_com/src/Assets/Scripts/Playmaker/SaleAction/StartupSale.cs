@@ -1,5 +1,7 @@
 using HutongGames.PlayMaker;
 using UnityEngine;
+using HutongGames.PlayMaker.Actions;
+using SaleManager = GameManagerExtension.SaleManager;
 
 namespace Assets.Scripts.Playmaker.SaleAction
 {
