@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: an empty scene, fresh time and input, and saved data in a new folder,
+/// as on a fresh install.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected GameTest()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Application.persistentDataPath);
+	}
+
+	/// <summary>Runs frames of the given length.</summary>
+	protected static void Tick(int frames = 1, float deltaTime = 1f / 30f)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Engine.Tick(deltaTime);
+		}
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+	}
+}
