@@ -1,0 +1,71 @@
+// Stand-in for NGUI: UIRoot.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The top of a UI hierarchy. It scales UI units to screen pixels: Flexible keeps pixels between
+/// the minimum and maximum height, Constrained fits the manual height to the screen.
+/// </summary>
+public class UIRoot : MonoBehaviour
+{
+	public enum Scaling
+	{
+		Flexible,
+		Constrained
+	}
+
+	/// <summary>The enabled roots.</summary>
+	public static readonly List<UIRoot> list = new List<UIRoot>();
+
+	public Scaling scalingStyle = Scaling.Flexible;
+	public int manualHeight = 720;
+	public int minimumHeight = 320;
+	public int maximumHeight = 1536;
+
+	/// <summary>UI units per screen pixel at a screen <paramref name="height"/>.</summary>
+	public float GetPixelSizeAdjustment(int height)
+	{
+		if (scalingStyle == Scaling.Constrained)
+		{
+			return (float)manualHeight / height;
+		}
+		if (height < minimumHeight)
+		{
+			return (float)minimumHeight / height;
+		}
+		if (height > maximumHeight)
+		{
+			return (float)maximumHeight / height;
+		}
+		return 1f;
+	}
+
+	/// <summary>UI units per screen pixel for the root above <paramref name="go"/> (1 without a root).</summary>
+	public static float GetPixelSizeAdjustment(GameObject go)
+	{
+		UIRoot root = go.transform.GetComponentInParent<UIRoot>();
+		return root != null ? root.GetPixelSizeAdjustment(Screen.height) : 1f;
+	}
+
+	/// <summary>Sends a message to every object under every enabled root.</summary>
+	public static void Broadcast(string funcName)
+	{
+		foreach (UIRoot root in list.ToArray())
+		{
+			if (root != null)
+			{
+				root.gameObject.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	private void OnEnable()
+	{
+		list.Add(this);
+	}
+
+	private void OnDisable()
+	{
+		list.Remove(this);
+	}
+}

@@ -1,0 +1,48 @@
+// Stand-in for NGUI: UIWidget.
+using UnityEngine;
+
+/// <summary>A drawable UI element: it keeps its colour (alpha is the colour's alpha) and size.</summary>
+public class UIWidget : UIRect
+{
+	private Color m_Color = new Color(1f, 1f, 1f, 1f);
+	private int m_Width = 100;
+	private int m_Height = 100;
+
+	public Color color
+	{
+		get { return m_Color; }
+		set { m_Color = value; }
+	}
+
+	public override float alpha
+	{
+		get { return m_Color.a; }
+		set { m_Color.a = value; }
+	}
+
+	public int width
+	{
+		get { return m_Width; }
+		set { m_Width = value; }
+	}
+
+	public int height
+	{
+		get { return m_Height; }
+		set { m_Height = value; }
+	}
+
+	/// <summary>Snaps the local position to whole pixels and the local scale to 1 (keeping its sign).</summary>
+	public virtual void MakePixelPerfect()
+	{
+		Vector3 pos = transform.localPosition;
+		transform.localPosition = new Vector3(Round(pos.x), Round(pos.y), Round(pos.z));
+		Vector3 scale = transform.localScale;
+		transform.localScale = new Vector3(scale.x < 0f ? -1f : 1f, scale.y < 0f ? -1f : 1f, 1f);
+	}
+
+	private static float Round(float f)
+	{
+		return (float)System.Math.Round(f);
+	}
+}
