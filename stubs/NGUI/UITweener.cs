@@ -20,12 +20,6 @@ public abstract class UITweener : MonoBehaviour
 	private float m_Factor;
 	private float m_Direction = 1f;
 
-	/// <summary>Where the tween stands, 0 (start) to 1 (end).</summary>
-	public float tweenFactor
-	{
-		get { return m_Factor; }
-	}
-
 	private void Update()
 	{
 		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
