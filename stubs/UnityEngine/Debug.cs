@@ -1,0 +1,45 @@
+// Stand-in for the Unity engine (UnityEngine): Debug.
+using System;
+
+namespace UnityEngine
+{
+	/// <summary>Writes one console line per call, with its level, and keeps it in Engine.Log.</summary>
+	public static class Debug
+	{
+		public static bool isDebugBuild { get { return true; } }
+
+		static void Write(string level, object message, Object context)
+		{
+			string line = "[" + level + "] " + (message == null ? "Null" : message.ToString());
+			if ((object)context != null)
+				line += " (" + context.name + ")";
+			Console.WriteLine(line);
+			Engine.AddLog(line);
+		}
+
+		public static void Log(object message) { Write("Log", message, null); }
+		public static void Log(object message, Object context) { Write("Log", message, context); }
+		public static void LogWarning(object message) { Write("Warning", message, null); }
+		public static void LogWarning(object message, Object context) { Write("Warning", message, context); }
+		public static void LogError(object message) { Write("Error", message, null); }
+		public static void LogError(object message, Object context) { Write("Error", message, context); }
+		public static void LogException(Exception exception) { Write("Exception", exception, null); }
+		public static void LogException(Exception exception, Object context) { Write("Exception", exception, context); }
+
+		/// <summary>There is no renderer: the line is printed.</summary>
+		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true)
+		{
+			Write("DrawLine", start + " -> " + end + " " + color, null);
+		}
+
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true)
+		{
+			Write("DrawRay", start + " + " + dir + " " + color, null);
+		}
+
+		public static void Break()
+		{
+			Write("Break", "Debug.Break", null);
+		}
+	}
+}

@@ -1,0 +1,141 @@
+// Stand-in for the Unity engine (UnityEngine): MonoBehaviour, its life cycle, coroutines and Invoke.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Base of script components. The engine finds Awake, OnEnable, Start, Update, LateUpdate, OnDisable,
+	/// OnDestroy and other messages by name, at any access level, and calls them as Unity orders them.
+	/// </summary>
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_awoken;
+		internal bool m_started;
+		/// <summary>Last announced enabled state (OnEnable sent, OnDisable not yet).</summary>
+		internal bool m_on;
+
+		public MonoBehaviour()
+		{
+		}
+
+		/// <summary>Brings the messages up to date with the object's live state and the enabled flag.</summary>
+		internal void Refresh()
+		{
+			GameObject go = m_gameObject;
+			if (go == null || m_destroyed)
+				return;
+			if (!go.m_on)
+			{
+				if (m_on)
+				{
+					m_on = false;
+					Engine.Call(this, "OnDisable");
+				}
+				return;
+			}
+			if (!m_awoken)
+			{
+				m_awoken = true;
+				Engine.Call(this, "Awake");
+				if (m_destroyed || !go.m_on)
+					return;
+			}
+			if (m_enabled != m_on)
+			{
+				m_on = m_enabled;
+				Engine.Call(this, m_on ? "OnEnable" : "OnDisable");
+			}
+		}
+
+		/// <summary>Starts a coroutine: it runs to its first yield at once (not on an inactive object).</summary>
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return StartCoroutine(routine, null);
+		}
+
+		public Coroutine StartCoroutine_Auto(IEnumerator routine)
+		{
+			return StartCoroutine(routine, null);
+		}
+
+		/// <summary>Starts the coroutine method of that name (with an optional argument).</summary>
+		public Coroutine StartCoroutine(string methodName, object value = null)
+		{
+			IEnumerator routine = Engine.Call(this, methodName, value, true) as IEnumerator;
+			return routine == null ? null : StartCoroutine(routine, methodName);
+		}
+
+		Coroutine StartCoroutine(IEnumerator routine, string methodName)
+		{
+			if (routine == null)
+				return null;
+			if (m_gameObject == null || !m_gameObject.m_on)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			Coroutine co = new Coroutine(this, routine, methodName);
+			Engine.AddCoroutine(co);
+			co.Step();
+			return co;
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Engine.StopCoroutines(this, co => co.m_method == methodName);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Engine.StopCoroutines(this, co => co.m_root == routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			Engine.StopCoroutines(this, co => co == routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this, co => true);
+		}
+
+		/// <summary>Calls the method of that name after time seconds of game time.</summary>
+		public void Invoke(string methodName, float time)
+		{
+			Engine.AddInvoke(this, methodName, time, -1f);
+		}
+
+		/// <summary>Calls the method after time seconds, then every repeatRate seconds.</summary>
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Engine.AddInvoke(this, methodName, time, repeatRate);
+		}
+
+		public void CancelInvoke()
+		{
+			Engine.CancelInvokes(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Engine.CancelInvokes(this, methodName);
+		}
+
+		public bool IsInvoking()
+		{
+			return Engine.IsInvoking(this, null);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return Engine.IsInvoking(this, methodName);
+		}
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+	}
+}

@@ -1,0 +1,81 @@
+// Stand-in for the Unity engine (UnityEngine): Random.
+
+namespace UnityEngine
+{
+	/// <summary>Random numbers from one seedable generator.</summary>
+	public static class Random
+	{
+		static System.Random s_random = new System.Random();
+		static int s_seed;
+
+		/// <summary>Setting the seed restarts the sequence.</summary>
+		public static int seed
+		{
+			get { return s_seed; }
+			set
+			{
+				s_seed = value;
+				s_random = new System.Random(value);
+			}
+		}
+
+		/// <summary>A float in [0, 1], both ends included.</summary>
+		public static float value
+		{
+			get { return (float)(s_random.Next(0, 16777217) / 16777216.0); }
+		}
+
+		/// <summary>A float in [min, max], both ends included.</summary>
+		public static float Range(float min, float max)
+		{
+			return min + (max - min) * value;
+		}
+
+		/// <summary>An int in [min, max) (min when max is not above min).</summary>
+		public static int Range(int min, int max)
+		{
+			return max > min ? s_random.Next(min, max) : min;
+		}
+
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do
+					v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+				while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Vector3 onUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do
+					v = insideUnitSphere;
+				while (v.sqrMagnitude < 1E-06f);
+				return v.normalized;
+			}
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				Vector2 v;
+				do
+					v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
+				while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Quaternion rotation
+		{
+			get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
+		}
+	}
+}

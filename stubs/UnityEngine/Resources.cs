@@ -1,0 +1,86 @@
+// Stand-in for the Unity engine (UnityEngine): Resources, TextAsset, ScriptableObject.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Loads assets by path: one the host registered (Engine.RegisterResource), else a TextAsset read from
+	/// Resources/&lt;path&gt;.txt, .csv or .bytes in the program's folder, else null.
+	/// </summary>
+	public static class Resources
+	{
+		public static Object Load(string path)
+		{
+			return Load(path, typeof(Object));
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return Load(path, typeof(T)) as T;
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			Object asset = Engine.GetResource(path);
+			if (asset != null)
+			{
+				if (systemTypeInstance.IsInstanceOfType(asset))
+					return asset;
+				GameObject go = asset as GameObject;
+				return go != null && typeof(Component).IsAssignableFrom(systemTypeInstance) ? go.GetComponent(systemTypeInstance) : null;
+			}
+			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+				return null;
+			foreach (string ext in new[] { ".txt", ".csv", ".bytes" })
+			{
+				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+				if (File.Exists(file))
+					return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+			}
+			return null;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			return new AsyncOperation(-1) { progress = 1f, isDone = true };
+		}
+
+		public static void UnloadAsset(Object assetToUnload)
+		{
+		}
+	}
+
+	/// <summary>A text or binary file asset.</summary>
+	public class TextAsset : Object
+	{
+		readonly byte[] m_bytes;
+
+		internal TextAsset(byte[] bytes)
+		{
+			m_bytes = bytes;
+		}
+
+		public string text { get { return new StreamReader(new MemoryStream(m_bytes), true).ReadToEnd(); } }
+		public byte[] bytes { get { return m_bytes; } }
+
+		public override string ToString()
+		{
+			return text;
+		}
+	}
+
+	/// <summary>A data asset that is not attached to a GameObject.</summary>
+	public class ScriptableObject : Object
+	{
+		public static ScriptableObject CreateInstance(Type type)
+		{
+			return (ScriptableObject)Activator.CreateInstance(type, true);
+		}
+
+		public static T CreateInstance<T>() where T : ScriptableObject
+		{
+			return (T)CreateInstance(typeof(T));
+		}
+	}
+}

@@ -1,0 +1,314 @@
+// Stand-in for the Unity engine (UnityEngine): Transform, Space.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space
+	{
+		World = 0,
+		Self = 1
+	}
+
+	/// <summary>
+	/// Position, rotation and scale relative to the parent, and the parent/children links of the hierarchy.
+	/// </summary>
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform m_parent;
+		internal readonly List<Transform> m_children = new List<Transform>();
+		Vector3 m_localPosition;
+		Quaternion m_localRotation = Quaternion.identity;
+		Vector3 m_localScale = Vector3.one;
+
+		internal Transform()
+		{
+		}
+
+		public Vector3 localPosition
+		{
+			get { return m_localPosition; }
+			set { m_localPosition = value; }
+		}
+
+		public Quaternion localRotation
+		{
+			get { return m_localRotation; }
+			set { m_localRotation = value; }
+		}
+
+		public Vector3 localScale
+		{
+			get { return m_localScale; }
+			set { m_localScale = value; }
+		}
+
+		public Vector3 localEulerAngles
+		{
+			get { return m_localRotation.eulerAngles; }
+			set { m_localRotation = Quaternion.Euler(value); }
+		}
+
+		public Vector3 position
+		{
+			get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
+			set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
+		}
+
+		public Quaternion rotation
+		{
+			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
+			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+		}
+
+		public Vector3 eulerAngles
+		{
+			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler(value); }
+		}
+
+		/// <summary>The scale in world space (product of the scales up the hierarchy).</summary>
+		public Vector3 lossyScale
+		{
+			get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
+		}
+
+		public Vector3 forward
+		{
+			get { return rotation * Vector3.forward; }
+			set { rotation = Quaternion.LookRotation(value); }
+		}
+
+		public Vector3 right
+		{
+			get { return rotation * Vector3.right; }
+			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		}
+
+		public Vector3 up
+		{
+			get { return rotation * Vector3.up; }
+			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+		}
+
+		/// <summary>The parent; setting it keeps the world position, rotation and scale.</summary>
+		public Transform parent
+		{
+			get { return m_parent; }
+			set { SetParent(value, true); }
+		}
+
+		public void SetParent(Transform parent)
+		{
+			SetParent(parent, true);
+		}
+
+		/// <summary>Moves under a new parent; live state (Awake/OnEnable/OnDisable) follows the new parent's.</summary>
+		public void SetParent(Transform parent, bool worldPositionStays)
+		{
+			if (parent == m_parent)
+				return;
+			for (Transform t = parent; t != null; t = t.m_parent)
+				if (t == this)
+					return;
+			Vector3 pos = position;
+			Quaternion rot = rotation;
+			Vector3 scale = lossyScale;
+			if (m_parent != null)
+				m_parent.m_children.Remove(this);
+			m_parent = parent;
+			if (parent != null)
+				parent.m_children.Add(this);
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+				Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
+				m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
+			m_gameObject.Refresh();
+		}
+
+		static float Div(float a, float b)
+		{
+			return b == 0f ? a : a / b;
+		}
+
+		public Transform root
+		{
+			get { return m_parent == null ? this : m_parent.root; }
+		}
+
+		public int childCount { get { return m_children.Count; } }
+
+		public Transform GetChild(int index)
+		{
+			return m_children[index];
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return new List<Transform>(m_children).GetEnumerator();
+		}
+
+		public int GetSiblingIndex()
+		{
+			return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
+		}
+
+		public void SetSiblingIndex(int index)
+		{
+			if (m_parent == null)
+				return;
+			m_parent.m_children.Remove(this);
+			m_parent.m_children.Insert(Mathf.Clamp(index, 0, m_parent.m_children.Count), this);
+		}
+
+		public void SetAsFirstSibling()
+		{
+			SetSiblingIndex(0);
+		}
+
+		public void SetAsLastSibling()
+		{
+			SetSiblingIndex(int.MaxValue);
+		}
+
+		public bool IsChildOf(Transform parent)
+		{
+			for (Transform t = this; t != null; t = t.m_parent)
+				if (t == parent)
+					return true;
+			return false;
+		}
+
+		public void DetachChildren()
+		{
+			foreach (Transform t in m_children.ToArray())
+				t.SetParent(null, true);
+		}
+
+		/// <summary>A descendant by name, or by path "a/b/c" (each step a direct child).</summary>
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (string part in name.Split('/'))
+			{
+				Transform next = null;
+				foreach (Transform c in t.m_children)
+				{
+					if (c.name == part)
+					{
+						next = c;
+						break;
+					}
+				}
+				if (next == null)
+					return null;
+				t = next;
+			}
+			return t;
+		}
+
+		public Transform FindChild(string name)
+		{
+			return Find(name);
+		}
+
+		public Vector3 TransformPoint(Vector3 position)
+		{
+			Vector3 p = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, position);
+			return m_parent == null ? p : m_parent.TransformPoint(p);
+		}
+
+		public Vector3 TransformPoint(float x, float y, float z)
+		{
+			return TransformPoint(new Vector3(x, y, z));
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 position)
+		{
+			Vector3 p = m_parent == null ? position : m_parent.InverseTransformPoint(position);
+			p = Quaternion.Inverse(m_localRotation) * (p - m_localPosition);
+			return new Vector3(Div(p.x, m_localScale.x), Div(p.y, m_localScale.y), Div(p.z, m_localScale.z));
+		}
+
+		public Vector3 InverseTransformPoint(float x, float y, float z)
+		{
+			return InverseTransformPoint(new Vector3(x, y, z));
+		}
+
+		public Vector3 TransformDirection(Vector3 direction)
+		{
+			return rotation * direction;
+		}
+
+		public Vector3 InverseTransformDirection(Vector3 direction)
+		{
+			return Quaternion.Inverse(rotation) * direction;
+		}
+
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+		{
+			position += relativeTo == Space.Self ? rotation * translation : translation;
+		}
+
+		public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
+		{
+			Translate(new Vector3(x, y, z), relativeTo);
+		}
+
+		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
+		{
+			Quaternion q = Quaternion.Euler(eulerAngles);
+			if (relativeTo == Space.Self)
+				m_localRotation = m_localRotation * q;
+			else
+				rotation = q * rotation;
+		}
+
+		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
+		{
+			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+		}
+
+		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			if (relativeTo == Space.Self)
+				m_localRotation = m_localRotation * q;
+			else
+				rotation = q * rotation;
+		}
+
+		/// <summary>Rotates about an axis through a world point, moving the position too.</summary>
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+
+		public void LookAt(Transform target)
+		{
+			LookAt(target.position, Vector3.up);
+		}
+
+		public void LookAt(Transform target, Vector3 worldUp)
+		{
+			LookAt(target.position, worldUp);
+		}
+
+		public void LookAt(Vector3 worldPosition)
+		{
+			LookAt(worldPosition, Vector3.up);
+		}
+
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 dir = worldPosition - position;
+			if (dir.sqrMagnitude > 0f)
+				rotation = Quaternion.LookRotation(dir, worldUp);
+		}
+	}
+}
