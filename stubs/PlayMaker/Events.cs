@@ -1,0 +1,49 @@
+// Stand-in for PlayMaker (HutongGames.PlayMaker): events, event targets and the owner-or-object choice.
+using System;
+
+namespace HutongGames.PlayMaker
+{
+	/// <summary>An event, known by its name; a state's transition for that name runs when it is sent.</summary>
+	[Serializable]
+	public class FsmEvent
+	{
+		public FsmEvent(string name)
+		{
+			Name = name;
+		}
+
+		public string Name { get; private set; }
+	}
+
+	/// <summary>Where Fsm.Event(target, name) delivers: this FSM, or every FSM on a game object (and its children).</summary>
+	[Serializable]
+	public class FsmEventTarget
+	{
+		public enum EventTarget
+		{
+			Self,
+			GameObject
+		}
+
+		public EventTarget target;
+
+		public FsmOwnerDefault gameObject;
+
+		public FsmBool sendToChildren;
+	}
+
+	public enum OwnerDefaultOption
+	{
+		UseOwner,
+		SpecifyGameObject
+	}
+
+	/// <summary>A game object field that is either the FSM's owner or a given object.</summary>
+	[Serializable]
+	public class FsmOwnerDefault
+	{
+		public OwnerDefaultOption OwnerOption { get; set; }
+
+		public FsmGameObject GameObject { get; set; }
+	}
+}
