@@ -1,0 +1,70 @@
+// Stand-in for UFPS: weapon reloaders (how long a reload takes and what it sounds like).
+using UnityEngine;
+
+/// <summary>
+/// The reloader of a weapon. While enabled it is registered with the player's event handler in
+/// its parents: it answers CurrentWeaponReloadDuration with ReloadDuration, makes the Reload
+/// activity last that long, plays SoundReload, and refills the current weapon when the reload
+/// ends.
+/// </summary>
+public class vp_WeaponReloader : MonoBehaviour
+{
+	/// <summary>
+	/// Seconds a reload lasts.
+	/// </summary>
+	public float ReloadDuration = 1f;
+	public AudioClip SoundReload;
+
+	protected vp_PlayerEventHandler m_Player;
+	protected AudioSource m_Audio;
+
+	protected virtual void Awake()
+	{
+		m_Player = GetComponentInParent<vp_PlayerEventHandler>();
+		m_Audio = GetComponent<AudioSource>();
+	}
+
+	protected virtual void OnEnable()
+	{
+		if (m_Player != null)
+			m_Player.Register(this);
+	}
+
+	protected virtual void OnDisable()
+	{
+		if (m_Player != null)
+			m_Player.Unregister(this);
+	}
+
+	protected virtual float OnValue_CurrentWeaponReloadDuration
+	{
+		get { return ReloadDuration; }
+	}
+
+	/// <summary>
+	/// No reload while a weapon switch is under way.
+	/// </summary>
+	protected virtual bool CanStart_Reload()
+	{
+		return !m_Player.SetWeapon.Active;
+	}
+
+	protected virtual void OnStart_Reload()
+	{
+		m_Player.Reload.AutoDuration = m_Player.CurrentWeaponReloadDuration.Get();
+		if (m_Audio != null && SoundReload != null)
+			m_Audio.PlayOneShot(SoundReload);
+	}
+
+	protected virtual void OnStop_Reload()
+	{
+		m_Player.RefillCurrentWeapon.Try();
+	}
+}
+
+/// <summary>
+/// The first-person player's weapon reloader.
+/// </summary>
+public class vp_FPWeaponReloader : vp_WeaponReloader
+{
+}
