@@ -1,11 +1,13 @@
 // Stand-in for UFPS: delayed callbacks run on the engine's frames.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Runs callbacks after a delay in game time (Time.time). The component that runs them is created
 /// on first use and kept across level loads; a level load cancels the timers whose handle has
-/// CancelOnLoad set (the default), and an engine reset cancels all.
+/// CancelOnLoad set (the default), and an engine reset cancels all. A callback that throws is
+/// logged and the others still run.
 /// </summary>
 public class vp_Timer : MonoBehaviour
 {
@@ -93,7 +95,14 @@ public class vp_Timer : MonoBehaviour
 				continue;
 			Callback callback = h.m_Callback;
 			h.Cancel();
-			callback();
+			try
+			{
+				callback();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e, this);
+			}
 		}
 	}
 
