@@ -1,0 +1,156 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// A power-up button with a cooldown. <see cref="InitCooldown"/>(true) makes it unusable for
+/// <see cref="cooldownTime"/> seconds of game time while <see cref="spCooldown"/>'s fill runs down
+/// from 1 to 0; then <see cref="cdIsOK"/> marks it ready. While enabled, the button is registered
+/// with the player's event handler, so subclasses receive the player's events (OnStart_Dead...).
+/// </summary>
+public class CooldownItemButton : MonoBehaviour
+{
+	/// <summary>
+	/// Seconds the button stays unusable after use.
+	/// </summary>
+	public float cooldownTime = 30f;
+
+	/// <summary>
+	/// The sprite whose fill shows the cooldown left.
+	/// </summary>
+	[SerializeField]
+	protected UISprite spCooldown;
+
+	/// <summary>
+	/// True when the button is ready.
+	/// </summary>
+	protected bool cdIsOk = true;
+
+	private float cooldownLeft;
+	private bool cooling;
+	/// <summary>
+	/// Number of the running countdown; a countdown whose number is no longer current ends.
+	/// </summary>
+	private int countdown;
+	private bool ticking;
+	private FPSEventHandler registeredPlayer;
+
+	protected virtual void Awake()
+	{
+		NGUIControl.Bind();
+	}
+
+	protected virtual void OnEnable()
+	{
+		registeredPlayer = NGUIControl.Bind();
+		if (registeredPlayer != null)
+		{
+			registeredPlayer.Register(this);
+		}
+		// A cooldown interrupted by deactivation goes on from where it stopped.
+		if (cooling && !ticking)
+		{
+			StartCountdown();
+		}
+	}
+
+	protected virtual void OnDisable()
+	{
+		if (registeredPlayer != null)
+		{
+			registeredPlayer.Unregister(this);
+			registeredPlayer = null;
+		}
+		// The countdown stops with the object and goes on when it is enabled again.
+		countdown++;
+		ticking = false;
+	}
+
+	/// <summary>
+	/// Whether the button is cooling down; with start true a cooldown begins first if none runs.
+	/// </summary>
+	protected bool cooldown(bool start)
+	{
+		if (start && !cooling)
+		{
+			InitCooldown(true);
+		}
+		return cooling;
+	}
+
+	/// <summary>
+	/// With start true, begins a full cooldown; with false, ends any cooldown and makes the button
+	/// ready at once.
+	/// </summary>
+	protected void InitCooldown(bool start)
+	{
+		if (start)
+		{
+			cdIsOk = false;
+			cooling = true;
+			cooldownLeft = cooldownTime;
+			SetFill(1f);
+			if (!ticking && enabled && gameObject.activeInHierarchy)
+			{
+				StartCountdown();
+			}
+		}
+		else
+		{
+			cooling = false;
+			cooldownLeft = 0f;
+			countdown++;
+			ticking = false;
+			cdIsOK();
+		}
+	}
+
+	/// <summary>
+	/// Called when the cooldown is over: the button is ready and the fill is empty.
+	/// </summary>
+	protected virtual void cdIsOK()
+	{
+		cdIsOk = true;
+		SetFill(0f);
+	}
+
+	private void StartCountdown()
+	{
+		countdown++;
+		ticking = true;
+		StartCoroutine(Countdown(countdown));
+	}
+
+	/// <summary>
+	/// Each frame lowers the time left by the frame's game time and updates the fill; at zero the
+	/// button becomes ready.
+	/// </summary>
+	private IEnumerator Countdown(int number)
+	{
+		while (true)
+		{
+			yield return null;
+			if (number != countdown || !cooling)
+			{
+				yield break;
+			}
+			cooldownLeft -= TimeManager.DeltaTime(true);
+			if (cooldownLeft <= 0f)
+			{
+				cooling = false;
+				cooldownLeft = 0f;
+				ticking = false;
+				cdIsOK();
+				yield break;
+			}
+			SetFill(cooldownTime > 0f ? cooldownLeft / cooldownTime : 0f);
+		}
+	}
+
+	private void SetFill(float value)
+	{
+		if (spCooldown != null)
+		{
+			spCooldown.fillAmount = value;
+		}
+	}
+}

@@ -1,0 +1,38 @@
+namespace com.lanbenex.fps.AI.Projectiles
+{
+	/// <summary>
+	/// What a weapon gives each projectile it fires: who shot, how hard it hits and how it flies.
+	/// Filled by <see cref="com.lanbenex.ufps.FPSWeaponSetting"/> from its gun.
+	/// </summary>
+	public class ProjectileInitSettings
+	{
+		/// <summary>
+		/// The shooter; hits on its friends are ignored.
+		/// </summary>
+		public Agent Agent;
+		public float Damage;
+		/// <summary>
+		/// Distance after which the projectile is spent.
+		/// </summary>
+		public float Range;
+		/// <summary>
+		/// Distance up to which the projectile deals full damage.
+		/// </summary>
+		public float EffectiveRange;
+		public float Speed;
+		/// <summary>
+		/// Chance of a critical (double damage) hit, 0 to 1.
+		/// </summary>
+		public float CriticalRating;
+		/// <summary>
+		/// Push given to what is hit, along the flight direction.
+		/// </summary>
+		public float Impulse;
+		/// <summary>
+		/// The projectile prefab the weapon fires.
+		/// </summary>
+		public string BulletName;
+		public string WeaponID;
+		public E_DamageType WeaponType;
+	}
+}
