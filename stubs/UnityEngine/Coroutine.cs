@@ -53,6 +53,11 @@ namespace UnityEngine
 			m_stack.Push(routine);
 		}
 
+		internal bool Waits(Coroutine other)
+		{
+			return m_wait == other;
+		}
+
 		internal bool waitsForEndOfFrame { get { return m_wait is WaitForEndOfFrame; } }
 
 		/// <summary>True when what it waits for has come (frame, time, inner coroutine, async operation).</summary>
@@ -79,6 +84,7 @@ namespace UnityEngine
 				if (m_stack.Count == 0)
 				{
 					m_done = true;
+					Engine.ResumeWaiters(this);
 					return;
 				}
 				IEnumerator top = m_stack.Peek();

@@ -142,11 +142,15 @@ namespace UnityEngine
 		{
 			go.m_on = false;
 			foreach (Component c in go.m_components)
+			{
 				if (c is MonoBehaviour)
+				{
 					((MonoBehaviour)c).m_on = false;
+					StopCoroutines((MonoBehaviour)c, co => true);
+				}
+			}
 			foreach (Transform t in go.m_transform.m_children)
 				Silence(t.m_gameObject);
-			StopCoroutines(null, co => co.m_owner.m_gameObject == go);
 		}
 
 		/// <summary>Sends OnApplicationPause(paused) to every enabled behaviour of live objects.</summary>
@@ -333,8 +337,16 @@ namespace UnityEngine
 		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
 		{
 			foreach (Coroutine co in s_coroutines)
-				if ((owner == null || co.m_owner == owner) && which(co))
+				if (ReferenceEquals(co.m_owner, owner) && which(co))
 					co.m_done = true;
+		}
+
+		/// <summary>Coroutines waiting on one that just ended go on at once, as in Unity.</summary>
+		internal static void ResumeWaiters(Coroutine finished)
+		{
+			foreach (Coroutine co in s_coroutines.ToArray())
+				if (!co.m_done && co.Waits(finished))
+					co.Step();
 		}
 
 		static void RunCoroutines(bool endOfFrame)
@@ -352,12 +364,12 @@ namespace UnityEngine
 
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
-			s_invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+			s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 		}
 
 		internal static bool IsInvoking(MonoBehaviour owner, string method)
 		{
-			return s_invokes.Exists(i => i.owner == owner && (method == null || i.method == method));
+			return s_invokes.Exists(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 		}
 
 		static void RunInvokes()

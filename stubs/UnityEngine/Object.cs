@@ -119,13 +119,13 @@ namespace UnityEngine
 			return (T)FindObjectOfType(typeof(T));
 		}
 
-		/// <summary>Every live object of the type on active GameObjects in the scene.</summary>
+		/// <summary>Every object of the type on active GameObjects in the scene (prefabs registered as resources are not in the scene).</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in Engine.Objects)
 			{
-				if (!go.activeInHierarchy)
+				if (!go.m_on)
 					continue;
 				if (type.IsInstanceOfType(go))
 					found.Add(go);
