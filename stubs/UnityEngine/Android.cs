@@ -10,7 +10,7 @@ namespace UnityEngine
 	/// A Java object on the device. Calls are printed; a runnable handed to runOnUiThread runs; static fields
 	/// read as their default value, except object fields, which read as a Java object of that name.
 	/// </summary>
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string m_className;
 
@@ -34,21 +34,9 @@ namespace UnityEngine
 						((AndroidJavaRunnable)a)();
 		}
 
-		public T Call<T>(string methodName, params object[] args)
-		{
-			Call(methodName, args);
-			return Default<T>(m_className + "." + methodName);
-		}
-
 		public void CallStatic(string methodName, params object[] args)
 		{
 			Print(m_className + "." + methodName, args);
-		}
-
-		public T CallStatic<T>(string methodName, params object[] args)
-		{
-			CallStatic(methodName, args);
-			return Default<T>(m_className + "." + methodName);
 		}
 
 		public T GetStatic<T>(string fieldName)
@@ -56,30 +44,11 @@ namespace UnityEngine
 			return Default<T>(m_className + "." + fieldName);
 		}
 
-		public T Get<T>(string fieldName)
-		{
-			return Default<T>(m_className + "." + fieldName);
-		}
-
-		public void SetStatic<T>(string fieldName, T val)
-		{
-			Print(m_className + "." + fieldName + " =", new object[] { val });
-		}
-
-		public void Set<T>(string fieldName, T val)
-		{
-			Print(m_className + "." + fieldName + " =", new object[] { val });
-		}
-
 		static T Default<T>(string name)
 		{
 			if (typeof(T) == typeof(AndroidJavaObject))
 				return (T)(object)new AndroidJavaObject(name);
 			return default(T);
-		}
-
-		public void Dispose()
-		{
 		}
 
 		public override string ToString()

@@ -49,7 +49,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(source.name, true);
 			go.m_activeSelf = source.m_activeSelf;
 			go.layer = source.layer;
-			go.tag = source.tag;
 			map[source] = go;
 			if (parent != null)
 			{

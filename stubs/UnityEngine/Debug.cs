@@ -6,8 +6,6 @@ namespace UnityEngine
 	/// <summary>Writes one console line per call, with its level, and keeps it in Engine.Log.</summary>
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
-
 		static void Write(string level, object message, Object context)
 		{
 			string line = "[" + level + "] " + (message == null ? "Null" : message.ToString());
@@ -37,9 +35,5 @@ namespace UnityEngine
 			Write("DrawRay", start + " + " + dir + " " + color, null);
 		}
 
-		public static void Break()
-		{
-			Write("Break", "Debug.Break", null);
-		}
 	}
 }

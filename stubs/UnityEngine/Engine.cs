@@ -22,7 +22,6 @@ namespace UnityEngine
 		static readonly List<string> s_log = new List<string>();
 		/// <summary>Number of end-of-frame phases run so far.</summary>
 		internal static int s_endCount;
-		static float s_fixedTime;
 
 		class Invocation
 		{
@@ -43,7 +42,7 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 
 		/// <summary>
-		/// Runs one frame: level loading, FixedUpdate steps, Start for new components, Update, Invoke and
+		/// Runs one frame: level loading, Start for new components, Update, Invoke and
 		/// coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
 		/// </summary>
 		public static void Tick(float deltaTime)
@@ -51,15 +50,6 @@ namespace UnityEngine
 			Time.Advance(deltaTime);
 			Input.BeginFrame();
 			Application.StepLoading();
-			s_fixedTime += Time.deltaTime;
-			float frameDelta = Time.deltaTime;
-			while (Time.fixedDeltaTime > 0f && s_fixedTime >= Time.fixedDeltaTime)
-			{
-				s_fixedTime -= Time.fixedDeltaTime;
-				Time.deltaTime = Time.fixedDeltaTime;
-				Each(b => b.m_started, "FixedUpdate");
-			}
-			Time.deltaTime = frameDelta;
 			foreach (MonoBehaviour b in s_behaviours.ToArray())
 			{
 				if (b.m_on && !b.m_started && !b.m_destroyed)
@@ -102,7 +92,6 @@ namespace UnityEngine
 			s_destroy.Clear();
 			s_scenes.Clear();
 			s_resources.Clear();
-			s_fixedTime = 0f;
 			Time.Reset();
 			Input.Reset();
 			Screen.Reset();
@@ -191,7 +180,6 @@ namespace UnityEngine
 					DestroyNow(go);
 			Application.loadedLevel = index;
 			Application.loadedLevelName = s_scenes[index].Key;
-			Time.timeSinceLevelLoad = 0f;
 			if (s_scenes[index].Value != null)
 				s_scenes[index].Value();
 			foreach (MonoBehaviour b in s_behaviours.ToArray())
@@ -365,11 +353,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
 			s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 		}
 
 		static void RunInvokes()

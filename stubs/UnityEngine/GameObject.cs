@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// A scene object: a name, a layer, a tag, an active flag and a list of components, the first being its Transform.
+	/// A scene object: a name, a layer, an active flag and a list of components, the first being its Transform.
 	/// </summary>
 	public sealed class GameObject : Object
 	{
@@ -20,9 +20,6 @@ namespace UnityEngine
 		internal bool m_keep;
 		/// <summary>Being destroyed: no longer live.</summary>
 		internal bool m_dying;
-		int m_layer;
-
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object")
 		{
@@ -30,12 +27,6 @@ namespace UnityEngine
 
 		public GameObject(string name) : this(name, false)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		internal GameObject(string name, bool asset)
@@ -59,16 +50,7 @@ namespace UnityEngine
 			get { return m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.m_gameObject.activeInHierarchy); }
 		}
 
-		public int layer
-		{
-			get { return m_layer; }
-			set { m_layer = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
-		}
+		public int layer { get; set; }
 
 		/// <summary>Activates or deactivates the object: Awake/OnEnable or OnDisable run on the hierarchy whose state changes.</summary>
 		public void SetActive(bool value)
@@ -110,9 +92,8 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && GetComponent(t) == null)
-						AddComponent(t);
+				if (GetComponent(r.m_Type0) == null)
+					AddComponent(r.m_Type0);
 			Component c = AddRaw(componentType);
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b != null)
@@ -156,16 +137,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return Cast<T>(Collect(typeof(T), false, false, true, false));
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return Collect(type, false, false, true, false).ToArray();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			Component c = GetComponentInChildren(typeof(T));
@@ -179,12 +150,6 @@ namespace UnityEngine
 			return l.Count > 0 ? l[0] : null;
 		}
 
-		public Component GetComponentInChildren(Type type, bool includeInactive)
-		{
-			List<Component> l = Collect(type, true, false, includeInactive, true);
-			return l.Count > 0 ? l[0] : null;
-		}
-
 		public T[] GetComponentsInChildren<T>()
 		{
 			return GetComponentsInChildren<T>(false);
@@ -195,27 +160,11 @@ namespace UnityEngine
 			return Cast<T>(Collect(typeof(T), true, false, includeInactive, false));
 		}
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			return Collect(type, true, false, includeInactive, false).ToArray();
-		}
-
+		/// <summary>This object and then its parents; only active objects are searched.</summary>
 		public T GetComponentInParent<T>()
 		{
-			Component c = GetComponentInParent(typeof(T));
-			return c == null ? default(T) : (T)(object)c;
-		}
-
-		/// <summary>This object and then its parents; only active objects are searched.</summary>
-		public Component GetComponentInParent(Type type)
-		{
-			List<Component> l = Collect(type, false, true, false, true);
-			return l.Count > 0 ? l[0] : null;
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			return Cast<T>(Collect(typeof(T), false, true, includeInactive, false));
+			List<Component> l = Collect(typeof(T), false, true, false, true);
+			return l.Count > 0 ? (T)(object)l[0] : default(T);
 		}
 
 		static T[] Cast<T>(List<Component> l)
@@ -282,23 +231,6 @@ namespace UnityEngine
 			Engine.SendMessage(this, methodName, null, options, 1);
 		}
 
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Engine.SendMessage(this, methodName, value, options, -1);
-		}
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, methodName, null, options, -1);
-		}
-
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
 		/// <summary>An active object by name, or by path ("a/b"; a leading "/" means a root object).</summary>
 		public static GameObject Find(string name)
 		{
@@ -323,21 +255,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.Objects.FindAll(go => go.m_on && go.tag == tag).ToArray();
-		}
 	}
 
 	public enum SendMessageOptions

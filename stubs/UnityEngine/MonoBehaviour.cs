@@ -54,11 +54,6 @@ namespace UnityEngine
 			return StartCoroutine(routine, null);
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine, null);
-		}
-
 		/// <summary>Starts the coroutine method of that name (with an optional argument).</summary>
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
@@ -123,19 +118,5 @@ namespace UnityEngine
 			Engine.CancelInvokes(this, methodName);
 		}
 
-		public bool IsInvoking()
-		{
-			return Engine.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.IsInvoking(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 }

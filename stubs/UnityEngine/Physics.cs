@@ -16,28 +16,9 @@ namespace UnityEngine
 			extents = size * 0.5f;
 		}
 
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 a = min, b = max;
-			return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
-		}
-
-		public void Encapsulate(Vector3 point)
-		{
-			Vector3 a = Vector3.Min(min, point), b = Vector3.Max(max, point);
-			center = (a + b) * 0.5f;
-			extents = (b - a) * 0.5f;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 a = min, b = max, c = bounds.min, d = bounds.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-		}
 
 		/// <summary>Slab test: the distance along the ray to the box, if the ray meets it.</summary>
 		public bool IntersectRay(Ray ray, out float distance)
@@ -63,36 +44,23 @@ namespace UnityEngine
 			distance = Math.Max(near, 0f);
 			return true;
 		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float d;
-			return IntersectRay(ray, out d);
-		}
 	}
 
 	/// <summary>An origin and a normalized direction.</summary>
 	public struct Ray
 	{
-		Vector3 m_direction;
 		public Vector3 origin;
+		public Vector3 direction;
 
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			this.origin = origin;
-			m_direction = direction.normalized;
+			this.direction = direction.normalized;
 		}
-
-		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
 
 		public Vector3 GetPoint(float distance)
 		{
-			return origin + m_direction * distance;
-		}
-
-		public override string ToString()
-		{
-			return "Origin: " + origin + ", Dir: " + m_direction;
+			return origin + direction * distance;
 		}
 	}
 
@@ -103,30 +71,16 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
-	/// <summary>A shape that rays can hit. Subclasses give the world bounds and the ray test.</summary>
+	/// <summary>A shape that rays can hit: its world bounds (subclasses) and the ray test.</summary>
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			hitInfo = default(RaycastHit);
-			float d;
-			Vector3 n;
-			if (!Hit(ray, out d, out n) || d > maxDistance)
-				return false;
-			hitInfo = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = this };
-			return true;
-		}
-
+		/// <summary>The distance along the ray to this collider and the surface normal there, if the ray hits it.</summary>
 		internal virtual bool Hit(Ray ray, out float distance, out Vector3 normal)
 		{
 			Bounds b = bounds;
@@ -160,13 +114,17 @@ namespace UnityEngine
 		{
 			get
 			{
-				Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+				Vector3 lo = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), hi = -lo;
 				for (int i = 0; i < 8; i++)
 				{
-					Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f));
-					b.Encapsulate(transform.TransformPoint(corner));
+					Vector3 corner = transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f)));
+					for (int k = 0; k < 3; k++)
+					{
+						lo[k] = Math.Min(lo[k], corner[k]);
+						hi[k] = Math.Max(hi[k], corner[k]);
+					}
 				}
-				return b;
+				return new Bounds((lo + hi) * 0.5f, hi - lo);
 			}
 		}
 	}
@@ -182,7 +140,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				return radius * Mathf.Max(Math.Abs(s.x), Mathf.Max(Math.Abs(s.y), Math.Abs(s.z)));
+				return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
 			}
 		}
 
@@ -203,101 +161,48 @@ namespace UnityEngine
 			if (disc < 0f)
 				return false;
 			float s = Mathf.Sqrt(disc);
-			distance = -b - s >= 0f ? -b - s : -b + s;
+			distance = oc.sqrMagnitude <= r * r ? 0f : -b - s;
 			if (distance < 0f)
 				return false;
-			if (oc.sqrMagnitude <= r * r)
-				distance = 0f;
 			normal = (ray.GetPoint(distance) - c).normalized;
 			return true;
 		}
 	}
 
-	/// <summary>Ray tests against the bounds of enabled colliders on live objects (box and sphere shapes).</summary>
+	/// <summary>Ray tests against the enabled colliders of live objects (box and sphere shapes), nearest hit first.</summary>
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-
-		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-
-		/// <summary>Every hit along the ray within maxDistance, nearest first.</summary>
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Object.FindObjectsOfType<Collider>())
-			{
-				RaycastHit hit;
-				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out hit, maxDistance))
-					hits.Add(hit);
-			}
-			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			return hits.ToArray();
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
-			hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
-			return hits.Length > 0;
-		}
-
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(ray, maxDistance, layerMask).Length > 0;
-		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(origin, direction), maxDistance, layerMask);
+			Ray ray = new Ray(origin, direction);
+			hitInfo = default(RaycastHit);
+			bool found = false;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				float d;
+				Vector3 n;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Hit(ray, out d, out n) && d <= maxDistance && (!found || d < hitInfo.distance))
+				{
+					hitInfo = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = c };
+					found = true;
+				}
+			}
+			return found;
 		}
 
 		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
 		{
 			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask);
-		}
-
-		/// <summary>Enabled colliders whose bounds reach within radius of the position.</summary>
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-		{
-			List<Collider> found = new List<Collider>();
-			foreach (Collider c in Object.FindObjectsOfType<Collider>())
-			{
-				Bounds b = c.bounds;
-				Vector3 nearest = Vector3.Max(b.min, Vector3.Min(b.max, position));
-				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && (nearest - position).sqrMagnitude <= radius * radius)
-					found.Add(c);
-			}
-			return found.ToArray();
+			return Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
 		}
 	}
 
-	/// <summary>A set of layers as bits. Layer names: Unity's built-in ones, then each new name gets the next free layer from 8.</summary>
+	/// <summary>Layers by name: Unity's built-in ones, then each new name gets the next free layer from 8 (the project's own layers).</summary>
 	public struct LayerMask
 	{
 		static readonly List<string> s_names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-
-		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
 
 		public static int NameToLayer(string layerName)
 		{
@@ -310,23 +215,6 @@ namespace UnityEngine
 				i = s_names.Count - 1;
 			}
 			return i;
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < s_names.Count ? s_names[layer] : "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0)
-					mask |= 1 << l;
-			}
-			return mask;
 		}
 	}
 }

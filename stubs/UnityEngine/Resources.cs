@@ -40,15 +40,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			return new AsyncOperation(-1) { progress = 1f, isDone = true };
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
-		}
 	}
 
 	/// <summary>A text or binary file asset.</summary>
@@ -73,14 +64,5 @@ namespace UnityEngine
 	/// <summary>A data asset that is not attached to a GameObject.</summary>
 	public class ScriptableObject : Object
 	{
-		public static ScriptableObject CreateInstance(Type type)
-		{
-			return (ScriptableObject)Activator.CreateInstance(type, true);
-		}
-
-		public static T CreateInstance<T>() where T : ScriptableObject
-		{
-			return (T)CreateInstance(typeof(T));
-		}
 	}
 }

@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): QualitySettings and Handheld.
 namespace UnityEngine
 {
-	/// <summary>The quality levels of a default project; the level starts at "Simple" (2) and can be set.</summary>
+	/// <summary>The quality level of a default project (0 Fastest .. 5 Fantastic); it starts at 2 (Simple) and the host may set it.</summary>
 	public static class QualitySettings
 	{
 		static int s_level = 2;
-
-		public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
 
 		public static int GetQualityLevel()
 		{
@@ -15,7 +13,7 @@ namespace UnityEngine
 
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
 		{
-			s_level = Mathf.Clamp(index, 0, names.Length - 1);
+			s_level = Mathf.Clamp(index, 0, 5);
 		}
 	}
 
@@ -28,12 +26,10 @@ namespace UnityEngine
 		InversedSmall = 3
 	}
 
-	/// <summary>Device features of a phone: the activity indicator (its style and whether it shows) and vibration.</summary>
+	/// <summary>Device features of a phone: the style of the activity indicator.</summary>
 	public static class Handheld
 	{
 		static AndroidActivityIndicatorStyle s_style = AndroidActivityIndicatorStyle.DontShow;
-
-		public static bool activityIndicatorShown { get; private set; }
 
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style)
 		{
@@ -43,21 +39,6 @@ namespace UnityEngine
 		public static int GetActivityIndicatorStyle()
 		{
 			return (int)s_style;
-		}
-
-		public static void StartActivityIndicator()
-		{
-			activityIndicatorShown = s_style != AndroidActivityIndicatorStyle.DontShow;
-		}
-
-		public static void StopActivityIndicator()
-		{
-			activityIndicatorShown = false;
-		}
-
-		public static void Vibrate()
-		{
-			Debug.Log("Handheld.Vibrate");
 		}
 	}
 }

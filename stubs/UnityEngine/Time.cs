@@ -8,17 +8,12 @@ namespace UnityEngine
 		static float s_timeScale = 1f;
 
 		/// <summary>Seconds of the current frame on the game clock (host delta times timeScale).</summary>
-		public static float deltaTime { get; internal set; }
+		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		/// <summary>Game (scaled) time at the start of this frame.</summary>
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get; internal set; }
-		public static float fixedTime { get { return time; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.33333334f;
 		public static int frameCount { get; private set; }
 
 		public static float timeScale
@@ -34,14 +29,12 @@ namespace UnityEngine
 			deltaTime = delta * s_timeScale;
 			unscaledTime += delta;
 			time += deltaTime;
-			timeSinceLevelLoad += deltaTime;
 		}
 
 		internal static void Reset()
 		{
 			s_timeScale = 1f;
-			deltaTime = unscaledDeltaTime = time = unscaledTime = timeSinceLevelLoad = 0f;
-			fixedDeltaTime = 0.02f;
+			deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
 			frameCount = 0;
 		}
 	}
