@@ -7,7 +7,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
-		readonly HashSet<string> m_triggers = new HashSet<string>();
+		readonly List<string> m_triggers = new List<string>();
 
 		public float GetFloat(string name)
 		{
@@ -23,7 +23,8 @@ namespace UnityEngine
 		/// <summary>Sets the trigger; it stays set until ResetTrigger (no state machine consumes it).</summary>
 		public void SetTrigger(string name)
 		{
-			m_triggers.Add(name);
+			if (!m_triggers.Contains(name))
+				m_triggers.Add(name);
 		}
 
 		public void ResetTrigger(string name)

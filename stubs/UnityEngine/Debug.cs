@@ -34,6 +34,5 @@ namespace UnityEngine
 		{
 			Write("DrawRay", start + " + " + dir + " " + color, null);
 		}
-
 	}
 }

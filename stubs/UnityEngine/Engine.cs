@@ -18,7 +18,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> s_destroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<KeyValuePair<string, Action>> s_scenes = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
-		static readonly Dictionary<string, MethodInfo[]> s_methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static readonly List<string> s_log = new List<string>();
 		/// <summary>Number of end-of-frame phases run so far.</summary>
 		internal static int s_endCount;
@@ -58,10 +58,10 @@ namespace UnityEngine
 					Call(b, "Start");
 				}
 			}
-			Each(b => b.m_started, "Update");
+			SendToAll("Update", null, true);
 			RunInvokes();
 			RunCoroutines(false);
-			Each(b => b.m_started, "LateUpdate");
+			SendToAll("LateUpdate", null, true);
 			s_endCount++;
 			RunCoroutines(true);
 			foreach (KeyValuePair<Object, float> d in s_destroy.ToArray())
@@ -145,9 +145,7 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationPause(paused) to every enabled behaviour of live objects.</summary>
 		public static void SendApplicationPause(bool paused)
 		{
-			foreach (MonoBehaviour b in s_behaviours.ToArray())
-				if (b.m_on && !b.m_destroyed)
-					Call(b, "OnApplicationPause", paused);
+			SendToAll("OnApplicationPause", paused);
 		}
 
 		internal static Object GetResource(string path)
@@ -167,11 +165,6 @@ namespace UnityEngine
 			return i;
 		}
 
-		internal static string SceneName(int index)
-		{
-			return index >= 0 && index < s_scenes.Count ? s_scenes[index].Key : null;
-		}
-
 		/// <summary>Replaces the scene: destroys the objects not kept by DontDestroyOnLoad, runs the builder, sends OnLevelWasLoaded.</summary>
 		internal static void LoadScene(int index)
 		{
@@ -182,23 +175,15 @@ namespace UnityEngine
 			Application.loadedLevelName = s_scenes[index].Key;
 			if (s_scenes[index].Value != null)
 				s_scenes[index].Value();
-			foreach (MonoBehaviour b in s_behaviours.ToArray())
-				if (b.m_on && !b.m_destroyed)
-					Call(b, "OnLevelWasLoaded", index);
+			SendToAll("OnLevelWasLoaded", index);
 		}
 
-		internal static void SendToAll(string message)
+		/// <summary>Sends the message to every enabled behaviour of live objects (only started ones when asked).</summary>
+		internal static void SendToAll(string message, object arg = null, bool startedOnly = false)
 		{
 			foreach (MonoBehaviour b in s_behaviours.ToArray())
-				if (b.m_on && !b.m_destroyed)
-					Call(b, message);
-		}
-
-		static void Each(Predicate<MonoBehaviour> when, string message)
-		{
-			foreach (MonoBehaviour b in s_behaviours.ToArray())
-				if (b.m_on && !b.m_destroyed && when(b))
-					Call(b, message);
+				if (b.m_on && !b.m_destroyed && (b.m_started || !startedOnly))
+					Call(b, message, arg);
 		}
 
 		internal static void AddObject(GameObject go)
@@ -221,9 +206,8 @@ namespace UnityEngine
 		/// <summary>The instance methods of that name with at most one parameter, most derived first, up to MonoBehaviour.</summary>
 		static MethodInfo[] Methods(Type type, string name)
 		{
-			string key = type.AssemblyQualifiedName + "|" + name;
 			MethodInfo[] found;
-			if (s_methods.TryGetValue(key, out found))
+			if (s_methods.TryGetValue((type, name), out found))
 				return found;
 			List<MethodInfo> list = new List<MethodInfo>();
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
@@ -232,7 +216,7 @@ namespace UnityEngine
 						&& !list.Exists(o => o.GetBaseDefinition() == m.GetBaseDefinition()))
 						list.Add(m);
 			found = list.ToArray();
-			s_methods[key] = found;
+			s_methods[(type, name)] = found;
 			return found;
 		}
 
@@ -278,15 +262,17 @@ namespace UnityEngine
 			return Invoke(m, b, arg);
 		}
 
-		/// <summary>SendMessage (dir 0), BroadcastMessage (dir 1, children too) or SendMessageUpwards (dir -1, parents too), active objects only.</summary>
-		internal static void SendMessage(GameObject go, string name, object value, SendMessageOptions options, int dir)
+		/// <summary>
+		/// SendMessage, or BroadcastMessage (children too): calls the method of that name, any access level, on
+		/// every MonoBehaviour (enabled or not) of the active objects.
+		/// </summary>
+		internal static void SendMessage(GameObject go, string name, object value, SendMessageOptions options, bool broadcast)
 		{
 			List<GameObject> targets = new List<GameObject>();
-			if (dir > 0)
+			if (broadcast)
 				Gather(go, targets);
 			else
-				for (Transform t = go.m_transform; t != null && (dir < 0 || t == go.m_transform); t = t.m_parent)
-					targets.Add(t.m_gameObject);
+				targets.Add(go);
 			bool received = false;
 			foreach (GameObject target in targets)
 			{

@@ -213,22 +213,22 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			Engine.SendMessage(this, methodName, value, options, 0);
+			Engine.SendMessage(this, methodName, value, options, false);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
-			Engine.SendMessage(this, methodName, null, options, 0);
+			Engine.SendMessage(this, methodName, null, options, false);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			Engine.SendMessage(this, methodName, parameter, options, 1);
+			Engine.SendMessage(this, methodName, parameter, options, true);
 		}
 
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
-			Engine.SendMessage(this, methodName, null, options, 1);
+			Engine.SendMessage(this, methodName, null, options, true);
 		}
 
 		/// <summary>An active object by name, or by path ("a/b"; a leading "/" means a root object).</summary>
@@ -254,7 +254,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
 	}
 
 	public enum SendMessageOptions

@@ -117,6 +117,5 @@ namespace UnityEngine
 		{
 			Engine.CancelInvokes(this, methodName);
 		}
-
 	}
 }
