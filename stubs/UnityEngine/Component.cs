@@ -45,7 +45,7 @@ namespace UnityEngine
 				m_enabled = value;
 				MonoBehaviour b = this as MonoBehaviour;
 				if (b != null)
-					b.Refresh();
+					b.SyncState();
 			}
 		}
 	}

@@ -76,7 +76,7 @@ namespace UnityEngine
 				{
 					if (!on)
 						b.StopAllCoroutines();
-					b.Refresh();
+					b.SyncState();
 				}
 			}
 			foreach (Transform child in m_transform.m_children.ToArray())
@@ -97,7 +97,7 @@ namespace UnityEngine
 			Component c = AddRaw(componentType);
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b != null)
-				b.Refresh();
+				b.SyncState();
 			return c;
 		}
 

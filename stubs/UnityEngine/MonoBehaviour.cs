@@ -20,7 +20,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Brings the messages up to date with the object's live state and the enabled flag.</summary>
-		internal void Refresh()
+		internal void SyncState()
 		{
 			GameObject go = m_gameObject;
 			if (go == null || m_destroyed)
