@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+/// <summary>
+/// Chapter keys and map look-ups. A chapter key is "Chapter" followed by the chapter number, e.g.
+/// "Chapter2" for chapter 2; each mode numbers its chapters from 1.
+/// </summary>
+public static class GameMapModelExtension
+{
+	public const string ChapterPrefix = "Chapter";
+
+	/// <summary>
+	/// Chapter number of a chapter key: "Chapter2" gives 2. Throws FormatException for a key
+	/// that is not a prefix and a number.
+	/// </summary>
+	public static int ToChapterValue(this string chapter)
+	{
+		int value;
+		if (chapter != null && chapter.StartsWith(ChapterPrefix, StringComparison.Ordinal)
+			&& int.TryParse(chapter.Substring(ChapterPrefix.Length), NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
+		{
+			return value;
+		}
+		throw new FormatException(string.Format("Not a chapter key: {0}", chapter));
+	}
+
+	/// <summary>
+	/// Chapter key of a chapter number: 2 gives "Chapter2".
+	/// </summary>
+	public static string ToChapterString(this int chapter)
+	{
+		return ChapterPrefix + chapter.ToString(CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// The map of a chapter at the given unlock index and branch. Throws KeyNotFoundException when
+	/// the chapter or the map is absent.
+	/// </summary>
+	public static GameMapModel GetMap(this Dictionary<string, List<GameMapModel>> maps, int chapter, int level, int branch)
+	{
+		List<GameMapModel> chapterMaps;
+		if (maps.TryGetValue(chapter.ToChapterString(), out chapterMaps))
+		{
+			GameMapModel map = chapterMaps.Find(m => m.UnLockIndex == level && m.Branch == branch);
+			if (map != null)
+			{
+				return map;
+			}
+		}
+		throw new KeyNotFoundException(string.Format("No map at chapter {0}, level {1}, branch {2}", chapter, level, branch));
+	}
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Kinds of goods in the arsenal. The weapon kinds are also the weapon slots; the names are the
+/// values of the Type column of the guns table and of the ForcibleWeapon column of the maps table.
+/// </summary>
+public enum ItemTypes
+{
+	/// <summary>
+	/// No kind; a map whose ForcibleWeapon is None forces no weapon.
+	/// </summary>
+	None,
+	PrimaryWeapon,
+	SecondaryWeapon,
+	RPG,
+	Ally,
+	Item
+}

@@ -1,0 +1,177 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The game's typed save store over PlayerPrefs. A value may sit under an index (a section such as
+/// "UserDocument" or "Items"), which prefixes its key as "index/key". Every value is kept as
+/// invariant text, so it is read back as whatever type the caller asks for: bool, int, long,
+/// float, double, string, DateTime or an enum.
+/// </summary>
+public static class xDataPrefs
+{
+	/// <summary>
+	/// PlayerPrefs key of a key under an index; a null or empty index leaves the key as it is.
+	/// </summary>
+	private static string FullKey(string index, string key)
+	{
+		return string.IsNullOrEmpty(index) ? key : index + "/" + key;
+	}
+
+	public static void Set<T>(string key, T value)
+	{
+		Set<T>(null, key, value);
+	}
+
+	/// <summary>
+	/// Stores the value; a boxed value is stored by its runtime type. Storing null removes the key.
+	/// </summary>
+	public static void Set<T>(string index, string key, T value)
+	{
+		string fullKey = FullKey(index, key);
+		object boxed = value;
+		if (boxed == null)
+		{
+			PlayerPrefs.DeleteKey(fullKey);
+		}
+		else
+		{
+			PlayerPrefs.SetString(fullKey, ToText(boxed));
+		}
+		PlayerPrefs.Save();
+	}
+
+	public static T Get<T>(string key, T defaultValue)
+	{
+		return Get<T>(null, key, defaultValue);
+	}
+
+	/// <summary>
+	/// The stored value converted to T, or defaultValue when the key is absent or its text does not
+	/// convert.
+	/// </summary>
+	public static T Get<T>(string index, string key, T defaultValue)
+	{
+		string fullKey = FullKey(index, key);
+		if (!PlayerPrefs.HasKey(fullKey))
+		{
+			return defaultValue;
+		}
+		object value;
+		if (TryParse(PlayerPrefs.GetString(fullKey, null), typeof(T), out value))
+		{
+			return (T)value;
+		}
+		return defaultValue;
+	}
+
+	public static void Remove(string key)
+	{
+		Remove(null, key);
+	}
+
+	public static void Remove(string index, string key)
+	{
+		PlayerPrefs.DeleteKey(FullKey(index, key));
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>
+	/// Text form of a value: numbers in the invariant culture, DateTime as its binary form (which
+	/// keeps its kind), everything else through ToString.
+	/// </summary>
+	private static string ToText(object value)
+	{
+		if (value is DateTime)
+		{
+			return ((DateTime)value).ToBinary().ToString(CultureInfo.InvariantCulture);
+		}
+		if (value is float)
+		{
+			return ((float)value).ToString("R", CultureInfo.InvariantCulture);
+		}
+		if (value is double)
+		{
+			return ((double)value).ToString("R", CultureInfo.InvariantCulture);
+		}
+		IConvertible convertible = value as IConvertible;
+		if (convertible != null)
+		{
+			return convertible.ToString(CultureInfo.InvariantCulture);
+		}
+		return value.ToString();
+	}
+
+	private static bool TryParse(string text, Type type, out object value)
+	{
+		value = null;
+		if (text == null)
+		{
+			return false;
+		}
+		if (type == typeof(string) || type == typeof(object))
+		{
+			value = text;
+			return true;
+		}
+		try
+		{
+			if (type == typeof(bool))
+			{
+				// Integers count too: anything but 0 is true.
+				long number;
+				if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+				{
+					value = number != 0;
+					return true;
+				}
+				bool flag;
+				if (bool.TryParse(text, out flag))
+				{
+					value = flag;
+					return true;
+				}
+				return false;
+			}
+			if (type == typeof(DateTime))
+			{
+				long binary;
+				if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out binary))
+				{
+					value = DateTime.FromBinary(binary);
+					return true;
+				}
+				DateTime date;
+				if (DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out date))
+				{
+					value = date;
+					return true;
+				}
+				return false;
+			}
+			if (type.IsEnum)
+			{
+				value = Enum.Parse(type, text);
+				return true;
+			}
+			value = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+			return true;
+		}
+		catch (FormatException)
+		{
+			return false;
+		}
+		catch (OverflowException)
+		{
+			return false;
+		}
+		catch (ArgumentException)
+		{
+			return false;
+		}
+		catch (InvalidCastException)
+		{
+			return false;
+		}
+	}
+}
