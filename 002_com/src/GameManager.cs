@@ -40,12 +40,8 @@ public static class GameManager
 	public const int InfinityModeChapter = 2;
 
 	/// <summary>
-	/// Billing products (IAPSKU names) of the diamond pack, the VIP membership and the gold pack,
-	/// and what a paid pack gives.
+	/// What a paid diamond pack (IAPSKU.DiamondPack) and gold pack (IAPSKU.GoldPack) give.
 	/// </summary>
-	public const string DiamondPackSKU = "Diamonds";
-	public const string VIPSKU = "VIP";
-	public const string GoldPackSKU = "GoldPack";
 	public const int DiamondPackDiamonds = 100;
 	public const int GoldPackDiamonds = 150;
 	public const int GoldPackCash = 100000;
@@ -307,7 +303,7 @@ public static class GameManager
 				answer(null);
 				return;
 			}
-			BuyThroughBilling(DiamondPackSKU, paid =>
+			BuyThroughBilling(IAPSKU.DiamondPack, paid =>
 			{
 				if (paid)
 				{
@@ -358,14 +354,14 @@ public static class GameManager
 		}
 		string label = atStartup ? "Startup" : "Map";
 		AnalyticsManager.logEventWithSingleParam("VIP", label, "Detail", "Click");
-		UIPopup.ShowCustomized(UIPopup.Type.SaleVIP, PriceOf(VIPSKU), Once<UIPopupResult>(result =>
+		UIPopup.ShowCustomized(UIPopup.Type.SaleVIP, PriceOf(IAPSKU.VIP), Once<UIPopupResult>(result =>
 		{
 			if (result != UIPopupResult.OK)
 			{
 				answer(false);
 				return;
 			}
-			BuyThroughBilling(VIPSKU, paid =>
+			BuyThroughBilling(IAPSKU.VIP, paid =>
 			{
 				if (paid)
 				{
@@ -384,14 +380,14 @@ public static class GameManager
 	public static void ShowSaleGoldPack(Action<bool> callback)
 	{
 		Action<bool> answer = Once(callback);
-		UIPopup.ShowCustomized(UIPopup.Type.SaleGoldPack, PriceOf(GoldPackSKU), Once<UIPopupResult>(result =>
+		UIPopup.ShowCustomized(UIPopup.Type.SaleGoldPack, PriceOf(IAPSKU.GoldPack), Once<UIPopupResult>(result =>
 		{
 			if (result != UIPopupResult.OK)
 			{
 				answer(false);
 				return;
 			}
-			BuyThroughBilling(GoldPackSKU, paid =>
+			BuyThroughBilling(IAPSKU.GoldPack, paid =>
 			{
 				if (paid)
 				{
@@ -404,19 +400,12 @@ public static class GameManager
 	}
 
 	/// <summary>
-	/// Buys a billing product by its IAPSKU name and answers whether it was paid; a name that
-	/// IAPSKU lacks, or a purchase that cannot start, answers false.
+	/// Buys a billing product and answers whether it was paid; a purchase that cannot start
+	/// answers false.
 	/// </summary>
-	private static void BuyThroughBilling(string skuName, Action<bool> done)
+	private static void BuyThroughBilling(IAPSKU sku, Action<bool> done)
 	{
 		Action<bool> answer = Once(done);
-		if (!Enum.IsDefined(typeof(IAPSKU), skuName))
-		{
-			DEBUG.LogError(string.Format("Undefine IAPSKU:{0}", skuName));
-			answer(false);
-			return;
-		}
-		IAPSKU sku = (IAPSKU)Enum.Parse(typeof(IAPSKU), skuName);
 		if (!IAP.IAPInitialize.Purchase(sku, (s, success, code, msg) => answer(success)))
 		{
 			answer(false);
@@ -424,15 +413,11 @@ public static class GameManager
 	}
 
 	/// <summary>
-	/// Store price text of a billing product, empty when IAPSKU lacks it.
+	/// Store price text of a billing product.
 	/// </summary>
-	private static string PriceOf(string skuName)
+	private static string PriceOf(IAPSKU sku)
 	{
-		if (!Enum.IsDefined(typeof(IAPSKU), skuName))
-		{
-			return string.Empty;
-		}
-		return IAP.IAPInitialize.GetIAPInfo((IAPSKU)Enum.Parse(typeof(IAPSKU), skuName)).Details.Price;
+		return IAP.IAPInitialize.GetIAPInfo(sku).Details.Price;
 	}
 
 	/// <summary>
