@@ -52,7 +52,7 @@ public static class PersistentCoroutine
 	/// Makes the runner when there is none. A runner that was destroyed took its world with it,
 	/// so the timers it ticked are dropped.
 	/// </summary>
-	internal static void EnsureRunner()
+	private static void EnsureRunner()
 	{
 		if (runner)
 			return;
@@ -65,12 +65,11 @@ public static class PersistentCoroutine
 	}
 
 	/// <summary>
-	/// One frame: samples the real-time clock, ticks every started timer and drops the ones that
-	/// have stopped. A failing callback is logged and does not stop the others.
+	/// One frame: ticks every started timer and drops the ones that have stopped. A failing
+	/// callback is logged and does not stop the others.
 	/// </summary>
 	private static void TickAll()
 	{
-		TimeManager.DeltaTime(false);
 		PCT[] running = timers.ToArray();
 		foreach (PCT timer in running)
 		{

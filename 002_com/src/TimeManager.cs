@@ -28,10 +28,6 @@ public static class TimeManager
 	/// </summary>
 	private static PCT countdown;
 
-	private static int sampledFrame = -1;
-	private static float lastRealtime;
-	private static float realDelta;
-
 	/// <summary>
 	/// The scale in force.
 	/// </summary>
@@ -56,21 +52,7 @@ public static class TimeManager
 	/// </summary>
 	public static float DeltaTime(bool affectByTimeManager)
 	{
-		if (affectByTimeManager)
-			return Time.deltaTime;
-
-		// Sampled once per frame; the persistent runner samples every frame, so the delta never
-		// spans more than one frame.
-		PersistentCoroutine.EnsureRunner();
-		int frame = Time.frameCount;
-		if (frame != sampledFrame)
-		{
-			float now = Time.realtimeSinceStartup;
-			realDelta = (sampledFrame < 0 || now < lastRealtime) ? 0f : now - lastRealtime;
-			lastRealtime = now;
-			sampledFrame = frame;
-		}
-		return realDelta;
+		return affectByTimeManager ? Time.deltaTime : Time.unscaledDeltaTime;
 	}
 
 	/// <summary>
