@@ -137,6 +137,11 @@ namespace UnityEngine
 			return null;
 		}
 
+		public T[] GetComponents<T>()
+		{
+			return Cast<T>(Collect(typeof(T), false, false, true, false));
+		}
+
 		public T GetComponentInChildren<T>()
 		{
 			Component c = GetComponentInChildren(typeof(T));
