@@ -106,7 +106,7 @@ namespace UnityEngine
 		{
 			if (t.Assembly == typeof(object).Assembly)
 				return false;
-			for (; t != null; t = t.BaseType)
+			for (; t != null && t != typeof(object); t = t.BaseType)
 				if (t.IsDefined(typeof(SerializableAttribute), false))
 					return true;
 			return false;
