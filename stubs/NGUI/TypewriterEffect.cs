@@ -12,7 +12,7 @@ public class TypewriterEffect : MonoBehaviour
 	private UILabel m_Label;
 	private string m_FullText = string.Empty;
 	private int m_Offset;
-	private float m_NextChar;
+	private float m_StartTime;
 	private bool m_Reset = true;
 	private bool m_Active;
 
@@ -61,17 +61,11 @@ public class TypewriterEffect : MonoBehaviour
 		if (m_Reset)
 		{
 			m_Reset = false;
-			m_Offset = 0;
 			m_Label = GetComponent<UILabel>();
 			m_FullText = m_Label.text;
-			m_NextChar = Time.unscaledTime;
+			m_StartTime = Time.unscaledTime;
 		}
-		float step = 1f / System.Math.Max(1, charsPerSecond);
-		while (m_Offset < m_FullText.Length && m_NextChar <= Time.unscaledTime)
-		{
-			m_Offset++;
-			m_NextChar += step;
-		}
+		m_Offset = System.Math.Min(m_FullText.Length, 1 + (int)((Time.unscaledTime - m_StartTime) * charsPerSecond + 0.001f));
 		m_Label.text = m_FullText.Substring(0, m_Offset);
 		if (m_Offset >= m_FullText.Length)
 		{
