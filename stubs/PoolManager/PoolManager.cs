@@ -15,11 +15,16 @@ namespace PathologicalGames
 	/// <summary>
 	/// Spawn pools by name. Asking for a name without a live pool creates one: a GameObject of
 	/// that name carrying a SpawnPool (a scene object, so a level load or engine reset removes it
-	/// and the next use creates it again).
+	/// and the next use creates it again; an engine reset also forgets every pool).
 	/// </summary>
 	public class SpawnPoolsDict
 	{
 		readonly Dictionary<string, SpawnPool> m_Pools = new Dictionary<string, SpawnPool>();
+
+		public SpawnPoolsDict()
+		{
+			Engine.Resetting += m_Pools.Clear;
+		}
 
 		public SpawnPool this[string key]
 		{
