@@ -1,4 +1,4 @@
-// Stand-in for UFPS (mobile add-on): the player's touch input.
+// Stand-in for UFPS: the player's touch input (mobile add-on).
 using UnityEngine;
 
 /// <summary>
