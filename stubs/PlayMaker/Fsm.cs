@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace HutongGames.PlayMaker
@@ -26,20 +27,24 @@ namespace HutongGames.PlayMaker
 
 		private FsmVariables variables = new FsmVariables();
 
-		[NonSerialized]
-		private PlayMakerFSM owner;
+		/// <summary>
+		/// What each FSM holds while it runs, kept outside the FSM's fields: a copy made by
+		/// Instantiate has no entry yet, so it starts afresh.
+		/// </summary>
+		private static readonly ConditionalWeakTable<Fsm, Runtime> runtimes = new ConditionalWeakTable<Fsm, Runtime>();
 
-		[NonSerialized]
-		private FsmState activeState;
+		private sealed class Runtime
+		{
+			public PlayMakerFSM owner;
+			public FsmState activeState, pending;
+			public bool started, running, busy;
+			public HashSet<FsmStateAction> awoken = new HashSet<FsmStateAction>();
+		}
 
-		[NonSerialized]
-		private FsmState pending;
-
-		[NonSerialized]
-		private bool started, running, busy;
-
-		[NonSerialized]
-		private HashSet<FsmStateAction> awoken;
+		private Runtime R
+		{
+			get { return runtimes.GetValue(this, f => new Runtime()); }
+		}
 
 		public Fsm()
 		{
@@ -58,23 +63,23 @@ namespace HutongGames.PlayMaker
 
 		public FsmState ActiveState
 		{
-			get { return activeState; }
+			get { return R.activeState; }
 		}
 
 		public string ActiveStateName
 		{
-			get { return activeState != null ? activeState.Name : string.Empty; }
+			get { return R.activeState != null ? R.activeState.Name : string.Empty; }
 		}
 
 		/// <summary>The game object of the FSM's component.</summary>
 		public GameObject GameObject
 		{
-			get { return owner != null ? owner.gameObject : null; }
+			get { return R.owner != null ? R.owner.gameObject : null; }
 		}
 
 		internal bool Started
 		{
-			get { return started; }
+			get { return R.started; }
 		}
 
 		/// <summary>Adds a state holding these actions, run in this order.</summary>
@@ -132,13 +137,13 @@ namespace HutongGames.PlayMaker
 		/// <summary>Runs the active state's transition for that event, else the global one; ignored when there is none or the FSM is not running.</summary>
 		public void Event(string fsmEventName)
 		{
-			if (!EnsureRunning() || activeState == null)
+			if (!EnsureRunning() || R.activeState == null)
 				return;
-			FsmState to = FindTarget(activeState, fsmEventName);
+			FsmState to = FindTarget(R.activeState, fsmEventName);
 			if (to == null)
 				return;
-			if (pending == null)
-				pending = to;
+			if (R.pending == null)
+				R.pending = to;
 			Drain();
 		}
 
@@ -166,46 +171,43 @@ namespace HutongGames.PlayMaker
 			}
 		}
 
-		/// <summary>Ties the FSM to its component and clears what ran before (a copy made by Instantiate starts afresh).</summary>
+		/// <summary>Ties the FSM to its component and wakes its actions.</summary>
 		internal void Init(PlayMakerFSM component)
 		{
-			owner = component;
-			activeState = pending = null;
-			started = running = busy = false;
-			awoken = new HashSet<FsmStateAction>();
+			R.owner = component;
 			BindActions();
 		}
 
 		/// <summary>Enters the start state (again, after a stop).</summary>
 		internal void Start()
 		{
-			if (running || owner == null)
+			if (R.running || R.owner == null)
 				return;
 			BindActions();
-			started = running = true;
-			pending = GetState(StartState) ?? (states.Count > 0 ? states[0] : null);
+			R.started = R.running = true;
+			R.pending = GetState(StartState) ?? (states.Count > 0 ? states[0] : null);
 			Drain();
 		}
 
 		/// <summary>Leaves the active state (its actions get OnExit) and stops.</summary>
 		internal void Stop()
 		{
-			if (!running)
+			if (!R.running)
 				return;
-			running = false;
-			pending = null;
-			FsmState from = activeState;
-			activeState = null;
+			R.running = false;
+			R.pending = null;
+			FsmState from = R.activeState;
+			R.activeState = null;
 			Exit(from);
 		}
 
 		/// <summary>One frame: OnUpdate (or OnLateUpdate) of the active state's unfinished actions, then FINISHED when all are done.</summary>
 		internal void Update(bool late)
 		{
-			FsmState state = activeState;
-			if (!running || state == null || busy)
+			FsmState state = R.activeState;
+			if (!R.running || state == null || R.busy)
 				return;
-			busy = true;
+			R.busy = true;
 			try
 			{
 				foreach (FsmStateAction a in state.Actions)
@@ -217,14 +219,14 @@ namespace HutongGames.PlayMaker
 						a.OnLateUpdate();
 					else
 						a.OnUpdate();
-					if (pending != null || activeState != state)
+					if (R.pending != null || R.activeState != state)
 						break;
 				}
 				CheckFinished(state);
 			}
 			finally
 			{
-				busy = false;
+				R.busy = false;
 			}
 			Drain();
 		}
@@ -232,48 +234,48 @@ namespace HutongGames.PlayMaker
 		/// <summary>Starts an FSM that is enabled and active but has not had its Start yet, so an early event is not lost.</summary>
 		private bool EnsureRunning()
 		{
-			if (running)
+			if (R.running)
 				return true;
-			if (started || owner == null || !owner.enabled || !owner.gameObject.activeInHierarchy)
+			if (R.started || R.owner == null || !R.owner.enabled || !R.owner.gameObject.activeInHierarchy)
 				return false;
 			Start();
-			return running;
+			return R.running;
 		}
 
 		/// <summary>Takes the pending transitions, unless a caller further up is already doing so.</summary>
 		private void Drain()
 		{
-			if (busy)
+			if (R.busy)
 				return;
-			busy = true;
+			R.busy = true;
 			try
 			{
-				for (int n = 0; pending != null && running; n++)
+				for (int n = 0; R.pending != null && R.running; n++)
 				{
 					if (n == MaxTransitionsPerCall)
 					{
-						Debug.LogError("FSM " + Name + ": too many transitions in one call, stopped at " + pending.Name);
+						Debug.LogError("FSM " + Name + ": too many transitions in one call, stopped at " + R.pending.Name);
 						break;
 					}
-					FsmState to = pending;
-					pending = null;
+					FsmState to = R.pending;
+					R.pending = null;
 					Switch(to);
 				}
 			}
 			finally
 			{
-				pending = null;
-				busy = false;
+				R.pending = null;
+				R.busy = false;
 			}
 		}
 
 		private void Switch(FsmState to)
 		{
-			Exit(activeState);
-			pending = null;
-			if (!running)
+			Exit(R.activeState);
+			R.pending = null;
+			if (!R.running)
 				return;
-			activeState = to;
+			R.activeState = to;
 			to.Entered = 0;
 			foreach (FsmStateAction a in to.Actions)
 				a.finished = false;
@@ -282,7 +284,7 @@ namespace HutongGames.PlayMaker
 				to.ActiveAction = a;
 				to.Entered++;
 				a.OnEnter();
-				if (pending != null || activeState != to)
+				if (R.pending != null || R.activeState != to)
 					return;
 			}
 			CheckFinished(to);
@@ -304,14 +306,14 @@ namespace HutongGames.PlayMaker
 
 		private void CheckFinished(FsmState state)
 		{
-			if (pending != null || activeState != state)
+			if (R.pending != null || R.activeState != state)
 				return;
 			foreach (FsmStateAction a in state.Actions)
 			{
 				if (!a.finished)
 					return;
 			}
-			pending = FindTarget(state, FinishedEvent);
+			R.pending = FindTarget(state, FinishedEvent);
 		}
 
 		private FsmState FindTarget(FsmState from, string eventName)
@@ -349,7 +351,7 @@ namespace HutongGames.PlayMaker
 			{
 				foreach (FsmStateAction a in state.Actions)
 				{
-					if (awoken.Add(a))
+					if (R.awoken.Add(a))
 						a.Awake();
 				}
 			}
