@@ -22,7 +22,7 @@ public class ObjectDamageHandler : vp_DamageHandler
 
 	public override void Damage(float damage)
 	{
-		if (m_Dead || CurrentHealth <= 0f)
+		if (!enabled || m_Dead || CurrentHealth <= 0f)
 		{
 			return;
 		}
