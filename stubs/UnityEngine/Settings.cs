@@ -1,0 +1,44 @@
+// Stand-in for the Unity engine (UnityEngine): QualitySettings and Handheld.
+namespace UnityEngine
+{
+	/// <summary>The quality level of a default project (0 Fastest .. 5 Fantastic); it starts at 2 (Simple) and the host may set it.</summary>
+	public static class QualitySettings
+	{
+		static int s_level = 2;
+
+		public static int GetQualityLevel()
+		{
+			return s_level;
+		}
+
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
+		{
+			s_level = Mathf.Clamp(index, 0, 5);
+		}
+	}
+
+	public enum AndroidActivityIndicatorStyle
+	{
+		DontShow = -1,
+		Large = 0,
+		InversedLarge = 1,
+		Small = 2,
+		InversedSmall = 3
+	}
+
+	/// <summary>Device features of a phone: the style of the activity indicator.</summary>
+	public static class Handheld
+	{
+		static AndroidActivityIndicatorStyle s_style = AndroidActivityIndicatorStyle.DontShow;
+
+		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style)
+		{
+			s_style = style;
+		}
+
+		public static int GetActivityIndicatorStyle()
+		{
+			return (int)s_style;
+		}
+	}
+}
