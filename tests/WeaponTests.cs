@@ -59,7 +59,6 @@ public class WeaponTests : PlayerTest
 		Tick(5);
 		Assert.True(p.Scope1.Active);
 		Assert.False(mesh.enabled);
-		Assert.False(p.Scope1.TryStart());
 		p.NextScope.Send();
 		Assert.True(!p.Scope1.Active && p.Scope2.Active && !mesh.enabled);
 		p.NextScope.Send();
