@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 5: stamina through StaminaManager.Instance.</summary>
+public class StaminaTests : GameTest
+{
+	const string Doc = "UserDocument";
+
+	static StaminaManager SM
+	{
+		get { return StaminaManager.Instance; }
+	}
+
+	/// <summary>Moves the recovery start that many seconds into the past.</summary>
+	static void Back(double seconds)
+	{
+		SM.StaminaStartingRecoveryTime = DateTime.UtcNow.AddSeconds(-seconds);
+	}
+
+	static void Near(double expected, double actual)
+	{
+		Assert.InRange(actual, expected - 2, expected + 0.5);
+	}
+
+	[Fact]
+	public void SpendingSavesAndRecoversOnePointPerIntervalInUpdate()
+	{
+		var changes = new List<string>();
+		StaminaManager.OnStaminaChange listener = (b, a) => changes.Add(b + ">" + a);
+		StaminaManager.OnStaminaChangeEvent += listener;
+		try
+		{
+			Assert.True(SM.UseStamina(3));
+			Assert.False(SM.UseStamina(8));
+			Assert.Equal(7, SM.Stamina);
+			Assert.Equal(7, xDataPrefs.Get(Doc, "Stamina", 0));
+			Assert.Equal(SM.StaminaStartingRecoveryTime.Ticks, xDataPrefs.Get(Doc, "StaminaStartRecoveryTime", 0L));
+			Near(300, SM.SecondsLeft);
+
+			Back(650);
+			Tick();
+			Assert.Equal(8, SM.Stamina);
+			Tick();
+			Assert.Equal(8, SM.Stamina);
+			Near(300, SM.SecondsLeft);
+			Assert.Equal(new[] { "10>7", "7>8" }, changes);
+		}
+		finally
+		{
+			StaminaManager.OnStaminaChangeEvent -= listener;
+		}
+	}
+
+	[Fact]
+	public void OnlyTheDropOutOfFullStartsTheClock()
+	{
+		Assert.Equal(300, SM.SecondsLeft);
+		Assert.Equal(0, SM.Progress);
+		SM.UseStamina(1);
+		Back(225);
+		SM.UseStamina(1);
+		Near(75, SM.SecondsLeft);
+		Assert.InRange(SM.Progress, 0.74f, 0.76f);
+		Assert.True(SM.UseStamina(8));
+		Assert.False(SM.UseStamina(1));
+		Assert.Equal(0, SM.Stamina);
+	}
+
+	[Fact]
+	public void RestartAndResumeCreditTheTimeAwayAndKeepTheRest()
+	{
+		SM.UseStamina(6);
+		Back(750);
+		Engine.Reset();
+		Application.persistentDataPath = Application.persistentDataPath;
+		Assert.Equal(6, SM.Stamina);
+		Near(150, SM.SecondsLeft);
+
+		Back(610);
+		Engine.SendApplicationPause(true);
+		Engine.SendApplicationPause(false);
+		Assert.Equal(8, SM.Stamina);
+		Near(290, SM.SecondsLeft);
+
+		// A start time never saved counts as long ago: full.
+		xDataPrefs.Remove(Doc, "StaminaStartRecoveryTime");
+		Engine.Reset();
+		Assert.Equal(10, SM.Stamina);
+	}
+
+	static List<string> Notices()
+	{
+		return Engine.Log.FindAll(l => l.Contains("showNotification"));
+	}
+
+	[Fact]
+	public void PauseSetsOneNotificationForTheTimeToFull()
+	{
+		Engine.SendApplicationPause(true);
+		Engine.SendApplicationPause(false);
+		Assert.Empty(Notices());
+
+		SM.UseStamina(3);
+		Back(180);
+		Engine.SendApplicationPause(true);
+		Engine.SendApplicationPause(true);
+		List<string> notices = Notices();
+		Assert.Single(notices);
+		Assert.Contains(Localization.Get("msg-push-engery-full"), notices[0]);
+		string millis = notices[0].Substring(notices[0].LastIndexOf(", ") + 2).TrimEnd(')');
+		DateTime at = DateTime.UnixEpoch.AddMilliseconds(long.Parse(millis));
+		Near(720, (at - DateTime.UtcNow).TotalSeconds);
+
+		Engine.SendApplicationPause(false);
+		Engine.SendApplicationPause(true);
+		Assert.Equal(2, Notices().Count);
+	}
+
+	[Fact]
+	public void PurchaseOfferSpendsDiamondsAndRefillsThroughThePopup()
+	{
+		PopupFsm.Build();
+		Tick();
+		SM.UseStamina(5);
+		GameManager.PlusOrMinusPlayerDiamond(20);
+		SM.ShowPurchaseStamina("pre");
+		Tick();
+		Assert.Equal("NotEnoughPower", PopupFsm.State);
+		PopupFsm.Answer(UIPopupResult.OK);
+		Assert.Equal(10, SM.Stamina);
+		Assert.Equal(10u, GameManager.PlayerDiamond);
+		Assert.Equal("Idle", PopupFsm.State);
+
+		SM.ShowPurchaseStamina();
+		Tick();
+		Assert.Equal("PowerIsFull", PopupFsm.State);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+	}
+
+	[Fact]
+	public void PurchaseOfferShowsTheFailureOnlyWhenBillingSaysNo()
+	{
+		UIPopup popup = PopupFsm.Build();
+		Tick();
+		SM.UseStamina(5);
+
+		// Short of diamonds: the diamond shop is offered; leaving it answers nothing.
+		SM.ShowPurchaseStamina();
+		Tick();
+		PopupFsm.Answer(UIPopupResult.OK);
+		Tick();
+		Assert.Equal("NotEnoughDiamonds", PopupFsm.State);
+		PopupFsm.Answer(UIPopupResult.Cancel);
+		Tick(5);
+		Assert.Equal("Idle", PopupFsm.State);
+
+		// Buying there: billing answers unpaid, so the failure shows and nothing is refilled.
+		SM.ShowPurchaseStamina();
+		Tick();
+		PopupFsm.Answer(UIPopupResult.OK);
+		Tick();
+		PopupFsm.Answer(UIPopupResult.OK);
+		Tick(5);
+		Assert.Equal("Message", PopupFsm.State);
+		Assert.Equal(Localization.Get("msg-purchase-failed"), popup.msg_center.text);
+		Assert.Equal(5, SM.Stamina);
+		Assert.Equal(10u, GameManager.PlayerDiamond);
+	}
+}
