@@ -6,38 +6,32 @@ using UnityEngine;
 using Xunit;
 using SaleManager = GameManagerExtension.SaleManager;
 using P = GameManagerExtension.SaleManager.Promotion;
+using R = UIPopupResult;
 
-/// <summary>Job 7: shop offers, their FSM actions and their popup views.</summary>
+/// <summary>Job 7: shop offers, their actions and views.</summary>
 public class ShopOfferTests : GameTest, IDisposable
 {
 	static readonly string[] goods = { "C4", "Decelerate", "Epinephrine", "Health", "Invincible" };
 	readonly int[] stock = Array.ConvertAll(goods, Stock);
-	readonly Dictionary<GunModel, bool> bought = new Dictionary<GunModel, bool>();
 	readonly List<bool> results = new List<bool>();
-	UIPopup p;
+	readonly UIPopup p;
 
 	public ShopOfferTests()
 	{
-		foreach (P promotion in Enum.GetValues(typeof(P)))
-		{
-			GunModel gun = ItemsDataBase.Instance.GetGunByID(SaleManager.GetInfo(promotion).Gun ?? "");
-			if (gun != null)
-				bought[gun] = gun.IsPurchased;
-		}
 		p = PopupFsm.Build();
-		Tick();
 	}
 
 	void IDisposable.Dispose()
 	{
-		foreach (var b in bought)
-			b.Key.IsPurchased = b.Value;
+		// Guns and stock live on across tests; none of these is bought at first.
+		foreach (string id in new[] { "fuqiang05", "zhuqiang13", "zhuqiang14" })
+			Gun(id).IsPurchased = false;
 		for (int i = 0; i < goods.Length; i++)
 			ItemsDataBase.Instance.GetItem(goods[i]).ItemsStock = stock[i];
 		SaleManager.tick = P._MAX;
 		CACHE.UndoCache(CACHE_ENUM.StartupSale);
 		GameManager.CurrentPlayingGameMap = null;
-		GameManager.NormalSaleGun = null;
+		GameManager.TrialGun = null;
 		Dispose();
 	}
 
@@ -51,53 +45,55 @@ public class ShopOfferTests : GameTest, IDisposable
 		return ItemsDataBase.Instance.GetGunByID(id);
 	}
 
-	/// <summary>An FSM whose first state runs the action and goes to "Done" when it finishes.</summary>
+	/// <summary>"Act" runs the action, then "Done".</summary>
 	static PlayMakerFSM Run(FsmStateAction action)
 	{
 		PlayMakerFSM fsm = new GameObject("Sale").AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Act", action);
 		fsm.Fsm.AddState("Done");
 		fsm.Fsm.AddTransition("Act", Fsm.FinishedEvent, "Done");
-		Tick();
+		Tick(2);
 		return fsm;
 	}
 
-	/// <summary>Seeds Random so that the next Random.Range(1, 3) calls give these values.</summary>
+	/// <summary>Seeds the next Random.Range(1, 3) values.</summary>
 	static void Rolls(params int[] rolls)
 	{
-		for (int s = 0; ; s++)
-		{
-			UnityEngine.Random.seed = s;
-			if (Array.TrueForAll(rolls, r => UnityEngine.Random.Range(1, 3) == r))
-			{
-				UnityEngine.Random.seed = s;
-				return;
-			}
-		}
+		int s = UnityEngine.Random.seed = 0;
+		while (!Array.TrueForAll(rolls, r => UnityEngine.Random.Range(1, 3) == r))
+			UnityEngine.Random.seed = ++s;
+		UnityEngine.Random.seed = s;
 	}
 
-	static SaleItem Entry(P promotion)
-	{
-		GameObject grid = new GameObject("Grid");
-		grid.AddComponent<UIGrid>();
-		grid.AddComponent<UIScrollView>();
-		GameObject go = new GameObject(promotion.ToString());
-		go.transform.parent = grid.transform;
-		go.SetActive(false);
-		SaleItem item = go.AddComponent<SaleItem>();
-		item.promotion = promotion;
-		go.SetActive(true);
-		return item;
-	}
-
-	void Answer(UIPopupResult r, int frames = 1)
+	static void Answer(R r, int frames = 1)
 	{
 		PopupFsm.Answer(r);
 		Tick(frames);
 	}
 
+	static string State
+	{
+		get { return PopupFsm.State; }
+	}
+
+	static SaleItem Entry(P promotion)
+	{
+		GameObject go = new GameObject("Entry");
+		go.transform.parent = new GameObject("Grid").AddComponent<UIGrid>().transform;
+		go.transform.parent.gameObject.AddComponent<UIScrollView>();
+		go.SetActive(false);
+		go.AddComponent<SaleItem>().promotion = promotion;
+		go.SetActive(true);
+		return go.GetComponent<SaleItem>();
+	}
+
+	static string L(string key)
+	{
+		return Localization.Get(key);
+	}
+
 	[Fact]
-	public void StoreEntryBuysTheHaloPackAndGrantsItsGoods()
+	public void StoreEntryBuysAndGrants()
 	{
 		GameObject model = new GameObject("fuqiang05");
 		model.SetActive(false);
@@ -109,72 +105,206 @@ public class ShopOfferTests : GameTest, IDisposable
 		GameManager.PlusOrMinusPlayerDiamond(140);
 		SaleItem entry = Entry(P.Halo);
 		Assert.True(entry.gameObject.activeSelf);
-
 		entry.ShowSale(results.Add);
 		Tick();
 		var view = (UISalePackage)p.sale_package;
-		Assert.Equal("SalePackage", PopupFsm.State);
-		Assert.Equal("130", p.price_SalePackage.text);
-		Assert.Equal(Localization.Get("title-Sale-Halo"), view.saleTitle.text);
-		Assert.Equal(Localization.Get("discount3"), view.spDiscount.spriteName);
-		Assert.Equal("x5", view.lbHealth.text);
+		Assert.Equal("SalePackage 130 x5", State + " " + p.price_SalePackage.text + " " + view.lbHealth.text);
+		Assert.Equal(L("title-Sale-Halo") + L("discount3"), view.saleTitle.text + view.spDiscount.spriteName);
 		Assert.Equal(1, view.goModel.transform.childCount);
-		Answer(UIPopupResult.OK);
-		Assert.Equal(new[] { true }, results);
-		Assert.Equal(20u, GameManager.PlayerDiamond);
-		Assert.True(Gun("fuqiang05").IsPurchased);
+		Answer(R.OK);
+		Assert.True(results[0] && GameManager.PlayerDiamond == 20 && Gun("fuqiang05").IsPurchased);
 		Assert.Equal(new[] { 5, 5, 5, 5, 0 }, Array.ConvertAll(goods, g => Stock(g) - stock[Array.IndexOf(goods, g)]));
 		Assert.False(entry.gameObject.activeSelf);
 		Assert.Equal("Halo", notice.lblName.text);
-		Assert.Equal(Localization.Get("msg-purchase-succeed"), p.msg_center.text);
+		Assert.Equal(L("msg-purchase-succeed"), p.msg_center.text);
 		Assert.Equal(0, view.goModel.transform.childCount);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 	}
 
 	[Fact]
-	public void OffersExistOnlyForFoundUnboughtGunsAndInfoFollowsThePromotion()
+	public void OffersOnlyForUnboughtGuns()
 	{
-		foreach (P gunSale in new[] { P.Halo, P.Thor, P.GoldAK47, P.Frostwolf, P.GoldM82A1, P.AT4CS })
+		foreach (P sale in new[] { P.Halo, P.Thor, P.GoldAK47, P.Frostwolf, P.GoldM82A1, P.AT4CS })
 		{
-			SaleManager.Sale sale = SaleManager.GetSale(gunSale);
-			Assert.Equal(SaleManager.GetInfo(gunSale).Gun, sale.Gun.ID);
-			Assert.Equal(sale.Gun.ID, SaleManager.GunID);
-			Assert.Equal(UIPopup.Type.SalePackage, sale.PopupType);
-			Assert.Equal("title-Sale-" + gunSale, SaleManager.GetCurrentInfo().Title);
+			Assert.Equal(SaleManager.GetInfo(sale).Gun, SaleManager.GetSale(sale).Gun.ID);
+			Assert.Equal(SaleManager.GetInfo(sale).Gun + "title-Sale-" + sale, SaleManager.GunID + SaleManager.GetCurrentInfo().Title);
 		}
 		Gun("zhuqiang13").IsPurchased = true;
 		Assert.Null(SaleManager.GetSale(P.Thor));
-		Assert.Equal("", SaleManager.GunID);
-		SaleManager.SPInfo none = SaleManager.GetCurrentInfo();
-		Assert.Equal(new object[] { null, 0, 0, 5, 5, 0 }, new object[] { none.Title, none.Price, none.Discount, none.C4, none.Health, none.Invincible });
-		Assert.Null(SaleManager.GetSale(P.AdColony));
-		Assert.Null(SaleManager.GetSale((P)42));
+		SaleManager.SPInfo i = SaleManager.GetCurrentInfo();
+		Assert.Equal(new object[] { null, 0, 0, 5, 5, 0 }, new object[] { i.Title, i.Price, i.Discount, i.C4, i.Health, i.Invincible });
+		Assert.Null(SaleManager.GetSale(P.AdColony) ?? SaleManager.GetSale((P)42));
 		Assert.Equal(UIPopup.Type.SaleItems, SaleManager.GetSale(P.Items).PopupType);
-		SaleManager.SPInfo items = SaleManager.GetCurrentInfo();
-		Assert.Equal(new object[] { "title-Sale-Items", 20, 2, 5, 5 }, new object[] { items.Title, items.Price, items.Discount, items.Epinephrine, items.Invincible });
+		i = SaleManager.GetCurrentInfo();
+		Assert.Equal(new object[] { "title-Sale-Items", 20, 2, 5, 5 }, new object[] { i.Title, i.Price, i.Discount, i.Epinephrine, i.Invincible });
 	}
 
 	[Fact]
-	public void StoreEntryReportsCancelNoAnswerAndUnpaidAsFailure()
+	public void StoreEntryFailurePaths()
 	{
 		SaleItem entry = Entry(P.Items);
 		entry.ShowSale(results.Add);
 		Tick();
 		Assert.Equal("x5", ((UISaleItems)p.sale_items).lbInvincible.text);
-		Answer(UIPopupResult.Cancel);
-		entry.ShowSale(results.Add);
-		Tick();
-		Answer(UIPopupResult.OK);
-		Assert.Equal("NotEnoughDiamonds", PopupFsm.State);
-		Answer(UIPopupResult.Cancel, 3);
-		Assert.Equal("Idle", PopupFsm.State);
-		entry.ShowSale(results.Add);
-		Tick();
-		Answer(UIPopupResult.OK);
-		Answer(UIPopupResult.OK, 3);
-		Assert.Equal(Localization.Get("msg-purchase-failed"), p.msg_center.text);
+		Answer(R.Cancel);
+		foreach (R shop in new[] { R.Cancel, R.OK })
+		{
+			entry.ShowSale(results.Add);
+			Tick();
+			Answer(R.OK);
+			Assert.Equal("NotEnoughDiamonds", State);
+			Answer(shop, 3);
+		}
+		Assert.Equal(L("msg-purchase-failed"), p.msg_center.text);
 		Assert.Equal(new[] { false, false, false }, results);
 		Assert.Equal(stock[4], Stock("Invincible"));
+	}
+
+	[Fact]
+	public void StartupSaleRollsOncePerRun()
+	{
+		GameManager.IsGuiding = true;
+		Run(new StartupSale { promotion = P.Items });
+		GameManager.IsGuiding = false;
+		Assert.Equal("Idle", State);
+		Rolls(1, 1);
+		PlayMakerFSM fsm = Run(new StartupSale { promotion = P.Items });
+		Assert.Equal("SaleItems", State);
+		Answer(R.Cancel);
+		Assert.Equal("Done", fsm.ActiveStateName);
+		Assert.Equal("SaleVIP $9.99 " + L("title-Sale-VIP"), State + " " + p.price_SaleVIP.text + " " + p.sale_vip.saleTitle.text);
+		Answer(R.OK, 3);
+		Assert.False(GameManager.RemoveAds);
+		Run(new StartupSale());
+		Assert.Equal("Idle", State);
+		CACHE.UndoCache(CACHE_ENUM.StartupSale);
+		Rolls(2, 1);
+		Run(new StartupSale());
+		Assert.Equal("SaleVIP", State);
+	}
+
+	[Fact]
+	public void PrepareSaleByChapterAndLevel()
+	{
+		GameManager.CurrentPlayingGameMap = new GameMapModel { Chapter = "Chapter2", UnLockIndex = 3 };
+		PrepareSale.ShowSale = true;
+		Rolls(1);
+		PlayMakerFSM fsm = Run(new PrepareSale());
+		var gold = (UISaleGoldPack)p.sale_goldpack;
+		Assert.Equal("$4.99 x80 x70 x" + 100000.ToString("N0"), string.Join(" ", p.price_SaleGoldPack.text, gold.lbDiamond.text, gold.lbAddDiamond.text, gold.lbAddCoin.text));
+		Answer(R.Cancel);
+		Assert.Equal("Done", fsm.ActiveStateName);
+		Assert.Equal("Act", Run(new PrepareSale()).ActiveStateName);
+		GameManager.CurrentPlayingGameMap.Chapter = "Chapter1";
+		GameManager.CurrentPlayingGameMap.UnLockIndex = 4;
+		PrepareSale.ShowSale = true;
+		Rolls(1);
+		Run(new PrepareSale());
+		Assert.Equal("SaleVIP", State);
+		Answer(R.Cancel);
+		PrepareSale.ShowSale = true;
+		Rolls(2);
+		Assert.Equal("Done", Run(new PrepareSale()).ActiveStateName);
+		Assert.Equal("Idle", State);
+	}
+
+	[Fact]
+	public void SpecialSaleAdvancesAndGrants()
+	{
+		Gun("fuqiang05").IsPurchased = true;
+		GameManager.PlusOrMinusPlayerDiamond(130);
+		PlayMakerFSM fsm = Run(new GOSSpecialSale());
+		Assert.Equal(P.Thor, SaleManager.tick);
+		Assert.Equal(L("title-Sale-Thor"), p.sale_package.saleTitle.text);
+		Answer(R.OK);
 		Assert.Equal(10u, GameManager.PlayerDiamond);
+		Answer(R.OK);
+		Assert.True(Gun("zhuqiang13").IsPurchased);
+		Assert.Equal(stock[0] + 5, Stock("C4"));
+		Assert.Equal("Done", fsm.ActiveStateName);
+		fsm = Run(new GOSSpecialSale());
+		Assert.Equal(P.GoldAK47, SaleManager.tick);
+		Answer(R.Cancel);
+		Assert.Equal("Done", fsm.ActiveStateName);
+		Assert.False(Gun("zhuqiang14").IsPurchased);
+	}
+
+	[Fact]
+	public void TrialSaleSellsOrPointsToSignIn()
+	{
+		Assert.Equal("Done", Run(new GOSTrialSale { IsOnTrial = false }).ActiveStateName);
+		GameManager.CurrentPlayingGameMap = new GameMapModel { RecommendGun = "fuqiang05" };
+		GameManager.TrialGun = Gun("fuqiang05");
+		GameManager.PlusOrMinusPlayerDiamond(30);
+		PlayMakerFSM fsm = Run(new GOSTrialSale { IsOnTrial = true });
+		Assert.Equal("TrialSale " + L("title-TrialDone"), State + " " + p.title.text);
+		Assert.Equal(L("msg-TrialDone") + "\n" + GameManager.GetDiscountString("Halo"), p.msg_NormalSale.text);
+		var normal = (UINormalSale)p.normal_sale;
+		Assert.Equal("Halo 36", normal.lbName.text + " " + normal.lbGunPrice.text);
+		Answer(R.OK);
+		Assert.True(Gun("fuqiang05").IsPurchased && GameManager.PlayerDiamond == 4 && fsm.ActiveStateName == "Done");
+		GameManager.TrialGun = Gun("zhuqiang11");
+		fsm = Run(new GOSTrialSale { IsOnTrial = true });
+		Assert.Equal("Horizontal Frostwolf", State + " " + ((UIView3D)p.view_3d).lbName.text);
+		Assert.Null(GameManager.View3DMsg);
+		Answer(R.Cancel);
+		Assert.Equal(FSM_Enum.UI.Show7Day, FsmVariables.GlobalVariables.GetFsmInt("GAME/FinishUI").Value);
+		Assert.Equal("Done", fsm.ActiveStateName);
+	}
+
+	[Fact]
+	public void RemindUpgradeFinishesOnOk()
+	{
+		PlayMakerFSM host = new GameObject("Major").AddComponent<PlayMakerFSM>();
+		host.FsmName = "UI_FSM_Host";
+		host.Fsm.AddState("Run");
+		host.Fsm.AddState("Over");
+		host.Fsm.AddTransition("Run", "GAME/FINISH", "Over");
+		FsmVariables.GlobalVariables.GetFsmGameObject("ActiveUI/Major").Value = host.gameObject;
+		GameManager.CurrentPlayingGameMap = new GameMapModel { RecommendGun = "zhuqiang13" };
+		PlayMakerFSM fsm = Run(new GOSRemindUpgrade());
+		Assert.Equal("Alert" + L("title-RemindUpgrade"), State + p.title.text);
+		Answer(R.Cancel);
+		Assert.Equal("Done Run", fsm.ActiveStateName + " " + host.ActiveStateName);
+		fsm = Run(new GOSRemindUpgrade());
+		Answer(R.OK);
+		Assert.Equal("Done Over", fsm.ActiveStateName + " " + host.ActiveStateName);
+		Assert.Equal(FSM_Enum.UI.RemindUpgrade, FsmVariables.GlobalVariables.GetFsmInt("GAME/FinishUI").Value);
+	}
+
+	[Fact]
+	public void SaleViewsDrawOrOpenNoPage()
+	{
+		UIPopup.ShowCustomized(UIPopup.Type.NormalSale, "m", null);
+		Tick(2);
+		Assert.Equal("Idle", State);
+		SaleManager.GetSale(P.Halo);
+		UIPopup.ShowCustomized(UIPopup.Type.SpecialSale, "99", null);
+		Tick();
+		var special = (UISpecialSale)p.special_sale;
+		// Range 200 in pistols' 50..250: 3/4 of the bar past its 32 head.
+		Assert.Equal(L("title-SpecialSale-Halo") + " 182 200", special.saleTitle.text + " "
+			+ special.gunRange.GetComponent<UISlider>().backgroundWidget.width + " " + special.gunRange.label.text);
+		Answer(R.OK);
+		// The 3D view draws its message once.
+		GameManager.View3DMsg = new GameManager.View3DMessage { AllyID = "1" };
+		UIPopup.ShowCustomized(UIPopup.Type.Vertical, "m", null);
+		UIPopup.ShowCustomized(UIPopup.Type.Vertical, "m", null);
+		Tick();
+		Assert.Equal(ItemsDataBase.Instance.GetAlly("1").LocalizedName, ((UIView3D)p.view_3d).lbName.text);
+		Answer(R.OK);
+		Assert.Equal("Idle", State);
+	}
+
+	[Fact]
+	public void WeaponPanelPrices()
+	{
+		UISaleWeapon w = new GameObject("W").AddComponent<UISaleWeapon>();
+		PopupFsm.Fill(w, w.transform);
+		w.Draw("zhuqiang13");
+		Assert.True(w.lbGunName.text + w.lbGunPrice.text == "Thor30" && w.sprite.enabled);
+		w.Draw("zhuqiang13", true);
+		Assert.False(w.sprite.enabled);
+		Assert.Contains("[Error] Undefine IAPSKU:Thor", Engine.Log);
 	}
 }

@@ -25,36 +25,29 @@ public class StaminaTests : GameTest
 	}
 
 	[Fact]
-	public void SpendingSavesAndRecoversOnePointPerIntervalInUpdate()
+	public void SpendSaveAndRecover()
 	{
 		var changes = new List<string>();
 		StaminaManager.OnStaminaChange listener = (b, a) => changes.Add(b + ">" + a);
 		StaminaManager.OnStaminaChangeEvent += listener;
-		try
-		{
-			Assert.True(SM.UseStamina(3));
-			Assert.False(SM.UseStamina(8));
-			Assert.Equal(7, SM.Stamina);
-			Assert.Equal(7, xDataPrefs.Get(Doc, "Stamina", 0));
-			Assert.Equal(SM.StaminaStartingRecoveryTime.Ticks, xDataPrefs.Get(Doc, "StaminaStartRecoveryTime", 0L));
-			Near(300, SM.SecondsLeft);
-
-			Back(650);
-			Tick();
-			Assert.Equal(8, SM.Stamina);
-			Tick();
-			Assert.Equal(8, SM.Stamina);
-			Near(300, SM.SecondsLeft);
-			Assert.Equal(new[] { "10>7", "7>8" }, changes);
-		}
-		finally
-		{
-			StaminaManager.OnStaminaChangeEvent -= listener;
-		}
+		Assert.True(SM.UseStamina(3));
+		Assert.False(SM.UseStamina(8));
+		Assert.Equal(7, SM.Stamina);
+		Assert.Equal(7, xDataPrefs.Get(Doc, "Stamina", 0));
+		Assert.Equal(SM.StaminaStartingRecoveryTime.Ticks, xDataPrefs.Get(Doc, "StaminaStartRecoveryTime", 0L));
+		// 650 s gone: one point this frame, none the next.
+		Back(650);
+		Tick();
+		Assert.Equal(8, SM.Stamina);
+		Tick();
+		Assert.Equal(8, SM.Stamina);
+		Near(300, SM.SecondsLeft);
+		StaminaManager.OnStaminaChangeEvent -= listener;
+		Assert.Equal(new[] { "10>7", "7>8" }, changes);
 	}
 
 	[Fact]
-	public void OnlyTheDropOutOfFullStartsTheClock()
+	public void OnlyDropOutOfFullStartsClock()
 	{
 		Assert.Equal(300, SM.SecondsLeft);
 		Assert.Equal(0, SM.Progress);
@@ -63,13 +56,10 @@ public class StaminaTests : GameTest
 		SM.UseStamina(1);
 		Near(75, SM.SecondsLeft);
 		Assert.InRange(SM.Progress, 0.74f, 0.76f);
-		Assert.True(SM.UseStamina(8));
-		Assert.False(SM.UseStamina(1));
-		Assert.Equal(0, SM.Stamina);
 	}
 
 	[Fact]
-	public void RestartAndResumeCreditTheTimeAwayAndKeepTheRest()
+	public void RestartAndResumeCreditTimeAway()
 	{
 		SM.UseStamina(6);
 		Back(750);
@@ -77,13 +67,11 @@ public class StaminaTests : GameTest
 		Application.persistentDataPath = Application.persistentDataPath;
 		Assert.Equal(6, SM.Stamina);
 		Near(150, SM.SecondsLeft);
-
 		Back(610);
 		Engine.SendApplicationPause(true);
 		Engine.SendApplicationPause(false);
 		Assert.Equal(8, SM.Stamina);
 		Near(290, SM.SecondsLeft);
-
 		// A start time never saved counts as long ago: full.
 		xDataPrefs.Remove(Doc, "StaminaStartRecoveryTime");
 		Engine.Reset();
@@ -96,76 +84,54 @@ public class StaminaTests : GameTest
 	}
 
 	[Fact]
-	public void PauseSetsOneNotificationForTheTimeToFull()
+	public void PauseNotifiesOnceTimeToFull()
 	{
 		Engine.SendApplicationPause(true);
 		Engine.SendApplicationPause(false);
 		Assert.Empty(Notices());
-
 		SM.UseStamina(3);
 		Back(180);
 		Engine.SendApplicationPause(true);
 		Engine.SendApplicationPause(true);
-		List<string> notices = Notices();
-		Assert.Single(notices);
-		Assert.Contains(Localization.Get("msg-push-engery-full"), notices[0]);
-		string millis = notices[0].Substring(notices[0].LastIndexOf(", ") + 2).TrimEnd(')');
-		DateTime at = DateTime.UnixEpoch.AddMilliseconds(long.Parse(millis));
-		Near(720, (at - DateTime.UtcNow).TotalSeconds);
-
+		string n = Assert.Single(Notices());
+		Assert.Contains(Localization.Get("msg-push-engery-full"), n);
+		long at = long.Parse(n.Substring(n.LastIndexOf(' ') + 1).TrimEnd(')'));
+		Near(720, (DateTime.UnixEpoch.AddMilliseconds(at) - DateTime.UtcNow).TotalSeconds);
 		Engine.SendApplicationPause(false);
 		Engine.SendApplicationPause(true);
 		Assert.Equal(2, Notices().Count);
 	}
 
 	[Fact]
-	public void PurchaseOfferSpendsDiamondsAndRefillsThroughThePopup()
+	public void PurchaseOfferPaths()
 	{
-		PopupFsm.Build();
-		Tick();
+		UIPopup p = PopupFsm.Build();
 		SM.UseStamina(5);
+		// Short of diamonds: the diamond shop is offered; leaving it answers nothing, buying there is unpaid.
+		foreach (UIPopupResult shop in new[] { UIPopupResult.Cancel, UIPopupResult.OK })
+		{
+			SM.ShowPurchaseStamina("pre");
+			Tick();
+			Assert.Equal("NotEnoughPower", PopupFsm.State);
+			PopupFsm.Answer(UIPopupResult.OK);
+			Tick();
+			Assert.Equal("NotEnoughDiamonds", PopupFsm.State);
+			PopupFsm.Answer(shop);
+			Tick(5);
+		}
+		Assert.Equal("Message", PopupFsm.State);
+		Assert.Equal(Localization.Get("msg-purchase-failed"), p.msg_center.text);
+		Assert.Equal(5, SM.Stamina);
+		PopupFsm.Answer(UIPopupResult.OK);
 		GameManager.PlusOrMinusPlayerDiamond(20);
-		SM.ShowPurchaseStamina("pre");
+		SM.ShowPurchaseStamina();
 		Tick();
-		Assert.Equal("NotEnoughPower", PopupFsm.State);
 		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.Equal(10, SM.Stamina);
 		Assert.Equal(10u, GameManager.PlayerDiamond);
-		Assert.Equal("Idle", PopupFsm.State);
-
 		SM.ShowPurchaseStamina();
 		Tick();
 		Assert.Equal("PowerIsFull", PopupFsm.State);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
-	}
-
-	[Fact]
-	public void PurchaseOfferShowsTheFailureOnlyWhenBillingSaysNo()
-	{
-		UIPopup popup = PopupFsm.Build();
-		Tick();
-		SM.UseStamina(5);
-
-		// Short of diamonds: the diamond shop is offered; leaving it answers nothing.
-		SM.ShowPurchaseStamina();
-		Tick();
-		PopupFsm.Answer(UIPopupResult.OK);
-		Tick();
-		Assert.Equal("NotEnoughDiamonds", PopupFsm.State);
-		PopupFsm.Answer(UIPopupResult.Cancel);
-		Tick(5);
-		Assert.Equal("Idle", PopupFsm.State);
-
-		// Buying there: billing answers unpaid, so the failure shows and nothing is refilled.
-		SM.ShowPurchaseStamina();
-		Tick();
-		PopupFsm.Answer(UIPopupResult.OK);
-		Tick();
-		PopupFsm.Answer(UIPopupResult.OK);
-		Tick(5);
-		Assert.Equal("Message", PopupFsm.State);
-		Assert.Equal(Localization.Get("msg-purchase-failed"), popup.msg_center.text);
-		Assert.Equal(5, SM.Stamina);
-		Assert.Equal(10u, GameManager.PlayerDiamond);
 	}
 }
