@@ -23,6 +23,7 @@ public class ItemsDataBase
 	public const int AllySlots = 2;
 
 	private static ItemsDataBase instance;
+	private static string loadedFrom;
 
 	/// <summary>
 	/// Goods by kind. The arrays are typed by their content (GunModel[], AllyModel[], ItemModel[]),
@@ -35,14 +36,16 @@ public class ItemsDataBase
 	private readonly ItemModel[] goods;
 
 	/// <summary>
-	/// Loaded from the database on first use.
+	/// Loaded from the database on first use, and again when the save folder
+	/// (Application.persistentDataPath) changes, so the models hold that folder's saved state.
 	/// </summary>
 	public static ItemsDataBase Instance
 	{
 		get
 		{
-			if (instance == null)
+			if (instance == null || loadedFrom != UnityEngine.Application.persistentDataPath)
 			{
+				loadedFrom = UnityEngine.Application.persistentDataPath;
 				instance = new ItemsDataBase();
 			}
 			return instance;

@@ -38,20 +38,16 @@ namespace IAP
 			Engine.Resetting += delegate
 			{
 				PurchasePays = false;
+				StoreIsUndefined = false;
 				runner = null;
 			};
 		}
 
 		/// <summary>
-		/// A store is always present.
+		/// Test switch: true when the device has no store. False (a store is present) by default and
+		/// after <c>Engine.Reset()</c>.
 		/// </summary>
-		public static bool StoreIsUndefined
-		{
-			get
-			{
-				return false;
-			}
-		}
+		public static bool StoreIsUndefined;
 
 		public static IAPInfo GetIAPInfo(IAPSKU sku)
 		{
