@@ -5,8 +5,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 4: guns, allies and items from FPS03.db, their formulas, saved state, use and the guide's refunds.</summary>
-public class ArsenalTests : GameTest
+public class ArsenalTests : GameTest, System.IDisposable
 {
+	void System.IDisposable.Dispose()
+	{
+		GameManager.IsGuiding = false;
+		StoreScreenTests.ClearQueues();
+		Dispose();
+	}
+
 	static ItemsDataBase Db { get { return ItemsDataBase.Instance; } }
 
 	[Fact]
@@ -136,26 +143,19 @@ public class ArsenalTests : GameTest
 		anna.CurrentLevel = 3;
 		uint cash = GameManager.PlayerCash;
 		GameManager.IsGuiding = true;
-		try
-		{
-			Guide(1);
-			Assert.Equal(cash, GameManager.PlayerCash);
-			Guide(2);
-			Assert.Equal(new object[] { 1, true, false, cash + 3600 + 2400 }, new object[] { colt.CurrentLevel, colt.IsEquiped, eagle.IsEquiped, GameManager.PlayerCash });
-			Db.Equip(eagle);
-			Guide(3);
-			Assert.Equal(new object[] { false, 1, true, false, 1, true, cash + 6000 + 4400 + 9820 },
-				new object[] { mp5.IsPurchased, mp5.CurrentLevel, Db.GetGunByID("zhuqiang03").IsEquiped, anna.IsPurchased, anna.CurrentLevel, mike.IsPurchased, GameManager.PlayerCash });
-			Assert.Equal(new AllyModel[2], Db.GetEquipedAllies());
-			Guide(3);
-			Assert.Equal(cash + 20220, GameManager.PlayerCash);
-			Guide(4);
-			Assert.Equal(new object[] { false, 1, true, cash + 20220 + 5600 }, new object[] { eagle.IsPurchased, eagle.CurrentLevel, colt.IsEquiped, GameManager.PlayerCash });
-		}
-		finally
-		{
-			GameManager.IsGuiding = false;
-		}
+		Guide(1);
+		Assert.Equal(cash, GameManager.PlayerCash);
+		Guide(2);
+		Assert.Equal(new object[] { 1, true, false, cash + 3600 + 2400 }, new object[] { colt.CurrentLevel, colt.IsEquiped, eagle.IsEquiped, GameManager.PlayerCash });
+		Db.Equip(eagle);
+		Guide(3);
+		Assert.Equal(new object[] { false, 1, true, false, 1, true, cash + 6000 + 4400 + 9820 },
+			new object[] { mp5.IsPurchased, mp5.CurrentLevel, Db.GetGunByID("zhuqiang03").IsEquiped, anna.IsPurchased, anna.CurrentLevel, mike.IsPurchased, GameManager.PlayerCash });
+		Assert.Equal(new AllyModel[2], Db.GetEquipedAllies());
+		Guide(3);
+		Assert.Equal(cash + 20220, GameManager.PlayerCash);
+		Guide(4);
+		Assert.Equal(new object[] { false, 1, true, cash + 20220 + 5600 }, new object[] { eagle.IsPurchased, eagle.CurrentLevel, colt.IsEquiped, GameManager.PlayerCash });
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 	}
 

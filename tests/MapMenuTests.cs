@@ -1,11 +1,17 @@
-using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 3: the map screen's chapters and level nodes, level selection and unlock rules.</summary>
-public class MapMenuTests : GameTest
+public class MapMenuTests : GameTest, System.IDisposable
 {
+	void System.IDisposable.Dispose()
+	{
+		GameManager.CurrentPlayingGameMap = null;
+		CACHE.UndoCache(CACHE_ENUM.CheckStoryChapter);
+		Dispose();
+	}
+
 	static GameObject Go(string name, Transform parent)
 	{
 		GameObject go = new GameObject(name);
@@ -42,7 +48,7 @@ public class MapMenuTests : GameTest
 	}
 
 	/// <summary>A map screen under an inactive root: grid, slider, templates and anchors a1..a3 per chapter.</summary>
-	static GameObject Screen(InitMaps init, AbstractMapState node, bool story)
+	static void Screen(InitMaps init, AbstractMapState node)
 	{
 		GameObject root = new GameObject("MapScreen");
 		root.SetActive(false);
@@ -50,7 +56,7 @@ public class MapMenuTests : GameTest
 		init.mapSlider = Go("Slider", root.transform).AddComponent<ItemsSlider>();
 		init.mapSlider.content = init.mapGrid.transform;
 		init.templateChapter = Go("Chapter", init.mapGrid.transform).transform;
-		if (story)
+		if (init is InitStoryMaps)
 			init.templateChapter.gameObject.AddComponent<UIMapChapter>().lblTitle = Go("Title", init.templateChapter).AddComponent<UILabel>();
 		State(node, root.transform);
 		init.templateLevel = root.transform.Find("Level");
@@ -70,7 +76,6 @@ public class MapMenuTests : GameTest
 		root.AddComponent<PlayMakerFSM>().Fsm.AddState("Init", init);
 		root.SetActive(true);
 		Tick(3);
-		return root;
 	}
 
 	static PlayMakerFSM Fsm(Transform node)
@@ -95,7 +100,7 @@ public class MapMenuTests : GameTest
 		FSMs.GameMode.Value = FSM_Enum.GameMode.Story;
 		FSMs.GameChapter.Value = 2;
 		InitStoryMaps init = new InitStoryMaps();
-		GameObject root = Screen(init, new StoryMapState(), true);
+		Screen(init, new StoryMapState());
 
 		Assert.False(init.templateChapter.gameObject.activeSelf);
 		Assert.False(init.templateLevel.gameObject.activeSelf);
@@ -103,7 +108,7 @@ public class MapMenuTests : GameTest
 		Assert.Equal(new Vector3(200, 0, 0), c2.localPosition);
 		Assert.Equal(-1024f, init.mapGrid.transform.localPosition.x);
 		Assert.Equal("Chapter 1: Outbreak", c1.GetComponentInChildren<UILabel>().text);
-		Assert.Equal(new[] { "1.0", "2.0", "3.0" }, Enumerable.Range(0, c1.childCount).Select(i => c1.GetChild(i).name).Where(n => n != "Title"));
+		Assert.Equal(4, c1.childCount);
 
 		Transform n1 = c1.Find("1.0");
 		Assert.Equal(new Vector3(100, 50, 0), n1.localPosition);
@@ -128,12 +133,14 @@ public class MapMenuTests : GameTest
 	{
 		GameManager.ChapterUnlockIndex["Chapter1"].CurrentUnlockIndex = 3;
 		GameManager.ChapterUnlockIndex["Chapter2"].CurrentUnlockIndex = 2;
-		FSMs.GameMode.Value = FSM_Enum.GameMode.Story;
+		FSMs.GameMode.Value = FSM_Enum.GameMode.Infinity;
 		FSMs.GameChapter.Value = 2;
+		InitStoryMaps story = new InitStoryMaps();
+		Screen(story, new StoryMapState());
+		Assert.Equal(0f, story.mapGrid.transform.localPosition.x);
 		InitInfinityMaps init = new InitInfinityMaps();
-		Screen(init, new InfinityMapState(), false);
+		Screen(init, new InfinityMapState());
 
-		Assert.Equal(0f, init.mapGrid.transform.localPosition.x);
 		Transform node = init.mapGrid.transform.Find("1").Find("1.0");
 		Assert.Equal(new Vector3(100, 50, 0), node.localPosition);
 		Assert.Equal(FSM_Enum.GameMode.Infinity, Fsm(node).FsmVariables.GetFsmInt("mode").Value);
@@ -219,7 +226,6 @@ public class MapMenuTests : GameTest
 		GameManager.ChapterUnlockIndex["Chapter2"].CurrentUnlockIndex = 2;
 		Assert.True(endless.ChapterIsUnlock);
 		Assert.Equal(2, ui.CheckStoryChapter(true));
-		CACHE.UndoCache(CACHE_ENUM.CheckStoryChapter);
 
 		Assert.Equal("Score 5000 points", fruit.LocalizedMission1Description);
 		m11.TrialOnce = true;

@@ -214,7 +214,7 @@ public class GunModel : AbstractGunModel
     }
 
     /// <summary>
-    /// At max level the next values are 0, so this evaluates 0/0 and gives NaN.
+    /// At max level the next values are 0, so this gives 0 (0 divided by -60).
     /// </summary>
     public float NextLevelDPS {
         get {
