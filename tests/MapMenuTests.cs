@@ -105,6 +105,7 @@ public class MapMenuTests : GameTest, System.IDisposable
 		Assert.False(init.templateChapter.gameObject.activeSelf);
 		Assert.False(init.templateLevel.gameObject.activeSelf);
 		Transform c1 = init.mapGrid.transform.Find("1"), c2 = init.mapGrid.transform.Find("2");
+		Assert.Equal(3, init.mapGrid.transform.childCount);
 		Assert.Equal(new Vector3(200, 0, 0), c2.localPosition);
 		Assert.Equal(-1024f, init.mapGrid.transform.localPosition.x);
 		Assert.Equal("Chapter 1: Outbreak", c1.GetComponentInChildren<UILabel>().text);
