@@ -25,7 +25,7 @@ public class BossTests : LevelScene
 		boss = go.AddComponent<BossInfo>();
 		go.AddComponent<AgentEnemy>().AgentType = E_AgentType.Enemy;
 		body = go.AddComponent<Renderer>();
-		body.sharedMaterials = new[] { new Material(""), new Material("") };
+		body.sharedMaterials = new[] { new Material(""), new Material(""), new Material("") };
 		parts = new[] { "LeftArm", "RightArm", "Back" }.Select(n => Child(go, n).AddComponent<BossHitZone>()).ToArray();
 		GameObject marker = new GameObject("Marker");
 		marker.SetActive(false);
@@ -38,7 +38,7 @@ public class BossTests : LevelScene
 		});
 		Set("partColliderMaterials", Enumerable.Range(0, 3).Select(i => new BossPartsStates.PartColliderMaterial
 		{
-			part = i + 1, damageAbleParts = new[] { parts[i] }, highLightMaterialsIndex = new[] { i % 2 }, slowPercent = 0.5f,
+			part = i + 1, damageAbleParts = new[] { parts[i] }, highLightMaterialsIndex = new[] { i }, slowPercent = 0.5f,
 		}).ToArray());
 		Set("monsterInfo", boss);
 		Set("highLightUIprefab", marker.transform);

@@ -125,7 +125,7 @@ public abstract class LevelScene : GameTest, IDisposable
 		return HUDRoot.go.GetComponentsInChildren<UILabel>();
 	}
 
-	public new void Dispose()
+	public new virtual void Dispose()
 	{
 		GameManager.CurrentPlayingGameMap = null;
 		GameManager.IsGuiding = false;
