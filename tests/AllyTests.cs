@@ -28,7 +28,7 @@ public class AllyTests : LevelScene
 		BuildLevel(LevelMode.Normal, "Ally1", "Ally2", "Target");
 		AlliesController controller = new GameObject("Allies").AddComponent<AlliesController>();
 		Tick();
-		foreach (AllyInfo ally in controller.AllAllies)
+		foreach (AllyInfo ally in controller.AllAllies.Where(a => a))
 		{
 			ally.FSMAttackCompo = ally.GetComponents<PlayMakerFSM>()[1];
 		}
@@ -74,5 +74,69 @@ public class AllyTests : LevelScene
 		Tick();
 		Assert.Equal(hp, again.AllAllies[0].AllyProps.HP);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+	}
+
+	[Fact]
+	public void NoAllyLevelsCreateNoAlliesAndTheLockHidesThem()
+	{
+		GameManager.IsNoAllyLevel = true;
+		GameManager.MissionIsHardGuidingID = "fuqiang01";
+		AlliesController controller = StartLevel();
+		Assert.All(controller.AllAllies, a => Assert.Null(a));
+
+		GameObject slot = new GameObject("AllySlot");
+		new GameObject("UI").AddComponent<PlayMakerFSM>().Fsm.AddState("Lock", new AllyLock { gos = new[] { slot } });
+		Tick();
+		Assert.False(slot.activeSelf);
+		Assert.Null(GameManager.MissionIsHardGuidingID);
+	}
+
+	[Fact]
+	public void SkillBuffsAddAndCancelWhileHealingIsReplaced()
+	{
+		AlliesController controller = StartLevel();
+		AllySkills leader = controller.AllAllies[0].AllySkills, medic = controller.AllAllies[1].AllySkills;
+		int changes = 0;
+		System.Action counted = () => changes++;
+		AlliesController.OnAlliesEffectChange += counted;
+		controller.IncreaseAllySkillBenifits(leader);
+		controller.IncreaseAllySkillBenifits(medic);
+		controller.IncreaseAllySkillBenifits(medic);
+		AlliesController.OnAlliesEffectChange -= counted;
+		Assert.Equal(3, changes);
+		Assert.Equal(new[] { 1.1f, 1.1f, 1.4f, 10f, 5f }, new[] { controller.AttackBuff, controller.CriticalBuff, controller.AmmoBuff, controller.RestoreHPFrequency, controller.RestoreHPBuff });
+		controller.DecreaseAllySkillBenifits(medic);
+		controller.DecreaseAllySkillBenifits(leader);
+		Assert.Equal(new[] { 1f, 1.05f, 1.2f, 0f, 0f }, new[] { controller.AttackBuff, controller.CriticalBuff, controller.AmmoBuff, controller.RestoreHPFrequency, controller.RestoreHPBuff });
+	}
+
+	[Fact]
+	public void APistolShotThatPassesItsRollHitsALiveMonsterAndAlliesGetHurtDieAndRevive()
+	{
+		AllyInfo ally = StartLevel().AllAllies[0];
+		MonsterInfo monster = Monster("Soldier01", new MonsterProps { Model = "Soldier01", HP = "100" }, "Body");
+		monster.transform.position = new Vector3(0, 0, 10);
+		Tick();
+		Vector3 from = new Vector3(0, 0, 3);
+		ally.AllyProps.HitRate = 0;
+		ally.Attack(from, monster.transform.position);
+		Assert.Equal(100f, monster.HP);
+		ally.AllyProps.HitRate = 100;
+		ally.Attack(from, monster.transform.position);
+		Assert.Equal(100f - ally.AllyProps.Damage, monster.HP);
+		ally.Attack(from, new Vector3(0, 0, -10));
+		Level.AllLiveMonsters.Clear();
+		ally.Attack(from, monster.transform.position);
+		Assert.Equal(100f - ally.AllyProps.Damage, monster.HP);
+
+		ally.TakeDamage(30);
+		Assert.Equal(70f, ally.FSMMainCompo.Fsm.Variables.FindFsmFloat("CurrentHP").Value);
+		Assert.Equal("GetHurt", ally.FSMMainCompo.ActiveStateName);
+		Assert.False(ally.IsDead || ally.FSMAttackCompo.enabled);
+		ally.TakeDamage(80);
+		Assert.True(ally.IsDead);
+		ally.Revive();
+		Assert.False(ally.IsDead);
+		Assert.Equal("StartAttack", ally.FSMMainCompo.ActiveStateName);
 	}
 }
