@@ -16,9 +16,10 @@ public abstract class LevelScene : GameTest, IDisposable
 	protected vp_FPPlayerDamageHandler PlayerHealth;
 	protected FPSWeaponSetting Gatling, Knife;
 
-	/// <summary>Builds the level; position i stands at (i, 0, 10) until a test moves it.</summary>
+	/// <summary>Builds the level (with a fixed random seed); position i stands at (i, 0, 10) until a test moves it.</summary>
 	protected void BuildLevel(LevelMode mode = LevelMode.Normal, params string[] positions)
 	{
+		UnityEngine.Random.seed = 11;
 		GameManager.CurrentPlayingGameMap = new GameMapModel { LevelMode = mode, Chapter = "Chapter1", UnLockIndex = 3 };
 		new GameObject("HUDRoot").AddComponent<HUDRoot>();
 		ComboManager combo = new GameObject("ComboManager").AddComponent<ComboManager>();

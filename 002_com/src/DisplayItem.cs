@@ -51,6 +51,8 @@ public class DisplayItem : MonoBehaviour
         // running game.
         if (GamingManager.Instance)
         {
+            // The first spawn comes before Start, so the player's position is captured here.
+            Start();
             DoRotateTween();
 
             SpawnEffect();
