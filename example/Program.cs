@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The engine's part for the start-up scene: builds the boot object that carries Initialize,
-/// ticks frames, presses Escape and stops when the game quits.
+/// ticks frames, sends the app to the background and back, presses Escape and stops when the game quits.
 /// </summary>
 public static class Program
 {
@@ -18,6 +18,10 @@ public static class Program
 
 		for (int frame = 0; frame < 600 && !Engine.QuitRequested; frame++)
 		{
+			if (frame == 10 || frame == 20)
+			{
+				Engine.SendApplicationPause(frame == 10);
+			}
 			if (frame == 30)
 			{
 				Input.SetKeyUp(KeyCode.Escape);

@@ -39,9 +39,9 @@ public class Initialize : MonoBehaviour
         }
         
        
-        // With no stored date the default is now, so the difference is 0 days and the pay-tier
-        // check does not run.
-        DateTime prevDay = xDataPrefs.Get(TDAnalyticsPlugin.TDProfile, "StartupDate", DateTime.UtcNow);                       
+        // The day of the first start, stored above; the pay-tier check runs from one whole day
+        // after it.
+        DateTime prevDay = xDataPrefs.Get(TDAnalyticsPlugin.TDProfile, "FirstStartupDay", DateTime.UtcNow);                       
 
         // Days counts whole 24-hour spans, not calendar days, so 23 hours after the stored date
         // still gives 0 and skips the check.
