@@ -97,6 +97,7 @@ namespace com.belranex.baidu {
         static AndroidJavaObject plugin = new AndroidJavaObject("com.belranex.unity.baidu.Tools");
         
         static void call(string method) {
+            DEBUG.LogError(string.Format("[Baidu] Tools.{0}() is only valid for Baidu.", method));
         }
         
         public static void Pause() {
