@@ -233,7 +233,6 @@ public class StartupTests : GameTest
 	[Fact]
 	public void DebugDropsOnlyLevellessLinesWhileDisabled()
 	{
-		bool was = DEBUG.Disabled;
 		DEBUG.Disabled = true;
 		DEBUG.Log("a");
 		DEBUG.LogWithTag("t", "b");
@@ -249,7 +248,6 @@ public class StartupTests : GameTest
 		DEBUG.Disabled = false;
 		DEBUG.LogWithTag("t", "b");
 		DEBUG.DrawLine(Vector3.zero, Vector3.one);
-		DEBUG.Disabled = was;
 		Assert.Equal("[Log] [t] b", Engine.Log[4]);
 		Assert.StartsWith("[DrawLine]", Engine.Log[5]);
 	}
