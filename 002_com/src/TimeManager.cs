@@ -138,8 +138,12 @@ public static class TimeManager
 				Remaining = duration,
 				RealTime = realTime
 			});
-			if (duration < float.MaxValue && (countdown == null || !countdown.Enabled))
+			if (duration < float.MaxValue)
 			{
+				// A fresh countdown replaces the last one, so exactly one counts every timed
+				// slow-down down, even after the timers' runner was lost.
+				if (countdown != null)
+					countdown.Close();
 				countdown = PersistentCoroutine.Timer2(0f, CountDown, PCTType.Once, true);
 				countdown.Start();
 			}
