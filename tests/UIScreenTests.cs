@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 16: UI screens driven by their host FSMs, and the UI components around them.</summary>
+public class UIScreenTests : GameTest
+{
+	/// <summary>Notes the name of each state it enters.</summary>
+	class Note : FsmStateAction
+	{
+		public List<string> Log;
+
+		public override void OnEnter()
+		{
+			Log.Add(State.Name);
+		}
+	}
+
+	/// <summary>A screen as a scene holds it: inactive, a panel, the host FSM and a child FSM noting the UI/ events.</summary>
+	static GameObject Screen(string name, out List<string> heard)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.AddComponent<UIPanel>();
+		PlayMakerFSM host = go.AddComponent<PlayMakerFSM>();
+		host.FsmName = "UI_FSM_Host";
+		Fsm f = host.Fsm;
+		f.AddState("Idle", new UIInitialize());
+		f.AddState("Start", new UIStart());
+		f.AddState("Show", new UIShow());
+		f.AddState("Running", new UIRunning());
+		f.AddState("Pause", new UIPause());
+		f.AddState("Hide", new UIHide());
+		f.AddState("Stop", new UIStop());
+		f.AddTransition("Idle", "UI_HOST/START", "Start");
+		f.AddTransition("Start", "FINISHED", "Show");
+		f.AddTransition("Show", "FINISHED", "Running");
+		f.AddTransition("Running", "UI_HOST/PAUSE", "Pause");
+		f.AddTransition("Pause", "UI_HOST/RESUME", "Running");
+		f.AddGlobalTransition("UI_HOST/STOP", "Hide");
+		f.AddTransition("Hide", "FINISHED", "Stop");
+
+		GameObject child = new GameObject("listener");
+		child.transform.parent = go.transform;
+		PlayMakerFSM listener = child.AddComponent<PlayMakerFSM>();
+		listener.Fsm.AddState("Wait");
+		heard = new List<string>();
+		foreach (string s in Enum.GetNames(typeof(UIState)))
+		{
+			listener.Fsm.AddState(s, new Note { Log = heard });
+			listener.Fsm.AddGlobalTransition("UI/" + s, s);
+		}
+		return go;
+	}
+
+	/// <summary>A controller FSM: InitializeUI stores the screen, then ActivateUI opens it until "Close".</summary>
+	static PlayMakerFSM Open(GameObject screen, UIType type, TweenType tween)
+	{
+		PlayMakerFSM ctl = new GameObject("ctl").AddComponent<PlayMakerFSM>();
+		ctl.Fsm.AddState("Init", new InitializeUI { uiType = type, UIs = new[] { screen }, storeUIs = new[] { new FsmGameObject("ui") } });
+		ctl.Fsm.AddState("Open", new ActivateUI { uiGameObject = new FsmGameObject("ui"), tweenType = tween });
+		ctl.Fsm.AddState("Closed");
+		ctl.Fsm.AddTransition("Init", "FINISHED", "Open");
+		ctl.Fsm.AddTransition("Open", "Close", "Closed");
+		return ctl;
+	}
+
+	static string Host(GameObject screen)
+	{
+		return screen.GetComponent<PlayMakerFSM>().ActiveStateName;
+	}
+
+	static GameObject ActiveUI(UIType type)
+	{
+		return FsmVariables.GlobalVariables.GetFsmGameObject("ActiveUI/" + type).Value;
+	}
+
+	[Fact]
+	public void ScreenStartsShowsRunsHidesAndStopsTellingItsListeners()
+	{
+		List<string> heard;
+		GameObject screen = Screen("major", out heard);
+		UIPanel panel = screen.GetComponent<UIPanel>();
+		PlayMakerFSM ctl = Open(screen, UIType.Major, TweenType.Alpha);
+		List<UIState> monitor = new List<UIState>();
+		Tick(1, 0.1f);
+
+		Assert.True(screen.activeSelf);
+		Assert.Same(screen, ctl.FsmVariables.GetFsmGameObject("ui").Value);
+		Assert.Same(screen, ActiveUI(UIType.Major));
+		Assert.Equal(0f, panel.alpha);
+		Assert.Equal("Show", Host(screen));
+		screen.GetComponent<UIStateChange>().OnStateChange += monitor.Add;
+		Tick(3, 0.1f);
+		Assert.Equal(1f, panel.alpha);
+		Assert.Equal("Running", Host(screen));
+
+		ctl.SendEvent("Close");
+		Assert.Null(ActiveUI(UIType.Major));
+		Tick(3, 0.1f);
+		Assert.Equal(0f, panel.alpha);
+		Assert.Equal("Stop", Host(screen));
+		Assert.Equal(new[] { "START", "SHOW", "AWAKE", "SLEEP", "HIDE", "STOP" }, heard);
+		Assert.Equal(new[] { UIState.SHOW, UIState.AWAKE, UIState.SLEEP, UIState.HIDE, UIState.STOP }, monitor);
+		Assert.Equal(0f, ctl.FsmVariables.GetFsmFloat("TweenTime").Value);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+	}
+
+	[Fact]
+	public void MinorOrPopupPausesTheScreenBeneathUntilItHides()
+	{
+		List<string> major, minor, popup;
+		GameObject main = Screen("major", out major);
+		Open(main, UIType.Major, TweenType.Alpha);
+		Tick(4, 0.1f);
+		GameObject over = Screen("minor", out minor);
+		PlayMakerFSM ctl = Open(over, UIType.Minor, TweenType.Scale);
+		Tick(1, 0.1f);
+		Assert.Equal("Pause", Host(main));
+		Assert.Equal(Vector3.zero, over.transform.localScale);
+		Tick(3, 0.1f);
+		Assert.Equal(Vector3.one, over.transform.localScale);
+		Assert.Equal("Running", Host(over));
+
+		ctl.SendEvent("Close");
+		Tick(3, 0.1f);
+		Assert.Equal(Vector3.zero, over.transform.localScale);
+		Assert.Equal("Running", Host(main));
+		Assert.Equal(new[] { "START", "SHOW", "AWAKE", "SLEEP", "AWAKE" }, major);
+
+		ctl = Open(Screen("popup", out popup), UIType.Popup, TweenType.Alpha);
+		Tick(1, 0.1f);
+		Assert.Equal("Pause", Host(main));
+		Tick(3, 0.1f);
+		ctl.SendEvent("Close");
+		Tick(3, 0.1f);
+		Assert.Equal("Running", Host(main));
+	}
+
+	[Fact]
+	public void SpecialTweenIsMeasuredPlayedBothWaysAndItsLengthWrittenOnExit()
+	{
+		List<string> heard;
+		GameObject screen = Screen("special", out heard);
+		GameObject part = new GameObject("part");
+		part.transform.parent = screen.transform;
+		TweenAlpha fade = part.AddComponent<TweenAlpha>();
+		UISprite sprite = part.AddComponent<UISprite>();
+		fade.from = 0f;
+		fade.delay = 0.1f;
+		fade.duration = 0.3f;
+		PlayMakerFSM ctl = Open(screen, UIType.Major, TweenType.Special);
+		Tick(1, 0.1f);
+		Assert.Equal(1f, screen.GetComponent<UIPanel>().alpha);
+		Assert.Equal("Show", Host(screen));
+		Tick(5, 0.1f);
+		Assert.Equal("Running", Host(screen));
+		Assert.Equal(1f, sprite.alpha);
+
+		ctl.SendEvent("Close");
+		Assert.Equal(0.4f, ctl.FsmVariables.GetFsmFloat("TweenTime").Value, 4);
+		Tick(6, 0.1f);
+		Assert.Equal("Stop", Host(screen));
+		Assert.Equal(0f, sprite.alpha);
+		Assert.Equal(0f, screen.GetComponent<UIPanel>().alpha);
+	}
+
+	[Fact]
+	public void CameraEffectCallsRegisterByStateFirstDepthWinsAndQualityZeroForcesOff()
+	{
+		Camera cam = new GameObject("fx").AddComponent<Camera>();
+		UIToggle effect = new GameObject("effect").AddComponent<UIToggle>();
+		cam.gameObject.AddComponent<CameraEffectsUseImageEffects>().imageEffects = new MonoBehaviour[] { effect };
+		GameObject a = new GameObject("a"), b = new GameObject("b");
+		a.AddComponent<CameraEffectsCall>().depth = 3f;
+		b.AddComponent<CameraEffectsCall>().depth = 9f;
+		Tick();
+		Assert.False(cam.enabled);
+		UIStateChange ma = a.AddComponent<UIStateChange>(), mb = b.AddComponent<UIStateChange>();
+		Tick();
+		try
+		{
+			ma.Call(UIState.START);
+			mb.Call(UIState.AWAKE);
+			Assert.Equal(3f, cam.depth);
+			Assert.True(cam.enabled && effect.enabled);
+			ma.Call(UIState.STOP);
+			Assert.Equal(9f, cam.depth);
+			QualitySettings.SetQualityLevel(0);
+			Messenger.Broadcast("OnQualityChange");
+			Assert.False(cam.enabled || effect.enabled);
+			QualitySettings.SetQualityLevel(2);
+			Messenger.Broadcast("OnQualityChange");
+			Assert.True(cam.enabled);
+			mb.Call(UIState.SLEEP);
+			Assert.False(cam.enabled || effect.enabled);
+		}
+		finally
+		{
+			QualitySettings.SetQualityLevel(2);
+		}
+	}
+}
