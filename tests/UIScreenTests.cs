@@ -202,4 +202,206 @@ public class UIScreenTests : GameTest
 			QualitySettings.SetQualityLevel(2);
 		}
 	}
+
+	static T Part<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	[Fact]
+	public void TopBarIsClonedPerParentAndFollowsCashStaminaAndExperienceLevelByLevel()
+	{
+		GameObject bar = new GameObject("bar");
+		bar.SetActive(false);
+		bar.AddComponent<UIPanel>();
+		ProgressGrid grid = Part<ProgressGrid>(bar, "grid");
+		grid.cellTemplate = Part<UISprite>(bar, "cell");
+		bar.AddComponent<PlayMakerFSM>().Fsm.AddState("Run", new UITopBar
+		{
+			Cash = Part<UILabel>(bar, "cash").gameObject, Diamond = Part<UILabel>(bar, "diamond").gameObject,
+			Stamina = Part<UILabel>(bar, "stamina").gameObject, StaminaProgress = grid, Exp = Part<UIProgressBar>(bar, "exp").gameObject,
+			ExpLabel = new GameObject("expLabel"), LevelLabel = Part<UILabel>(bar, "level"), cashChangeAudio = new AudioClip()
+		});
+		Transform p1 = new GameObject("p1").transform, p2 = new GameObject("p2").transform;
+		new GameObject("init").AddComponent<PlayMakerFSM>().Fsm.AddState("A", new InitTopBar
+		{
+			TopBar = bar.transform, Parents = new[] { p1, p2 },
+			Cotrols = new[] { new TopBarControl { NoBack = true }, new TopBarControl { NoShop = true } }
+		});
+		List<AudioClip> sounds = new List<AudioClip>();
+		Messenger.AddListener<AudioClip>("PlayAudioEffect", sounds.Add);
+		Tick(2);
+
+		Assert.False(bar);
+		FsmVariables v1 = p1.GetComponentInChildren<PlayMakerFSM>().FsmVariables, v2 = p2.GetComponentInChildren<PlayMakerFSM>().FsmVariables;
+		Assert.Equal(new[] { false, true, true }, new[] { v1.GetFsmBool("CanBack").Value, v1.GetFsmBool("CanShop").Value, v2.GetFsmBool("CanBack").Value });
+		Assert.False(v2.GetFsmBool("CanShop").Value);
+		Func<string, string> text = n => p1.GetChild(0).Find(n).GetComponent<UILabel>().text;
+		Assert.Equal(GameManager.PlayerCash.ToString(), text("cash"));
+		Assert.Equal("10", text("stamina"));
+		Assert.Equal("Lv.1", text("level"));
+		Tick(3);
+		Assert.Empty(sounds);
+
+		GameManager.PlusOrMinusPlayerCash(50);
+		StaminaManager.Instance.UseStamina(3);
+		GameManager.PlayerExp = 350;
+		Tick(1);
+		Assert.Equal(4, sounds.Count);
+		Tick(5, 1f);
+		Assert.Equal(4, sounds.Count);
+		Assert.Equal("7", text("stamina"));
+		Assert.Equal("Lv.3", text("level"));
+		Assert.Equal(50f / 300f, p1.GetChild(0).Find("exp").GetComponent<UIProgressBar>().value, 3);
+		Tick(8, 1f);
+		Assert.Equal(GameManager.PlayerCash.ToString(), text("cash"));
+	}
+
+	/// <summary>A store action noting the buttons that reach it.</summary>
+	class Store : Note, IModelState
+	{
+		public void Next() { Log.Add("Next"); }
+		public void Previous() { Log.Add("Previous"); }
+		public void Equip(bool on) { Log.Add("Equip " + on); }
+		public void Upgrade() { Log.Add("Upgrade"); }
+		public void PurchaseWithCoins() { Log.Add("Coins"); }
+		public void PurchaseWithDiamonds() { Log.Add("Diamonds"); }
+	}
+
+	[Fact]
+	public void ModelStateButtonsReachTheActiveStoreAction()
+	{
+		List<string> log = new List<string>();
+		GameObject go = new GameObject("store");
+		UIModelState ui = go.AddComponent<UIModelState>();
+		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("Idle");
+		fsm.Fsm.AddState("Detail", new Store { Log = log });
+		fsm.Fsm.AddTransition("Idle", "Open", "Detail");
+		Tick();
+		ui.Next();
+		fsm.SendEvent("Open");
+		ui.Next(); ui.Previous(); ui.Equip(true); ui.Upgrade(); ui.PurchaseWithCoins(); ui.PurchaseWithDiamonds();
+		Assert.Equal(new[] { "Detail", "Next", "Previous", "Equip True", "Upgrade", "Coins", "Diamonds" }, log);
+	}
+
+	[Fact]
+	public void RemindTargetPulsesAfterItsDelayForItsRoundsAndComboStartsHidden()
+	{
+		GameObject parent = new GameObject("parent");
+		UIRemindTarget remind = Part<UISprite>(parent, "target").gameObject.AddComponent<UIRemindTarget>();
+		remind.singleLoops = 1;
+		remind.parentScaleFrom = Vector3.one * 2;
+		UISprite combo = new GameObject("combo").AddComponent<UISprite>();
+		combo.gameObject.AddComponent<TweenAlpha>();
+		combo.gameObject.AddComponent<ComboController>();
+		int pulses = 0;
+		float last = 0f;
+		for (int i = 0; i < 100; i++)
+		{
+			Tick(1, 0.05f);
+			float alpha = remind.GetComponent<UISprite>().alpha;
+			if (alpha > last + 0.5f)
+				pulses++;
+			last = alpha;
+			if (i == 15)
+				Assert.Equal(0, pulses);
+		}
+		Assert.Equal(3, pulses);
+		Assert.Equal(0f, combo.alpha);
+		Assert.False(combo.GetComponent<TweenAlpha>().enabled);
+	}
+
+	[Fact]
+	public void CutSceneShowsLinesBySpeakerATapFinishesTypingAndPastTheLastItFinishes()
+	{
+		GameObject root = new GameObject("cut");
+		TypewriterEffect[] typing = { Part<TypewriterEffect>(root, "playerSay"), Part<TypewriterEffect>(root, "npcSay") };
+		UISprite player = Part<UISprite>(root, "player"), npc = Part<UISprite>(root, "npc");
+		UILabel playerSay = typing[0].gameObject.AddComponent<UILabel>(), npcSay = typing[1].gameObject.AddComponent<UILabel>();
+		PlayMakerFSM fsm = root.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("Talk", new CutScene { idx = new FsmInt("idx"), Player = player, PlayerSay = playerSay, NPC = npc, NPCSay = npcSay });
+		fsm.Fsm.AddState("Tap");
+		fsm.Fsm.AddState("End");
+		fsm.Fsm.AddTransition("Talk", "Next", "Tap");
+		fsm.Fsm.AddTransition("Talk", "FINISHED", "End");
+		fsm.Fsm.AddTransition("Tap", "Tap", "Talk");
+		GameManager.CurrentPlayingGameMap = new GameMapModel { ChatKeys = "0|lb-quit-game,2|msg-quit-game" };
+		try
+		{
+			Tick(1, 0.01f);
+			Assert.Equal("Q", playerSay.text);
+			Assert.Equal("Talking_Player", player.spriteName);
+			fsm.SendEvent("Tap");
+			Assert.Equal("Quit Game", playerSay.text);
+			Assert.Equal(0, fsm.FsmVariables.GetFsmInt("idx").Value);
+			fsm.SendEvent("Tap");
+			Assert.Equal("Talking_Allies_6", npc.spriteName);
+			Tick(30, 0.1f);
+			Assert.Equal("Do you really want to quit the game?", npcSay.text);
+			fsm.SendEvent("Tap");
+			Assert.Equal("End", fsm.ActiveStateName);
+
+			GameManager.CurrentPlayingGameMap = new GameMapModel();
+			fsm.enabled = false;
+			fsm.enabled = true;
+			Assert.Equal("End", fsm.ActiveStateName);
+		}
+		finally
+		{
+			GameManager.CurrentPlayingGameMap = null;
+		}
+	}
+
+	[Fact]
+	public void SwipeSendsLeftOrRightPastTheThresholdInUIUnits()
+	{
+		GameObject root = new GameObject("root");
+		UIRoot ui = root.AddComponent<UIRoot>();
+		ui.scalingStyle = UIRoot.Scaling.Constrained;
+		ui.manualHeight = 960;
+		PlayMakerFSM fsm = Part<PlayMakerFSM>(root, "swipe");
+		fsm.Fsm.AddState("Idle");
+		fsm.Fsm.AddState("Swipe", new UISwipe { SwipeThreadHold = 100, OnSwipeLeft = new FsmEvent("L"), OnSwipeRight = new FsmEvent("R") });
+		fsm.Fsm.AddState("Left");
+		fsm.Fsm.AddState("Right");
+		fsm.Fsm.AddGlobalTransition("Drag", "Swipe");
+		fsm.Fsm.AddTransition("Swipe", "L", "Left");
+		fsm.Fsm.AddTransition("Swipe", "R", "Right");
+		Tick();
+		Func<float, string> drag = x =>
+		{
+			UICamera.currentTouch = new UICamera.MouseOrTouch { totalDelta = new Vector2(x, 0) };
+			fsm.SendEvent("Drag");
+			return fsm.ActiveStateName;
+		};
+		Assert.Equal(new[] { "Left", "Right", "Swipe" }, new[] { drag(-300), drag(300), drag(150) });
+		UICamera.currentTouch = null;
+	}
+
+	[Fact]
+	public void ImpactZoomsUpToMaxReturnsToOneAndShakesOnUnscaledTime()
+	{
+		Camera cam = new GameObject("cam").AddComponent<Camera>();
+		cam.orthographicSize = 1.08f;
+		ImpactCamera impact = cam.gameObject.AddComponent<ImpactCamera>();
+		impact.durationRestore = 100f;
+		TimeManager.PauseGame();
+		try
+		{
+			impact.Impact();
+			Tick(3, 0.1f);
+			Assert.Equal(1.1f, cam.orthographicSize, 3);
+			Assert.NotEqual(Vector3.zero, cam.transform.localPosition);
+			Tick(101, 1f);
+			Assert.Equal(1f, cam.orthographicSize);
+			Assert.Equal(Vector3.zero, cam.transform.localPosition);
+		}
+		finally
+		{
+			TimeManager.UnpauseGame();
+		}
+	}
 }

@@ -40,8 +40,8 @@ public class UtilityActionTests : GameTest
 		UIPanel panel = new GameObject("panel").AddComponent<UIPanel>();
 		UILabel label = new GameObject("label").AddComponent<UILabel>();
 		UILocalize localize = label.gameObject.AddComponent<UILocalize>();
-		UILabel keyed = new GameObject("keyed").AddComponent<UILabel>();
-		keyed.gameObject.AddComponent<UILocalize>();
+		UILabel keyed = toggle.AddComponent<UILabel>();
+		toggle.AddComponent<UILocalize>();
 		PlayMakerFSM fsm = Fsm(toggle,
 			new NGUIToggleGetValue { storeValue = new FsmBool("on") },
 			new NGUIToggleSetValue { newValue = false },
@@ -49,7 +49,7 @@ public class UtilityActionTests : GameTest
 			new NGUIAlpha { target = panel.gameObject, AlphaOnExit = 0.2f },
 			new NGUIRectAlpha { Rect = panel, AlphaOnEnter = 0.6f },
 			new NGUILocalize { localize = localize, key = "lb-quit-game" },
-			new UILocalizeSetKey { localizeObject = new FsmOwnerDefault { OwnerOption = OwnerDefaultOption.SpecifyGameObject, GameObject = keyed.gameObject }, key = "msg-quit-game" },
+			new UILocalizeSetKey { key = "msg-quit-game" },
 			new LocalizationString { key = "lb-quit-game", result = new FsmString("text") });
 		Tick(4, 0.5f);
 
