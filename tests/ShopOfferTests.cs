@@ -12,22 +12,18 @@ using R = UIPopupResult;
 public class ShopOfferTests : GameTest, IDisposable
 {
 	static readonly string[] goods = { "C4", "Decelerate", "Epinephrine", "Health", "Invincible" };
-	readonly int[] stock = Array.ConvertAll(goods, Stock);
+	readonly int[] stock;
 	readonly List<bool> results = new List<bool>();
 	readonly UIPopup p;
 
 	public ShopOfferTests()
 	{
 		p = PopupFsm.Build();
+		stock = Array.ConvertAll(goods, Stock);
 	}
 
 	void IDisposable.Dispose()
 	{
-		// Guns and stock live on across tests; none of these is bought at first.
-		foreach (string id in new[] { "fuqiang05", "zhuqiang13", "zhuqiang14" })
-			Gun(id).IsPurchased = false;
-		for (int i = 0; i < goods.Length; i++)
-			ItemsDataBase.Instance.GetItem(goods[i]).ItemsStock = stock[i];
 		SaleManager.tick = P._MAX;
 		CACHE.UndoCache(CACHE_ENUM.StartupSale);
 		GameManager.CurrentPlayingGameMap = null;
