@@ -8,19 +8,6 @@ using Xunit;
 /// <summary>Job 1: the start-up scene's boot object.</summary>
 public class StartupTests : GameTest
 {
-	/// <summary>Stores the popup's answer, as the popup FSM's result states do.</summary>
-	private class StoreResult : FsmStateAction
-	{
-		public FsmInt result = new FsmInt("result");
-		public UIPopupResult value;
-
-		public override void OnEnter()
-		{
-			result.Value = (int)value;
-			Finish();
-		}
-	}
-
 	private static void Boot()
 	{
 		new GameObject("Initialize").AddComponent<Initialize>();
@@ -36,37 +23,6 @@ public class StartupTests : GameTest
 	private static int Count(string text)
 	{
 		return Engine.Log.FindAll(l => l.Contains(text)).Count;
-	}
-
-	/// <summary>The popup FSM: the UIPopup action idles, pages open on its events, results return to it.</summary>
-	private static PlayMakerFSM PopupFsm()
-	{
-		GameObject go = new GameObject("Popup");
-		UIPopup ui = new UIPopup { Alert = new FsmEvent("Alert"), Message = new FsmEvent("Message"), storeResult = new FsmInt("result") };
-		foreach (FieldInfo f in typeof(UIPopup).GetFields())
-		{
-			Type t = f.FieldType == typeof(AbstractUISale) ? typeof(UISaleGoldPack) : f.FieldType;
-			if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))
-				continue;
-			GameObject child = new GameObject(f.Name);
-			child.transform.parent = go.transform;
-			f.SetValue(ui, t == typeof(GameObject) ? child : (object)child.AddComponent(t));
-		}
-		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
-		fsm.FsmName = "UI_Popup";
-		fsm.Fsm.AddState("Idle", ui);
-		fsm.Fsm.AddState("Alert");
-		fsm.Fsm.AddState("Message");
-		fsm.Fsm.AddTransition("Idle", "Alert", "Alert");
-		fsm.Fsm.AddTransition("Idle", "Message", "Message");
-		foreach (UIPopupResult r in new[] { UIPopupResult.OK, UIPopupResult.Cancel })
-		{
-			fsm.Fsm.AddState(r.ToString(), new StoreResult { value = r });
-			fsm.Fsm.AddGlobalTransition("UI_Popup_Result/" + r, r.ToString());
-			fsm.Fsm.AddTransition(r.ToString(), Fsm.FinishedEvent, "Idle");
-		}
-		FsmVariables.GlobalVariables.GetFsmGameObject("UI_FSM/Popup").Value = go;
-		return fsm;
 	}
 
 	/// <summary>A later start: earlier-saved first start, the stored pay tiers and chapter level.</summary>
@@ -196,22 +152,22 @@ public class StartupTests : GameTest
 	public void EscapeInGamePausesKillsPopupsAndCancelUnpausesOnlyItsPause()
 	{
 		UIPopup.KillAll();
-		PlayMakerFSM popup = PopupFsm();
+		PopupFsm.Build();
 		Boot();
 		List<UIPopupResult> answers = new List<UIPopupResult>();
 		UIPopup.ShowMessage("first", answers.Add);
 		UIPopup.ShowMessage("second", answers.Add);
 		Tick();
-		Assert.Equal("Message", popup.ActiveStateName);
+		Assert.Equal("Message", PopupFsm.State);
 
 		GameManager.IsInGaming = true;
 		Escape();
 		GameManager.IsInGaming = false;
 		Assert.Equal(new[] { UIPopupResult.Cancel }, answers);
 		Tick();
-		Assert.Equal("Alert", popup.ActiveStateName);
+		Assert.Equal("Alert", PopupFsm.State);
 		Assert.Equal(0f, Time.timeScale);
-		popup.SendEvent("UI_Popup_Result/Cancel");
+		PopupFsm.Answer(UIPopupResult.Cancel);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(new[] { UIPopupResult.Cancel }, answers);
 
@@ -219,13 +175,13 @@ public class StartupTests : GameTest
 		TimeManager.PauseGame();
 		Escape();
 		Tick();
-		popup.SendEvent("UI_Popup_Result/Cancel");
+		PopupFsm.Answer(UIPopupResult.Cancel);
 		Assert.Equal(0f, Time.timeScale);
 		TimeManager.UnpauseGame();
 		Escape();
 		Tick();
 		Assert.False(Engine.QuitRequested);
-		popup.SendEvent("UI_Popup_Result/OK");
+		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.True(Engine.QuitRequested);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 	}
