@@ -5,13 +5,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 4: guns, allies and items from FPS03.db, their formulas, saved state, use and the guide's refunds.</summary>
-public class ArsenalTests : GameTest, System.IDisposable
+public class ArsenalTests : GameTest
 {
-	void System.IDisposable.Dispose()
+	public override void Dispose()
 	{
 		GameManager.IsGuiding = false;
-		StoreScreenTests.ClearQueues();
-		Dispose();
+		base.Dispose();
 	}
 
 	static ItemsDataBase Db { get { return ItemsDataBase.Instance; } }

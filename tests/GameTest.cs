@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		DEBUG.Disabled = false;
+		PopupFsm.Clear();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 	}
@@ -28,7 +29,7 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Engine.Reset();
 	}

@@ -9,7 +9,7 @@ using UnityEngine;
 /// damage handler and weapons), monsters with their FSMs and hit zones, and shots fired from the
 /// player's weapon settings. Restores the session flags and the game clock afterwards.
 /// </summary>
-public abstract class LevelScene : GameTest, IDisposable
+public abstract class LevelScene : GameTest
 {
 	protected GamingManager Level;
 	protected AgentPlayer Player;
@@ -126,7 +126,7 @@ public abstract class LevelScene : GameTest, IDisposable
 		return HUDRoot.go.GetComponentsInChildren<UILabel>();
 	}
 
-	public new virtual void Dispose()
+	public override void Dispose()
 	{
 		GameManager.CurrentPlayingGameMap = null;
 		GameManager.IsGuiding = false;

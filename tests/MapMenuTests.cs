@@ -3,13 +3,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 3: the map screen's chapters and level nodes, level selection and unlock rules.</summary>
-public class MapMenuTests : GameTest, System.IDisposable
+public class MapMenuTests : GameTest
 {
-	void System.IDisposable.Dispose()
+	public override void Dispose()
 	{
 		GameManager.CurrentPlayingGameMap = null;
 		CACHE.UndoCache(CACHE_ENUM.CheckStoryChapter);
-		Dispose();
+		base.Dispose();
 	}
 
 	static GameObject Go(string name, Transform parent)

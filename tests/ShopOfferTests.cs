@@ -9,7 +9,7 @@ using P = GameManagerExtension.SaleManager.Promotion;
 using R = UIPopupResult;
 
 /// <summary>Job 7: shop offers, their actions and views.</summary>
-public class ShopOfferTests : GameTest, IDisposable
+public class ShopOfferTests : GameTest
 {
 	static readonly string[] goods = { "C4", "Decelerate", "Epinephrine", "Health", "Invincible" };
 	readonly int[] stock;
@@ -22,13 +22,13 @@ public class ShopOfferTests : GameTest, IDisposable
 		stock = Array.ConvertAll(goods, Stock);
 	}
 
-	void IDisposable.Dispose()
+	public override void Dispose()
 	{
 		SaleManager.tick = P._MAX;
 		CACHE.UndoCache(CACHE_ENUM.StartupSale);
 		GameManager.CurrentPlayingGameMap = null;
 		GameManager.TrialGun = null;
-		Dispose();
+		base.Dispose();
 	}
 
 	static int Stock(string id)

@@ -5,25 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 21: the store detail screen driven through UIModelState's buttons.</summary>
-public class StoreScreenTests : GameTest, IDisposable
+public class StoreScreenTests : GameTest
 {
 	UIModelState ui;
-
-	void IDisposable.Dispose()
-	{
-		ClearQueues();
-		Dispose();
-	}
-
-	/// <summary>Popups and toasts asked for with no screen to show them stay queued: drop them so no later test answers them.</summary>
-	internal static void ClearQueues()
-	{
-		foreach (Type t in new[] { typeof(UIPopup), typeof(UIToast) })
-		{
-			object queue = t.GetField("taskQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			queue.GetType().GetMethod("Clear").Invoke(queue, null);
-		}
-	}
 
 	/// <summary>Name, level, unlock text, prices, then 0/1 for beforeBuy afterBuy equiped btnEuip btnDiseuip btnUpgrade goUpgraded tagLock btnSignInRewards.</summary>
 	string Panel()

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 14: the TimeManager actions run in FSM states on the game clock.</summary>
-public class TimeControlTests : GameTest, IDisposable
+public class TimeControlTests : GameTest
 {
 	/// <summary>A new FSM on its own object whose first state holds these actions.</summary>
 	static PlayMakerFSM Fsm(string name, params FsmStateAction[] actions)
@@ -20,14 +20,14 @@ public class TimeControlTests : GameTest, IDisposable
 	}
 
 	/// <summary>Leaves the clock as a fresh start has it.</summary>
-	void IDisposable.Dispose()
+	public override void Dispose()
 	{
 		TimeManager.UnpauseGame();
 		TimeManager.UnpauseTime();
 		TimeManager.ForceStopTimeScale();
 		TimeManager.SetTimeScale(1f);
 		Engine.Tick(0.1f);
-		Dispose();
+		base.Dispose();
 	}
 
 	[Fact]
