@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 6: popups, toasts and treasure boxes.</summary>
+public class PopupTests : GameTest
+{
+	readonly List<string> answers = new List<string>();
+
+	Action<UIPopupResult> Note(string who)
+	{
+		return r => answers.Add(who + ":" + r);
+	}
+
+	static void Next(UIPopupResult r = UIPopupResult.OK)
+	{
+		PopupFsm.Answer(r);
+		Tick();
+	}
+
+	static string State
+	{
+		get { return PopupFsm.State; }
+	}
+
+	static string L(string key)
+	{
+		return Localization.Get(key);
+	}
+
+	[Fact]
+	public void QueueShowsOneAtATimeAndAnswers()
+	{
+		UIPopup p = PopupFsm.Build();
+		UIPopup.ShowMessage("msg-quit-game", Note("m"), "title-TrialDone");
+		UIPopup.ShowAlert("msg-RemindUpgrade", Note("a"));
+		Tick(2);
+		Assert.Equal("Message" + L("title-TrialDone") + L("msg-quit-game"), State + p.title.text + p.msg_center.text);
+		Next(UIPopupResult.Cancel);
+		Assert.Equal("Alert" + L("lb-title-Popup") + L("msg-RemindUpgrade"), State + p.title.text + p.msg_center.text);
+		Next();
+		Assert.Equal("", p.msg_center.text);
+		Assert.Equal(new[] { "m:Cancel", "a:OK" }, answers);
+	}
+
+	[Fact]
+	public void PagesFillTheirWidgets()
+	{
+		UIPopup p = PopupFsm.Build();
+		GameManager.PlayerExp = GameManager.LevelExp(5);
+		UIPopup.ShowCustomized(UIPopup.Type.MissionIsHard, "zhuqiang13", null);
+		UIPopup.ShowCustomized(UIPopup.Type.LevelUp, "up", null);
+		UIPopup.ShowReward(UIPopup.Type.DoubleReward, "m", 300, 4, 0, null, null);
+		UIPopup.ShowReward(UIPopup.Type.FreeReward, "m", 0, 0, 3, "C4", null);
+		UIPopup.ShowCustomized(UIPopup.Type.NotEnoughDiamonds, "msg-NotEnoughDiamonds", null);
+		UIPopup.StartActivityIndicator("msg-purchase-failed");
+		Tick();
+		Assert.Equal("Thor zhuqiang13", p.msg_MissionIsHard.text + " " + p.sprite_MissionIsHard.spriteName);
+		Next();
+		Assert.Equal("up 5 Halo", p.msg_LevelUp.text + " " + p.label_LevelUp_Level.text + " " + p.label_LevelUp_Unlock.text);
+		Assert.True(p.sprite_LevelUp.gameObject.activeSelf);
+		Next();
+		Assert.Equal("x300 x4", p.label_RewardCoins.text + " " + p.label_RewardDiamonds.text);
+		Assert.True(p.btnDoubleReward.activeSelf);
+		Next();
+		Assert.Equal("x3 C4", p.label_RewardAmount.text + " " + p.sprite_FreeReward.spriteName);
+		Next();
+		Assert.True(p.btnBuy.activeSelf && p.btnFree.activeSelf);
+		Assert.Equal(L("msg-NotEnoughDiamonds"), p.msg_bottom.text);
+		Next();
+		Assert.Equal("ActivityIndicator" + L("msg-purchase-failed"), State + p.msg_ActivityIndicator.text);
+		// Level 1 unlocks a gun bought already: no unlock line.
+		Next(UIPopupResult.Done);
+		GameManager.PlayerExp = 0;
+		UIPopup.ShowCustomized(UIPopup.Type.LevelUp, "up", null);
+		Tick();
+		Assert.Equal("", p.label_LevelUp_Unlock.text);
+		Assert.False(p.sprite_LevelUp.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void KillAllCancelsOrStops()
+	{
+		PopupFsm.Build();
+		UIPopup.ShowMessage("1", Note("1"));
+		UIPopup.ShowMessage("2", Note("2"));
+		Tick();
+		UIPopup.KillAll();
+		Tick(2);
+		Assert.Equal("Idle", State);
+		Assert.Equal(new[] { "1:Cancel" }, answers);
+		UIPopup.StartActivityIndicator();
+		Tick();
+		UIPopup.KillAll();
+		Assert.Equal("Idle", State);
+		// The stop's action waits until the popup is idle again.
+		int ran = 0;
+		UIPopup.StartActivityIndicator();
+		Tick();
+		UIPopup.ShowMessage("3");
+		UIPopup.StopActivityIndicator(() => ran++);
+		Tick(6);
+		Assert.Equal("Message", State);
+		Assert.Equal(0, ran);
+		PopupFsm.Answer(UIPopupResult.OK);
+		Tick(6);
+		Assert.Equal(1, ran);
+	}
+
+	[Fact]
+	public void NoPopupAnswersOkMisuseRefused()
+	{
+		UIPopup.ShowMessage("m", Note("m"));
+		UIPopup.ShowAlert("a", Note("a"));
+		UIPopup.ShowCustomized(UIPopup.Type.SaleVIP, "c", Note("c"));
+		UIPopup.ShowReward(UIPopup.Type.FreeReward, "r", 1, 1, 1, "C4", Note("r"));
+		Assert.Equal(new[] { "m:OK", "a:OK", "c:OK", "r:OK" }, answers);
+		PopupFsm.Build();
+		foreach (UIPopup.Type t in new[] { UIPopup.Type.Alert, UIPopup.Type.Message, UIPopup.Type.ActivityIndicator })
+			UIPopup.ShowCustomized(t, "x", Note("x"));
+		Tick(2);
+		Assert.Equal("Idle", State);
+		Assert.Contains("[Error] Should use ShowAlert(...).", Engine.Log);
+		Assert.Equal(4, answers.Count);
+	}
+
+	[Fact]
+	public void PowerCountdownCancelsWhenFull()
+	{
+		UIPopup p = PopupFsm.Build();
+		StaminaManager.Instance.UseStamina(1);
+		StaminaManager.Instance.ShowPurchaseStamina();
+		Tick();
+		string msg = string.Format(L("msg-NotEnoughPower"), StaminaManager.STAMINE_DIAMOND_PRICE);
+		Assert.Equal(string.Format(L("msg-stamina-time-left"), 4, 59) + "\n" + msg, p.msg_bottom.text);
+		StaminaManager.Instance.Fill();
+		Tick(30);
+		Assert.Equal("Idle", State);
+		Tick(31);
+		Assert.Equal("PowerIsFull", State);
+		Assert.Equal(L("msg-PowerIsFull"), p.msg_bottom.text);
+	}
+
+	/// <summary>"Idle" runs the action; show leads to "Show", back returns.</summary>
+	static PlayMakerFSM Fsm(FsmStateAction action, string show, string back)
+	{
+		PopupFsm.Clear();
+		GameObject go = new GameObject("Fsm");
+		go.transform.parent = new GameObject("Parent").transform;
+		PopupFsm.Fill(action, go.transform);
+		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("Idle", action);
+		fsm.Fsm.AddState("Show");
+		fsm.Fsm.AddTransition("Idle", show, "Show");
+		fsm.Fsm.AddTransition("Show", back, "Idle");
+		return fsm;
+	}
+
+	[Fact]
+	public void ToastsShowOneAFrame()
+	{
+		UIToast toast = new UIToast();
+		PlayMakerFSM fsm = Fsm(toast, "UI_Toast/Show", HutongGames.PlayMaker.Fsm.FinishedEvent);
+		toast.uiCamera.orthographic = true;
+		toast.uiCamera.orthographicSize = 1;
+		Input.mousePosition = new Vector3(810, 480, 0);
+		UIToast.ShowUseDiamonds(20);
+		Input.mousePosition = new Vector3(5000, -10, 0);
+		UIToast.Show("msg-quit-game");
+		Tick();
+		Assert.Equal("-20 gems", toast.msg.text + " " + toast.sprite.spriteName);
+		Assert.Equal(new Vector2(0.28125f, -0.5f), XY(fsm));
+		Tick();
+		Assert.Equal(L("msg-quit-game"), toast.msg.text);
+		Assert.Equal(new Vector2(0.5625f, -1f), XY(fsm));
+	}
+
+	static Vector2 XY(PlayMakerFSM fsm)
+	{
+		return new Vector2(fsm.Fsm.GetFsmFloat("X").Value, fsm.Fsm.GetFsmFloat("Y").Value);
+	}
+
+	[Fact]
+	public void TreasureBoxesShowOpenAndHide()
+	{
+		UITreasureBox box = new UITreasureBox();
+		PlayMakerFSM fsm = Fsm(box, "TreasureBox/Show", "TreasureBox/Hide");
+		GameObject prefab = new GameObject("TreasureBox");
+		prefab.SetActive(false);
+		Engine.RegisterResource("Prefabs/TreasureBox", prefab);
+		prefab.SetActive(true);
+		UITreasureBox.Show("a", 3f);
+		UITreasureBox.Show("b");
+		Tick();
+		Assert.Equal("Show", fsm.ActiveStateName);
+		Assert.Equal(3f, fsm.Fsm.GetFsmFloat("duration").Value);
+		Assert.Equal(1, box.model.transform.childCount);
+		box.openBox();
+		Tick(44);
+		Assert.Equal("Show", fsm.ActiveStateName);
+		Tick(2);
+		Assert.Equal("Idle", fsm.ActiveStateName);
+		Assert.Equal(0, box.model.transform.childCount);
+		Tick();
+		Assert.Equal(2f, fsm.Fsm.GetFsmFloat("duration").Value);
+	}
+}
