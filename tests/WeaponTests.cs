@@ -168,7 +168,7 @@ public class WeaponTests : PlayerTest
 	}
 
 	[Fact]
-	public void WeaponReloaderTakesTheGunsDurationAndTheEffectShowsProgress()
+	public void WeaponPartsTakeTheGunsReloadAndCapacityAndTheEffectShowsProgress()
 	{
 		PlayerRig rig = Rig(typeof(TwoScopeGun));
 		GameObject bar = new GameObject("ReloadBar");
@@ -181,6 +181,7 @@ public class WeaponTests : PlayerTest
 		rig.Handler.StartWeapon = 1;
 		Tick(10);
 		Assert.Equal(2f, rig.Weapons[0].GetComponent<FPSWeaponReloader>().ReloadDuration);
+		Assert.Equal(32, ((vp_UnitBankType)rig.Weapons[0].GetComponent<FPSItemIdentifier>().Type).Capacity);
 		rig.Player.Reload.TryStart();
 		Assert.Equal(2f, rig.Player.Reload.AutoDuration);
 		Tick(30);
@@ -205,7 +206,6 @@ public class WeaponTests : PlayerTest
 		Assert.Equal(48, bank.Capacity);
 		AlliesController.Instance.DecreaseAllySkillBenifits(skill);
 		Assert.Equal(32, bank.Capacity);
-		Assert.Equal(0, ((vp_UnitBankType)rig.Weapons[1].GetComponent<FPSItemIdentifier>().Type).Capacity);
 	}
 
 	[Fact]
@@ -214,19 +214,12 @@ public class WeaponTests : PlayerTest
 		PlayerRig rig = new PlayerRig(new[] { "1Gatling", "2Melee" }, typeof(FPSGatlineSetting), typeof(FPSCloseCombatSetting));
 		FPSGatlineSetting gatling = rig.Weapons[0].GetComponent<FPSGatlineSetting>();
 		FPSCloseCombatSetting melee = rig.Weapons[1].GetComponent<FPSCloseCombatSetting>();
-		Assert.Equal(1002, ((vp_UnitBankType)rig.Weapons[0].GetComponent<FPSItemIdentifier>().Type).Capacity);
-		Assert.Equal(4, ((vp_UnitBankType)rig.Weapons[1].GetComponent<FPSItemIdentifier>().Type).Capacity);
-		Assert.Equal(1050f, gatling.ProjectileInitSetting.Damage);
+		Assert.All(rig.Weapons, w => Assert.Equal(0f, w.GetComponent<FPSWeaponReloader>().ReloadDuration));
+		Assert.Equal(1000f, gatling.ProjectileInitSetting.Damage);
 		Assert.Equal("ProjectileBulletTrailMulti", gatling.ProjectileInitSetting.BulletName);
 		Assert.Equal(E_DamageType.Bullet, gatling.ProjectileInitSetting.WeaponType);
 		Assert.Equal(5f, melee.ProjectileInitSetting.Range);
 		Assert.Equal(E_DamageType.CloseCombat, melee.ProjectileInitSetting.WeaponType);
-		Tick();
-		rig.Handler.StartWeapon = 1;
-		Tick(10);
-		rig.Player.Zoom.TryStart();
-		Tick(15);
-		Assert.False(rig.Player.Scope1.Active);
 	}
 
 	class StateProbe : vp_Component

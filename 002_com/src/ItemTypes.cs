@@ -4,14 +4,13 @@
 /// </summary>
 public enum ItemTypes
 {
+	/// <summary>
+	/// No kind; a map whose ForcibleWeapon is None forces no weapon.
+	/// </summary>
+	None,
 	PrimaryWeapon,
 	SecondaryWeapon,
 	RPG,
 	Ally,
-	Item,
-	/// <summary>
-	/// No kind; a map whose ForcibleWeapon is None forces no weapon. Last, so a gun made in code
-	/// (the gatling and melee settings) is a primary weapon by default.
-	/// </summary>
-	None
+	Item
 }

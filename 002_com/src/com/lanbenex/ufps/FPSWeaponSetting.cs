@@ -26,8 +26,8 @@ namespace com.lanbenex.ufps
 
 		/// <summary>
 		/// Fills the projectile settings from <see cref="Gun"/>: the shooter (the agent above this
-		/// weapon), the gun's damage at its level (its base damage for a gun whose type has no level
-		/// scaling), range, speed, critical rating, impulse,
+		/// weapon), the gun's damage at its level (its base damage for guns without level scaling,
+		/// such as the built-in melee and gatling settings), range, speed, critical rating, impulse,
 		/// bullet name and id. The damage type is Explosion for rocket launchers and guns with area
 		/// damage, else Bullet.
 		/// </summary>
