@@ -23,16 +23,16 @@ public class CombatTests : LevelScene
 	public void ProjectileHitsDamageByZoneComboAndCriticalUntilTheMonsterDies()
 	{
 		BuildLevel();
-		MonsterInfo soldier = Monster("Soldier01", Props("Soldier01", "5000"), "Head", "Body");
+		MonsterInfo soldier = Monster("Soldier01", Props("Soldier01", "5240"), "Head", "Body");
 		Tick();
 		ComboManager.Instance.Combo = 20;
 
 		ZoneOf(soldier, "Head").OnProjectileHit(Shot(Gatling), new HitInfo(new Vector3(0, 2, 0)));
-		Assert.Equal(5000 - 1000 * 2 * 1.2f, soldier.HP, 2);
+		Assert.Equal(5240 - 1050 * 2 * 1.2f, soldier.HP, 2);
 		Assert.Equal("GetHurt", soldier.FSMMainCompo.ActiveStateName);
 		Assert.Equal(1, FsmVariables.GlobalVariables.GetFsmInt("GAMING/Statistics/HeadShots").Value);
 		UILabel shown = Numbers().Last();
-		Assert.Equal("2400", shown.text);
+		Assert.Equal("2520", shown.text);
 		Assert.Equal(A(Color.yellow, 0.6f), shown.color);
 		Assert.Equal(Vector3.one, shown.transform.localScale);
 

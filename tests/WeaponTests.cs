@@ -215,7 +215,7 @@ public class WeaponTests : PlayerTest
 		FPSGatlineSetting gatling = rig.Weapons[0].GetComponent<FPSGatlineSetting>();
 		FPSCloseCombatSetting melee = rig.Weapons[1].GetComponent<FPSCloseCombatSetting>();
 		Assert.All(rig.Weapons, w => Assert.Equal(0f, w.GetComponent<FPSWeaponReloader>().ReloadDuration));
-		Assert.Equal(1000f, gatling.ProjectileInitSetting.Damage);
+		Assert.Equal(1050f, gatling.ProjectileInitSetting.Damage);
 		Assert.Equal("ProjectileBulletTrailMulti", gatling.ProjectileInitSetting.BulletName);
 		Assert.Equal(E_DamageType.Bullet, gatling.ProjectileInitSetting.WeaponType);
 		Assert.Equal(5f, melee.ProjectileInitSetting.Range);

@@ -4,13 +4,14 @@
 /// </summary>
 public enum ItemTypes
 {
-	/// <summary>
-	/// No kind; a map whose ForcibleWeapon is None forces no weapon.
-	/// </summary>
-	None,
 	PrimaryWeapon,
 	SecondaryWeapon,
 	RPG,
 	Ally,
-	Item
+	Item,
+	/// <summary>
+	/// No kind; a map whose ForcibleWeapon is None forces no weapon. Last, so that a gun made in
+	/// code is a primary weapon.
+	/// </summary>
+	None
 }

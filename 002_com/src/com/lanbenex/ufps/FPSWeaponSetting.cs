@@ -26,9 +26,8 @@ namespace com.lanbenex.ufps
 
 		/// <summary>
 		/// Fills the projectile settings from <see cref="Gun"/>: the shooter (the agent above this
-		/// weapon), the gun's damage at its level (its base damage for guns without level scaling,
-		/// such as the built-in melee and gatling settings), range, speed, critical rating, impulse,
-		/// bullet name and id. The damage type is Explosion for rocket launchers and guns with area
+		/// weapon), the gun's damage at its level, range, speed, critical rating, impulse, bullet
+		/// name and id. The damage type is Explosion for rocket launchers and guns with area
 		/// damage, else Bullet.
 		/// </summary>
 		protected void SetProjectileInitSetting()
@@ -43,8 +42,7 @@ namespace com.lanbenex.ufps
 			{
 				return;
 			}
-			float damage = Gun.CurrentDamage;
-			s.Damage = damage > 0f ? damage : Gun.Damage;
+			s.Damage = Gun.CurrentDamage;
 			s.Range = Gun.Range;
 			s.EffectiveRange = Gun.EffectiveRange;
 			s.Speed = Gun.BulletSpeed;
