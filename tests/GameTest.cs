@@ -11,13 +11,15 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+	private readonly string dataPath = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
+
 	protected GameTest()
 	{
 		Engine.Reset();
 		DEBUG.Disabled = false;
 		PopupFsm.Clear();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Application.persistentDataPath);
+		Directory.CreateDirectory(dataPath);
+		Application.persistentDataPath = dataPath;
 	}
 
 	/// <summary>Runs frames of the given length.</summary>
@@ -32,5 +34,6 @@ public abstract class GameTest : IDisposable
 	public virtual void Dispose()
 	{
 		Engine.Reset();
+		Directory.Delete(dataPath, true);
 	}
 }
