@@ -1,10 +1,8 @@
 /// <summary>
-/// Which side an agent is on. Agents of the same type are friends; every type except Enemy is a
-/// friend of the player.
+/// Which side an agent is on: the player's or the enemies'. Agents of the same side are friends.
 /// </summary>
 public enum E_AgentType
 {
 	Player,
 	Enemy,
-	Ally,
 }

@@ -9,8 +9,4 @@ public enum E_MonsterWeaponType
 	Melee,
 	/// <summary>A gun firing bullets.</summary>
 	Gun,
-	/// <summary>Thrown grenades.</summary>
-	Grenade,
-	/// <summary>A rocket launcher.</summary>
-	Rocket,
 }

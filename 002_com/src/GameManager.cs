@@ -20,31 +20,31 @@ public static class GameManager
 	/// <summary>
 	/// Money of a new player.
 	/// </summary>
-	public const uint StartCash = 1000;
-	public const uint StartDiamond = 10;
+	private const uint StartCash = 1000;
+	private const uint StartDiamond = 10;
 
 	/// <summary>
 	/// Cash worth one diamond.
 	/// </summary>
-	public const int CashPerDiamond = 100;
+	private const int CashPerDiamond = 100;
 
 	/// <summary>
 	/// Highest player level; also bounds the level search.
 	/// </summary>
-	public const uint MaxPlayerLevel = 100;
+	private const uint MaxPlayerLevel = 100;
 
 	/// <summary>
 	/// Story chapters whose end opens fruit mode and endless mode.
 	/// </summary>
-	public const int FruitModeChapter = 1;
-	public const int InfinityModeChapter = 2;
+	private const int FruitModeChapter = 1;
+	private const int InfinityModeChapter = 2;
 
 	/// <summary>
 	/// What a paid diamond pack (IAPSKU.DiamondPack) and gold pack (IAPSKU.GoldPack) give.
 	/// </summary>
-	public const int DiamondPackDiamonds = 100;
-	public const int GoldPackDiamonds = 150;
-	public const int GoldPackCash = 100000;
+	private const int DiamondPackDiamonds = 100;
+	private const int GoldPackDiamonds = 150;
+	private const int GoldPackCash = 100000;
 
 	/// <summary>
 	/// What the 3D view popup shows next: a gun, an ally or a star box, with or without a Cancel

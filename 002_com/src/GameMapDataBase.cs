@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class GameMapDataBase
 {
-	public const string Table = "GameMaps";
+	private const string Table = "GameMaps";
 
 	private static GameMapDataBase instance;
 

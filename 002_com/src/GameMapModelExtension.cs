@@ -8,7 +8,7 @@ using System.Globalization;
 /// </summary>
 public static class GameMapModelExtension
 {
-	public const string ChapterPrefix = "Chapter";
+	private const string ChapterPrefix = "Chapter";
 
 	/// <summary>
 	/// Chapter number of a chapter key: "Chapter2" gives 2. Throws FormatException for a key

@@ -59,7 +59,7 @@ public class HitZone : MonoBehaviour
 	/// <summary>
 	/// The nearest owner: on this object first, then on each parent up to the root.
 	/// </summary>
-	protected IHitZoneOwner FindOwner()
+	private IHitZoneOwner FindOwner()
 	{
 		Transform t = transform;
 		while (t != null)

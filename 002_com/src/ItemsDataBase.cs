@@ -9,18 +9,18 @@ using System.Collections.Generic;
 /// </summary>
 public class ItemsDataBase
 {
-	public const string GunsTable = "Guns";
-	public const string AlliesTable = "Allies";
-	public const string AllyPropsTable = "AllyProps";
-	public const string AllySkillsTable = "AllySkills";
-	public const string ItemsTable = "Items";
+	private const string GunsTable = "Guns";
+	private const string AlliesTable = "Allies";
+	private const string AllyPropsTable = "AllyProps";
+	private const string AllySkillsTable = "AllySkills";
+	private const string ItemsTable = "Items";
 
 	/// <summary>
 	/// The weapon slots, in the order GetEquipedGuns reports them.
 	/// </summary>
-	public static readonly ItemTypes[] WeaponSlots = { ItemTypes.PrimaryWeapon, ItemTypes.SecondaryWeapon, ItemTypes.RPG };
+	private static readonly ItemTypes[] WeaponSlots = { ItemTypes.PrimaryWeapon, ItemTypes.SecondaryWeapon, ItemTypes.RPG };
 
-	public const int AllySlots = 2;
+	private const int AllySlots = 2;
 
 	private static ItemsDataBase instance;
 	private static string loadedFrom;

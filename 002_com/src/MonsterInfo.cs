@@ -14,9 +14,9 @@ using com.lanbenex.fps.AI.Projectiles;
 /// </summary>
 public class MonsterInfo : MonoBehaviour
 {
-	public const string FSM_MAIN = "FSM_Main";
-	public const string FSM_MOVE = "FSM_Move";
-	public const string FSM_ATTACK = "FSM_Attack";
+	private const string FSM_MAIN = "FSM_Main";
+	private const string FSM_MOVE = "FSM_Move";
+	private const string FSM_ATTACK = "FSM_Attack";
 
 	/// <summary>
 	/// Every live monster in the scene, in registration order.

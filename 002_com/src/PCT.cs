@@ -55,11 +55,6 @@ public class PCT
 		get { return enabled; }
 	}
 
-	internal bool IsClosed
-	{
-		get { return closed; }
-	}
-
 	/// <summary>
 	/// Runs the timer: resumes a paused one, or starts a stopped one from zero.
 	/// </summary>

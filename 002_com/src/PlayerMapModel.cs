@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerMapModel
 {
-	public const int MaxStars = 3;
+	private const int MaxStars = 3;
 
 	private readonly string mapID;
 

@@ -26,8 +26,8 @@ namespace com.lanbenex.ufps
 
 		/// <summary>
 		/// Fills the projectile settings from <see cref="Gun"/>: the shooter (the agent above this
-		/// weapon), the gun's damage at its level, range, speed, critical rating, impulse, bullet
-		/// name and id. The damage type is Explosion for rocket launchers and guns with area
+		/// weapon), the gun's damage at its level, range, critical rating, impulse, bullet name
+		/// and id. The damage type is Explosion for rocket launchers and guns with area
 		/// damage, else Bullet.
 		/// </summary>
 		protected void SetProjectileInitSetting()
@@ -44,8 +44,6 @@ namespace com.lanbenex.ufps
 			}
 			s.Damage = Gun.CurrentDamage;
 			s.Range = Gun.Range;
-			s.EffectiveRange = Gun.EffectiveRange;
-			s.Speed = Gun.BulletSpeed;
 			s.CriticalRating = Gun.CriticalRating;
 			s.Impulse = Gun.Impuls;
 			s.BulletName = Gun.ProjectileBulletName;

@@ -1,7 +1,7 @@
 namespace com.lanbenex.fps.AI.Projectiles
 {
 	/// <summary>
-	/// What a weapon gives each projectile it fires: who shot, how hard it hits and how it flies.
+	/// What a weapon gives each projectile it fires: who shot, how hard and how far it hits.
 	/// Filled by <see cref="com.lanbenex.ufps.FPSWeaponSetting"/> from its gun.
 	/// </summary>
 	public class ProjectileInitSettings
@@ -15,11 +15,6 @@ namespace com.lanbenex.fps.AI.Projectiles
 		/// Distance after which the projectile is spent.
 		/// </summary>
 		public float Range;
-		/// <summary>
-		/// Distance up to which the projectile deals full damage.
-		/// </summary>
-		public float EffectiveRange;
-		public float Speed;
 		/// <summary>
 		/// Chance of a critical (double damage) hit, 0 to 1.
 		/// </summary>
