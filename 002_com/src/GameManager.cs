@@ -354,23 +354,11 @@ public static class GameManager
 		}
 		string label = atStartup ? "Startup" : "Map";
 		AnalyticsManager.logEventWithSingleParam("VIP", label, "Detail", "Click");
-		UIPopup.ShowCustomized(UIPopup.Type.SaleVIP, PriceOf(IAPSKU.VIP), Once<UIPopupResult>(result =>
+		OfferThroughBilling(UIPopup.Type.SaleVIP, IAPSKU.VIP, () =>
 		{
-			if (result != UIPopupResult.OK)
-			{
-				answer(false);
-				return;
-			}
-			BuyThroughBilling(IAPSKU.VIP, paid =>
-			{
-				if (paid)
-				{
-					RemoveAds = true;
-					AnalyticsManager.logEventWithSingleParam("VIP", label, "Detail", "Purchase");
-				}
-				answer(paid);
-			});
-		}));
+			RemoveAds = true;
+			AnalyticsManager.logEventWithSingleParam("VIP", label, "Detail", "Purchase");
+		}, answer);
 	}
 
 	/// <summary>
@@ -379,20 +367,31 @@ public static class GameManager
 	/// </summary>
 	public static void ShowSaleGoldPack(Action<bool> callback)
 	{
-		Action<bool> answer = Once(callback);
-		UIPopup.ShowCustomized(UIPopup.Type.SaleGoldPack, PriceOf(IAPSKU.GoldPack), Once<UIPopupResult>(result =>
+		OfferThroughBilling(UIPopup.Type.SaleGoldPack, IAPSKU.GoldPack, () =>
+		{
+			PlusOrMinusPlayerDiamond(GoldPackDiamonds);
+			PlusOrMinusPlayerCash(GoldPackCash);
+		}, Once(callback));
+	}
+
+	/// <summary>
+	/// Shows a sale popup with the product's price; OK buys the product through billing and, once
+	/// paid, runs <paramref name="onPaid"/>. Answers whether it was paid (false for any other choice).
+	/// </summary>
+	private static void OfferThroughBilling(UIPopup.Type popup, IAPSKU sku, Action onPaid, Action<bool> answer)
+	{
+		UIPopup.ShowCustomized(popup, PriceOf(sku), Once<UIPopupResult>(result =>
 		{
 			if (result != UIPopupResult.OK)
 			{
 				answer(false);
 				return;
 			}
-			BuyThroughBilling(IAPSKU.GoldPack, paid =>
+			BuyThroughBilling(sku, paid =>
 			{
 				if (paid)
 				{
-					PlusOrMinusPlayerDiamond(GoldPackDiamonds);
-					PlusOrMinusPlayerCash(GoldPackCash);
+					onPaid();
 				}
 				answer(paid);
 			});
