@@ -118,7 +118,7 @@ public class AlliesController : MonoBehaviour
 		allyProps = new AllyProps[allyModel.Length];
 		for (int i = 0; i < allyProps.Length; i++)
 		{
-			// A fresh row, so each level adds the level's values to the base props only once.
+			// A copy of the props row, so setting HP and damage below keeps the model's base values.
 			allyProps[i] = DatabaseManager.GetByIdAndTable<AllyProps>(allyModel[i].ID, "AllyProps");
 			allyProps[i].HP = allyModel[i].CurrentParam(AllyModel.Attributes.HP); // 여기에 앨리가 방파용 HP 수치 추가하는 부문[기획쪽에서 확인할 수 있도록 : 코드에 들감]
 			allyProps[i].Damage = allyModel[i].CurrentParam(AllyModel.Attributes.Damage);

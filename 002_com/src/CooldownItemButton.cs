@@ -34,6 +34,9 @@ public class CooldownItemButton : MonoBehaviour
 	private bool ticking;
 	private FPSEventHandler registeredPlayer;
 
+	/// <summary>
+	/// Links NGUIControl.player to the scene's player, which subclasses read in their Awake.
+	/// </summary>
 	protected virtual void Awake()
 	{
 		NGUIControl.Bind();

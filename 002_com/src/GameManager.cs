@@ -247,7 +247,7 @@ public static class GameManager
 	}
 
 	/// <summary>
-	/// Localized discount text of the goods with that CName, e.g. "30% OFF"; empty without a
+	/// Localized discount text of the goods with that CName, e.g. "Now 30% OFF!"; empty without a
 	/// discount. Takes the percent off as {0} and the tenths paid as {1}.
 	/// </summary>
 	public static string GetDiscountString(string cname)

@@ -10,8 +10,8 @@ public enum ItemTypes
 	Ally,
 	Item,
 	/// <summary>
-	/// No kind; a map whose ForcibleWeapon is None forces no weapon. Last, so that a gun made in
-	/// code is a primary weapon.
+	/// No kind; a map whose ForcibleWeapon is None forces no weapon. Not first, so the default
+	/// kind (that of a gun made in code) is PrimaryWeapon.
 	/// </summary>
 	None
 }
