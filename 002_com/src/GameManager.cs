@@ -20,31 +20,31 @@ public static class GameManager
 	/// <summary>
 	/// Money of a new player.
 	/// </summary>
-	public const uint StartCash = 1000;
-	public const uint StartDiamond = 10;
+	private const uint StartCash = 1000;
+	private const uint StartDiamond = 10;
 
 	/// <summary>
 	/// Cash worth one diamond.
 	/// </summary>
-	public const int CashPerDiamond = 100;
+	private const int CashPerDiamond = 100;
 
 	/// <summary>
 	/// Highest player level; also bounds the level search.
 	/// </summary>
-	public const uint MaxPlayerLevel = 100;
+	private const uint MaxPlayerLevel = 100;
 
 	/// <summary>
 	/// Story chapters whose end opens fruit mode and endless mode.
 	/// </summary>
-	public const int FruitModeChapter = 1;
-	public const int InfinityModeChapter = 2;
+	private const int FruitModeChapter = 1;
+	private const int InfinityModeChapter = 2;
 
 	/// <summary>
 	/// What a paid diamond pack (IAPSKU.DiamondPack) and gold pack (IAPSKU.GoldPack) give.
 	/// </summary>
-	public const int DiamondPackDiamonds = 100;
-	public const int GoldPackDiamonds = 150;
-	public const int GoldPackCash = 100000;
+	private const int DiamondPackDiamonds = 100;
+	private const int GoldPackDiamonds = 150;
+	private const int GoldPackCash = 100000;
 
 	/// <summary>
 	/// What the 3D view popup shows next: a gun, an ally or a star box, with or without a Cancel
@@ -247,7 +247,7 @@ public static class GameManager
 	}
 
 	/// <summary>
-	/// Localized discount text of the goods with that CName, e.g. "30% OFF"; empty without a
+	/// Localized discount text of the goods with that CName, e.g. "Now 30% OFF!"; empty without a
 	/// discount. Takes the percent off as {0} and the tenths paid as {1}.
 	/// </summary>
 	public static string GetDiscountString(string cname)
@@ -354,23 +354,11 @@ public static class GameManager
 		}
 		string label = atStartup ? "Startup" : "Map";
 		AnalyticsManager.logEventWithSingleParam("VIP", label, "Detail", "Click");
-		UIPopup.ShowCustomized(UIPopup.Type.SaleVIP, PriceOf(IAPSKU.VIP), Once<UIPopupResult>(result =>
+		OfferThroughBilling(UIPopup.Type.SaleVIP, IAPSKU.VIP, () =>
 		{
-			if (result != UIPopupResult.OK)
-			{
-				answer(false);
-				return;
-			}
-			BuyThroughBilling(IAPSKU.VIP, paid =>
-			{
-				if (paid)
-				{
-					RemoveAds = true;
-					AnalyticsManager.logEventWithSingleParam("VIP", label, "Detail", "Purchase");
-				}
-				answer(paid);
-			});
-		}));
+			RemoveAds = true;
+			AnalyticsManager.logEventWithSingleParam("VIP", label, "Detail", "Purchase");
+		}, answer);
 	}
 
 	/// <summary>
@@ -379,20 +367,31 @@ public static class GameManager
 	/// </summary>
 	public static void ShowSaleGoldPack(Action<bool> callback)
 	{
-		Action<bool> answer = Once(callback);
-		UIPopup.ShowCustomized(UIPopup.Type.SaleGoldPack, PriceOf(IAPSKU.GoldPack), Once<UIPopupResult>(result =>
+		OfferThroughBilling(UIPopup.Type.SaleGoldPack, IAPSKU.GoldPack, () =>
+		{
+			PlusOrMinusPlayerDiamond(GoldPackDiamonds);
+			PlusOrMinusPlayerCash(GoldPackCash);
+		}, Once(callback));
+	}
+
+	/// <summary>
+	/// Shows a sale popup with the product's price; OK buys the product through billing and, once
+	/// paid, runs <paramref name="onPaid"/>. Answers whether it was paid (false for any other choice).
+	/// </summary>
+	private static void OfferThroughBilling(UIPopup.Type popup, IAPSKU sku, Action onPaid, Action<bool> answer)
+	{
+		UIPopup.ShowCustomized(popup, PriceOf(sku), Once<UIPopupResult>(result =>
 		{
 			if (result != UIPopupResult.OK)
 			{
 				answer(false);
 				return;
 			}
-			BuyThroughBilling(IAPSKU.GoldPack, paid =>
+			BuyThroughBilling(sku, paid =>
 			{
 				if (paid)
 				{
-					PlusOrMinusPlayerDiamond(GoldPackDiamonds);
-					PlusOrMinusPlayerCash(GoldPackCash);
+					onPaid();
 				}
 				answer(paid);
 			});
