@@ -214,7 +214,7 @@ public class GunModel : AbstractGunModel
     }
 
     /// <summary>
-    /// At max level the next values are 0, so this gives 0 (0 divided by -60).
+    /// At max level the next values are 0, so this evaluates 0/0 and gives NaN.
     /// </summary>
     public float NextLevelDPS {
         get {
