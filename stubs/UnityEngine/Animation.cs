@@ -20,16 +20,11 @@ namespace UnityEngine
 			m_floats[name] = value;
 		}
 
-		/// <summary>Sets the trigger; it stays set until ResetTrigger (no state machine consumes it).</summary>
+		/// <summary>Sets the trigger; it stays set (no state machine consumes it).</summary>
 		public void SetTrigger(string name)
 		{
 			if (!m_triggers.Contains(name))
 				m_triggers.Add(name);
-		}
-
-		public void ResetTrigger(string name)
-		{
-			m_triggers.Remove(name);
 		}
 	}
 

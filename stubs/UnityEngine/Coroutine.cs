@@ -25,19 +25,12 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Resumes the coroutine on the next frame (there is no separate physics step).</summary>
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	/// <summary>
 	/// A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
 	/// </summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_owner;
-		internal readonly IEnumerator m_root;
-		internal readonly string m_method;
 		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
 		object m_wait;
@@ -45,11 +38,9 @@ namespace UnityEngine
 		int m_end;
 		float m_until;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
-			m_root = routine;
-			m_method = method;
 			m_stack.Push(routine);
 		}
 

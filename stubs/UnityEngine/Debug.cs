@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Write("Warning", message, context); }
 		public static void LogError(object message) { Write("Error", message, null); }
 		public static void LogError(object message, Object context) { Write("Error", message, context); }
-		public static void LogException(Exception exception) { Write("Exception", exception, null); }
 		public static void LogException(Exception exception, Object context) { Write("Exception", exception, context); }
 
 		/// <summary>There is no renderer: the line is printed.</summary>

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-		static readonly List<Invocation> s_invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, float>> s_destroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<KeyValuePair<string, Action>> s_scenes = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
@@ -22,15 +21,6 @@ namespace UnityEngine
 		static readonly List<string> s_log = new List<string>();
 		/// <summary>Number of end-of-frame phases run so far.</summary>
 		internal static int s_endCount;
-
-		class Invocation
-		{
-			public MonoBehaviour owner;
-			public string method;
-			public float due;
-			public float repeat;
-			public int frame;
-		}
 
 		/// <summary>Raised by Reset, after the scene is emptied: other stand-ins clear their static state here.</summary>
 		public static event Action Resetting;
@@ -42,8 +32,7 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 
 		/// <summary>
-		/// Runs one frame: level loading, Start for new components, Update, Invoke and
-		/// coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
+		/// Runs one frame: level loading, Start for new components, Update, coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
 		/// </summary>
 		public static void Tick(float deltaTime)
 		{
@@ -59,7 +48,6 @@ namespace UnityEngine
 				}
 			}
 			SendToAll("Update", null, true);
-			RunInvokes();
 			RunCoroutines(false);
 			SendToAll("LateUpdate", null, true);
 			s_endCount++;
@@ -88,7 +76,6 @@ namespace UnityEngine
 			Objects.Clear();
 			s_behaviours.Clear();
 			s_coroutines.Clear();
-			s_invokes.Clear();
 			s_destroy.Clear();
 			s_scenes.Clear();
 			s_resources.Clear();
@@ -135,7 +122,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour)
 				{
 					((MonoBehaviour)c).m_on = false;
-					StopCoroutines((MonoBehaviour)c, co => true);
+					StopCoroutines((MonoBehaviour)c);
 				}
 			}
 			foreach (Transform t in go.m_transform.m_children)
@@ -236,30 +223,24 @@ namespace UnityEngine
 			return null;
 		}
 
-		static object Invoke(MethodInfo m, MonoBehaviour b, object arg)
+		static void Invoke(MethodInfo m, MonoBehaviour b, object arg)
 		{
 			try
 			{
-				return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
+				m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
 			}
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException ?? e, b);
-				return null;
 			}
 		}
 
 		/// <summary>Calls the behaviour's method of that name, if it has one; exceptions are logged as Unity does.</summary>
-		internal static object Call(MonoBehaviour b, string name, object arg = null, bool logMissing = false)
+		internal static void Call(MonoBehaviour b, string name, object arg = null)
 		{
 			MethodInfo m = Select(Methods(b.GetType(), name), arg);
-			if (m == null)
-			{
-				if (logMissing)
-					Debug.LogError("Method " + name + " not found on " + b.GetType().Name);
-				return null;
-			}
-			return Invoke(m, b, arg);
+			if (m != null)
+				Invoke(m, b, arg);
 		}
 
 		/// <summary>
@@ -301,17 +282,17 @@ namespace UnityEngine
 				Gather(t.m_gameObject, into);
 		}
 
-		// ---- coroutines and Invoke
+		// ---- coroutines
 
 		internal static void AddCoroutine(Coroutine co)
 		{
 			s_coroutines.Add(co);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_coroutines)
-				if (ReferenceEquals(co.m_owner, owner) && which(co))
+				if (ReferenceEquals(co.m_owner, owner))
 					co.m_done = true;
 		}
 
@@ -329,35 +310,6 @@ namespace UnityEngine
 				if (!co.m_done && co.Ready(endOfFrame))
 					co.Step();
 			s_coroutines.RemoveAll(co => co.m_done);
-		}
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			s_invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat, frame = Time.frameCount });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string method)
-		{
-			s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation i in s_invokes.ToArray())
-			{
-				if (i.owner.m_destroyed)
-				{
-					s_invokes.Remove(i);
-					continue;
-				}
-				if (Time.time < i.due || Time.frameCount <= i.frame || !s_invokes.Contains(i))
-					continue;
-				if (i.repeat > 0f)
-					i.due += i.repeat;
-				else
-					s_invokes.Remove(i);
-				Call(i.owner, i.method, null, true);
-			}
 		}
 
 		// ---- destroying
@@ -400,8 +352,7 @@ namespace UnityEngine
 
 		static void EndBehaviour(MonoBehaviour b)
 		{
-			StopCoroutines(b, co => true);
-			CancelInvokes(b, null);
+			StopCoroutines(b);
 			if (b.m_on)
 			{
 				b.m_on = false;

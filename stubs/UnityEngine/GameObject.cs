@@ -21,10 +21,6 @@ namespace UnityEngine
 		/// <summary>Being destroyed: no longer live.</summary>
 		internal bool m_dying;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
 		}

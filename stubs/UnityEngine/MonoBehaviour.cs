@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): MonoBehaviour, its life cycle, coroutines and Invoke.
-using System;
+// Stand-in for the Unity engine (UnityEngine): MonoBehaviour, its life cycle and coroutines.
 using System.Collections;
 
 namespace UnityEngine
@@ -51,18 +50,6 @@ namespace UnityEngine
 		/// <summary>Starts a coroutine: it runs to its first yield at once (not on an inactive object).</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return StartCoroutine(routine, null);
-		}
-
-		/// <summary>Starts the coroutine method of that name (with an optional argument).</summary>
-		public Coroutine StartCoroutine(string methodName, object value = null)
-		{
-			IEnumerator routine = Engine.Call(this, methodName, value, true) as IEnumerator;
-			return routine == null ? null : StartCoroutine(routine, methodName);
-		}
-
-		Coroutine StartCoroutine(IEnumerator routine, string methodName)
-		{
 			if (routine == null)
 				return null;
 			if (m_gameObject == null || !m_gameObject.m_on)
@@ -70,52 +57,15 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine(this, routine, methodName);
+			Coroutine co = new Coroutine(this, routine);
 			Engine.AddCoroutine(co);
 			co.Step();
 			return co;
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			Engine.StopCoroutines(this, co => co.m_method == methodName);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Engine.StopCoroutines(this, co => co.m_root == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			Engine.StopCoroutines(this, co => co == routine);
-		}
-
 		public void StopAllCoroutines()
 		{
-			Engine.StopCoroutines(this, co => true);
-		}
-
-		/// <summary>Calls the method of that name after time seconds of game time.</summary>
-		public void Invoke(string methodName, float time)
-		{
-			Engine.AddInvoke(this, methodName, time, -1f);
-		}
-
-		/// <summary>Calls the method after time seconds, then every repeatRate seconds.</summary>
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Engine.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.CancelInvokes(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.CancelInvokes(this, methodName);
+			Engine.StopCoroutines(this);
 		}
 	}
 }

@@ -92,12 +92,6 @@ namespace UnityEngine
 			return Cloner.Clone(original, null);
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Cloner.Clone(original, t => { t.localPosition = position; t.localRotation = rotation; });
-			return copy;
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Instantiate((Object)original);
@@ -107,11 +101,6 @@ namespace UnityEngine
 		{
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
 		}
 
 		/// <summary>Every object of the type on active GameObjects in the scene (prefabs registered as resources are not in the scene).</summary>

@@ -41,8 +41,6 @@ namespace UnityEngine
 				string key = Encoding.UTF8.GetString(Convert.FromBase64String(p[1]));
 				if (p[0] == "i")
 					s_values[key] = int.Parse(p[2], CultureInfo.InvariantCulture);
-				else if (p[0] == "f")
-					s_values[key] = float.Parse(p[2], CultureInfo.InvariantCulture);
 				else
 					s_values[key] = Encoding.UTF8.GetString(Convert.FromBase64String(p[2]));
 			}
@@ -56,8 +54,6 @@ namespace UnityEngine
 				string key = Convert.ToBase64String(Encoding.UTF8.GetBytes(kv.Key));
 				if (kv.Value is int)
 					sb.Append("i\t").Append(key).Append('\t').Append(((int)kv.Value).ToString(CultureInfo.InvariantCulture));
-				else if (kv.Value is float)
-					sb.Append("f\t").Append(key).Append('\t').Append(((float)kv.Value).ToString("R", CultureInfo.InvariantCulture));
 				else
 					sb.Append("s\t").Append(key).Append('\t').Append(Convert.ToBase64String(Encoding.UTF8.GetBytes((string)kv.Value)));
 				sb.Append('\n');
@@ -79,10 +75,8 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 
 		public static bool HasKey(string key)
@@ -94,13 +88,6 @@ namespace UnityEngine
 		{
 			if (Values.Remove(key))
 				Save();
-		}
-
-		/// <summary>Forgets every key, in memory and in the file.</summary>
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
 		}
 	}
 }

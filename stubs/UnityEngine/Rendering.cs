@@ -30,12 +30,6 @@ namespace UnityEngine
 			m_floats[propertyName] = value;
 		}
 
-		public Color GetColor(string propertyName)
-		{
-			Color c;
-			return m_colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f);
-		}
-
 		public float GetFloat(string propertyName)
 		{
 			float f;

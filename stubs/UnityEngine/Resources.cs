@@ -53,7 +53,6 @@ namespace UnityEngine
 		}
 
 		public string text { get { return new StreamReader(new MemoryStream(m_bytes), true).ReadToEnd(); } }
-		public byte[] bytes { get { return m_bytes; } }
 
 		public override string ToString()
 		{

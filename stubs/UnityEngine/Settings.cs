@@ -20,25 +20,17 @@ namespace UnityEngine
 	public enum AndroidActivityIndicatorStyle
 	{
 		DontShow = -1,
-		Large = 0,
-		InversedLarge = 1,
-		Small = 2,
-		InversedSmall = 3
+		Large = 0
 	}
 
 	/// <summary>Device features of a phone: the style of the activity indicator.</summary>
 	public static class Handheld
 	{
-		static AndroidActivityIndicatorStyle s_style = AndroidActivityIndicatorStyle.DontShow;
+		internal static AndroidActivityIndicatorStyle s_style = AndroidActivityIndicatorStyle.DontShow;
 
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style)
 		{
 			s_style = style;
-		}
-
-		public static int GetActivityIndicatorStyle()
-		{
-			return (int)s_style;
 		}
 	}
 }

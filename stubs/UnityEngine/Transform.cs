@@ -1,19 +1,18 @@
 // Stand-in for the Unity engine (UnityEngine): Transform, Space.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	/// <summary>Only Self is used: rotations here are local.</summary>
 	public enum Space
 	{
-		World = 0,
 		Self = 1
 	}
 
 	/// <summary>
 	/// Position, rotation and scale relative to the parent, and the parent/children links of the hierarchy.
 	/// </summary>
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_parent;
 		internal readonly List<Transform> m_children = new List<Transform>();
@@ -86,11 +85,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		/// <summary>Moves under a new parent; live state (Awake/OnEnable/OnDisable) follows the new parent's.</summary>
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
@@ -132,11 +126,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return m_children[index];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new List<Transform>(m_children).GetEnumerator();
 		}
 
 		/// <summary>A descendant by name, or by path "a/b/c" (each step a direct child).</summary>
@@ -181,11 +170,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
 		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-				m_localRotation = m_localRotation * q;
-			else
-				rotation = q * rotation;
+			m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles);
 		}
 
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
@@ -195,11 +180,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
 		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self)
-				m_localRotation = m_localRotation * q;
-			else
-				rotation = q * rotation;
+			m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
 		}
 
 		public void LookAt(Vector3 worldPosition)
