@@ -41,26 +41,6 @@ public static class Messenger
 		Add(eventType, handler);
 	}
 
-	public static void RemoveListener(string eventType, Callback handler)
-	{
-		Remove(eventType, handler);
-	}
-
-	public static void RemoveListener<T>(string eventType, Callback<T> handler)
-	{
-		Remove(eventType, handler);
-	}
-
-	public static void RemoveListener<T, U>(string eventType, Callback<T, U> handler)
-	{
-		Remove(eventType, handler);
-	}
-
-	public static void RemoveListener<T, U, V>(string eventType, Callback<T, U, V> handler)
-	{
-		Remove(eventType, handler);
-	}
-
 	public static void Broadcast(string eventType)
 	{
 		foreach (Callback c in Listeners<Callback>(eventType))
@@ -102,17 +82,6 @@ public static class Messenger
 			listeners[eventType] = list;
 		}
 		list.Add(handler);
-	}
-
-	private static void Remove(string eventType, Delegate handler)
-	{
-		List<Delegate> list;
-		if (listeners.TryGetValue(eventType, out list))
-		{
-			list.Remove(handler);
-			if (list.Count == 0)
-				listeners.Remove(eventType);
-		}
 	}
 
 	/// <summary>

@@ -4,21 +4,14 @@ using UnityEngine;
 /// <summary>Lays its active children out in cells, in hierarchy order.</summary>
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	/// <summary>Cells per row (or column when vertical); 0 puts them all on one line.</summary>
+	/// <summary>Cells per row; 0 puts them all on one row.</summary>
 	public int maxPerLine;
 
 	/// <summary>
-	/// Places the active children from the grid's origin: rightwards then down (horizontal) or
-	/// down then rightwards (vertical), keeping each child's z. Inactive children take no cell.
+	/// Places the active children from the grid's origin, rightwards then down, keeping each
+	/// child's z. Inactive children take no cell.
 	/// </summary>
 	public void Reposition()
 	{
@@ -32,7 +25,7 @@ public class UIGrid : MonoBehaviour
 				continue;
 			}
 			float z = child.localPosition.z;
-			child.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+			child.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;

@@ -81,24 +81,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public void PlayForward()
-	{
-		Play(true);
-	}
-
-	public void PlayReverse()
-	{
-		Play(false);
-	}
-
-	/// <summary>Goes back to the start of the current direction and shows it; the delay counts again.</summary>
-	public void ResetToBeginning()
-	{
-		m_Started = false;
-		m_Factor = m_Direction < 0f ? 1f : 0f;
-		Sample(m_Factor, false);
-	}
-
 	/// <summary>
 	/// The <typeparamref name="T"/> tweener of <paramref name="go"/> (added when missing), reset to
 	/// play forward from 0 over <paramref name="duration"/> seconds and enabled.

@@ -1,12 +1,11 @@
 // Stand-in for NGUI: UIWidget.
 using UnityEngine;
 
-/// <summary>A drawable UI element: it keeps its colour (alpha is the colour's alpha) and size.</summary>
+/// <summary>A drawable UI element: it keeps its colour (alpha is the colour's alpha) and width.</summary>
 public class UIWidget : UIRect
 {
 	private Color m_Color = new Color(1f, 1f, 1f, 1f);
 	private int m_Width = 100;
-	private int m_Height = 100;
 
 	public Color color
 	{
@@ -24,12 +23,6 @@ public class UIWidget : UIRect
 	{
 		get { return m_Width; }
 		set { m_Width = value; }
-	}
-
-	public int height
-	{
-		get { return m_Height; }
-		set { m_Height = value; }
 	}
 
 	/// <summary>Snaps the local position to whole pixels and the local scale to 1 (keeping its sign).</summary>

@@ -34,16 +34,13 @@ namespace HutongGames.PlayMaker
 
 	public enum OwnerDefaultOption
 	{
-		UseOwner,
-		SpecifyGameObject
+		UseOwner
 	}
 
-	/// <summary>A game object field that is either the FSM's owner or a given object.</summary>
+	/// <summary>A game object field; the only option used is the FSM's owner.</summary>
 	[Serializable]
 	public class FsmOwnerDefault
 	{
 		public OwnerDefaultOption OwnerOption { get; set; }
-
-		public FsmGameObject GameObject { get; set; }
 	}
 }

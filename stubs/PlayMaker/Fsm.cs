@@ -121,11 +121,10 @@ namespace HutongGames.PlayMaker
 			return (FsmFloat)Resolve(new FsmFloat(varName));
 		}
 
+		/// <summary>The owner: UseOwner is the only option.</summary>
 		public GameObject GetOwnerDefaultTarget(FsmOwnerDefault ownerDefault)
 		{
-			if (ownerDefault == null || ownerDefault.OwnerOption == OwnerDefaultOption.UseOwner)
-				return GameObject;
-			return ownerDefault.GameObject != null ? ownerDefault.GameObject.Value : null;
+			return GameObject;
 		}
 
 		public void Event(FsmEvent fsmEvent)
@@ -370,12 +369,7 @@ namespace HutongGames.PlayMaker
 				return Resolve((NamedVariable)value);
 			}
 			if (type == typeof(FsmOwnerDefault))
-			{
-				FsmOwnerDefault od = (FsmOwnerDefault)value ?? new FsmOwnerDefault();
-				if (od.GameObject != null)
-					od.GameObject = (FsmGameObject)Resolve(od.GameObject);
-				return od;
-			}
+				return value ?? new FsmOwnerDefault();
 			if (type == typeof(FsmVar))
 			{
 				FsmVar v = (FsmVar)value ?? new FsmVar();

@@ -144,11 +144,6 @@ namespace HutongGames.PlayMaker
 		{
 		}
 
-		public FsmVector3(string name)
-		{
-			Name = name;
-		}
-
 		public static implicit operator FsmVector3(Vector3 value)
 		{
 			return new FsmVector3 { Value = value };
@@ -160,11 +155,6 @@ namespace HutongGames.PlayMaker
 	{
 		public FsmQuaternion()
 		{
-		}
-
-		public FsmQuaternion(string name)
-		{
-			Name = name;
 		}
 
 		public static implicit operator FsmQuaternion(Quaternion value)
@@ -206,11 +196,6 @@ namespace HutongGames.PlayMaker
 		public FsmMaterial()
 		{
 			ObjectType = typeof(Material);
-		}
-
-		public FsmMaterial(string name) : this()
-		{
-			Name = name;
 		}
 
 		public new Material Value

@@ -17,14 +17,6 @@ namespace PathologicalGames
 		int m_Created;
 
 		/// <summary>
-		/// Spawns under the pool's object at the origin.
-		/// </summary>
-		public Transform Spawn(Transform prefab)
-		{
-			return Spawn(prefab, Vector3.zero, Quaternion.identity);
-		}
-
-		/// <summary>
 		/// Spawns under the pool's object at this world position and rotation.
 		/// </summary>
 		public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
