@@ -145,7 +145,6 @@ public class vp_PlayerEventHandler : vp_StateEventHandler
 	Vector3 OnValue_Position
 	{
 		get { return transform.position; }
-		set { transform.position = value; }
 	}
 }
 

@@ -27,28 +27,10 @@ public class vp_Message : vp_Event
 }
 
 /// <summary>
-/// A message with an argument: Send(value) calls every bound OnMessage_X(V).
+/// A message with an argument. Nothing sends one here: the type only declares the handler's event.
 /// </summary>
 public class vp_Message<V> : vp_Message
 {
-	public delegate void Sender<T>(T value);
-	public new Sender<V> Send;
-
-	public vp_Message()
-	{
-		Send = SendToAll;
-	}
-
-	void SendToAll(V value)
-	{
-		foreach (Action<V> a in Each<Action<V>>(0))
-			a(value);
-	}
-
-	protected override Delegate[] Find(object target)
-	{
-		return new Delegate[] { Method<Action<V>>(target, "OnMessage_") };
-	}
 }
 
 /// <summary>

@@ -4,20 +4,17 @@ using System.Collections.Generic;
 using System.Reflection;
 
 /// <summary>
-/// A value read and written through the bound property OnValue_X of type V: Get() reads the
-/// last registered object that has a getter (default when none), Set(value) writes every setter.
+/// A value read through the bound property OnValue_X of type V: Get() reads the last registered
+/// object that has a getter (default when none).
 /// </summary>
 public class vp_Value<V> : vp_Event
 {
 	public delegate T Getter<T>();
-	public delegate void Setter<T>(T value);
 	public Getter<V> Get;
-	public Setter<V> Set;
 
 	public vp_Value()
 	{
 		Get = GetLast;
-		Set = SetAll;
 	}
 
 	V GetLast()
@@ -26,19 +23,10 @@ public class vp_Value<V> : vp_Event
 		return getters.Count > 0 ? getters[getters.Count - 1]() : default(V);
 	}
 
-	void SetAll(V value)
-	{
-		foreach (Action<V> a in Each<Action<V>>(1))
-			a(value);
-	}
-
 	protected override Delegate[] Find(object target)
 	{
 		PropertyInfo p = Property(target, typeof(V));
 		MethodInfo get = p != null ? p.GetGetMethod(true) : null;
-		MethodInfo set = p != null ? p.GetSetMethod(true) : null;
-		return new Delegate[] {
-			get != null ? Delegate.CreateDelegate(typeof(Func<V>), target, get) : null,
-			set != null ? Delegate.CreateDelegate(typeof(Action<V>), target, set) : null };
+		return new Delegate[] { get != null ? Delegate.CreateDelegate(typeof(Func<V>), target, get) : null };
 	}
 }

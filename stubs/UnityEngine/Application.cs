@@ -25,7 +25,6 @@ namespace UnityEngine
 
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 		public static bool isPlaying { get { return true; } }
-		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; } = "";
 
 		/// <summary>True while a level load is pending.</summary>
@@ -65,7 +64,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_loading = null;
-			loadedLevel = 0;
 			loadedLevelName = "";
 		}
 	}

@@ -158,7 +158,6 @@ namespace UnityEngine
 			foreach (GameObject go in Objects.ToArray())
 				if (go.m_transform.m_parent == null && !go.m_keep && !go.m_asset)
 					DestroyNow(go);
-			Application.loadedLevel = index;
 			Application.loadedLevelName = s_scenes[index].Key;
 			if (s_scenes[index].Value != null)
 				s_scenes[index].Value();

@@ -222,11 +222,6 @@ namespace UnityEngine
 			Engine.SendMessage(this, methodName, null, options, false);
 		}
 
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Engine.SendMessage(this, methodName, parameter, options, true);
-		}
-
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			Engine.SendMessage(this, methodName, null, options, true);

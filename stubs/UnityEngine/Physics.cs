@@ -56,50 +56,20 @@ namespace UnityEngine
 			this.origin = origin;
 			this.direction = direction.normalized;
 		}
-
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + direction * distance;
-		}
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
+		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 	}
 
-	/// <summary>A shape that rays can hit: its world bounds (subclasses) and the ray test.</summary>
+	/// <summary>A shape that rays can hit, by its world bounds (given by subclasses).</summary>
 	public class Collider : Component
 	{
 		public bool enabled = true;
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
-		/// <summary>The distance along the ray to this collider and the surface normal there, if the ray hits it.</summary>
-		internal virtual bool Hit(Ray ray, out float distance, out Vector3 normal)
-		{
-			Bounds b = bounds;
-			normal = Vector3.zero;
-			if (!b.IntersectRay(ray, out distance))
-				return false;
-			Vector3 local = ray.GetPoint(distance) - b.center;
-			int axis = 0;
-			float best = -1f;
-			for (int i = 0; i < 3; i++)
-			{
-				float e = b.extents[i] > 0f ? Math.Abs(local[i]) / b.extents[i] : 0f;
-				if (e > best)
-				{
-					best = e;
-					axis = i;
-				}
-			}
-			normal[axis] = Math.Sign(local[axis]);
-			return true;
-		}
 	}
 
 	/// <summary>A box collider: center and size in local space; its world bounds enclose the transformed box.</summary>
@@ -127,47 +97,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A sphere collider: center in local space, radius scaled by the largest world scale.</summary>
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-
-		float WorldRadius
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-			}
-		}
-
-		public override Bounds bounds
-		{
-			get { return new Bounds(transform.TransformPoint(center), Vector3.one * WorldRadius * 2f); }
-		}
-
-		internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
-		{
-			Vector3 c = transform.TransformPoint(center);
-			float r = WorldRadius;
-			Vector3 oc = ray.origin - c;
-			float b = Vector3.Dot(oc, ray.direction);
-			float disc = b * b - (oc.sqrMagnitude - r * r);
-			distance = 0f;
-			normal = Vector3.zero;
-			if (disc < 0f)
-				return false;
-			float s = Mathf.Sqrt(disc);
-			distance = oc.sqrMagnitude <= r * r ? 0f : -b - s;
-			if (distance < 0f)
-				return false;
-			normal = (ray.GetPoint(distance) - c).normalized;
-			return true;
-		}
-	}
-
-	/// <summary>Ray tests against the enabled colliders of live objects (box and sphere shapes), nearest hit first.</summary>
+	/// <summary>Ray tests against the enabled colliders of live objects (box shapes), nearest hit first.</summary>
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
@@ -180,10 +110,9 @@ namespace UnityEngine
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
 				float d;
-				Vector3 n;
-				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Hit(ray, out d, out n) && d <= maxDistance && (!found || d < hitInfo.distance))
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.IntersectRay(ray, out d) && d <= maxDistance && (!found || d < hitInfo.distance))
 				{
-					hitInfo = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = c };
+					hitInfo = new RaycastHit { distance = d, collider = c };
 					found = true;
 				}
 			}
