@@ -19,7 +19,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Clone(Object original, Action<Transform> place)
+		internal static Object Clone(Object original)
 		{
 			if (!original)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -36,8 +36,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<object, object> kv in new List<KeyValuePair<object, object>>(map))
 				if (kv.Key is Component)
 					CopyComponent((Component)kv.Key, (Component)kv.Value, map);
-			if (place != null)
-				place(root.m_transform);
 			root.m_asset = false;
 			root.Refresh();
 			return (Object)map[original];

@@ -89,7 +89,7 @@ namespace UnityEngine
 		/// <summary>Clones a GameObject or component with its whole hierarchy (see Cloner), or any other object field by field.</summary>
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Clone(original, null);
+			return Cloner.Clone(original);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

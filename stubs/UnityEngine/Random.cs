@@ -6,17 +6,11 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random s_random = new System.Random();
-		static int s_seed;
 
 		/// <summary>Setting the seed restarts the sequence.</summary>
 		public static int seed
 		{
-			get { return s_seed; }
-			set
-			{
-				s_seed = value;
-				s_random = new System.Random(value);
-			}
+			set { s_random = new System.Random(value); }
 		}
 
 		/// <summary>A float in [0, 1], both ends included.</summary>
