@@ -1,6 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): the tween base class.
 using System;
-using UnityEngine;
 
 namespace DG.Tweening
 {

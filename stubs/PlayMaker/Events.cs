@@ -15,7 +15,7 @@ namespace HutongGames.PlayMaker
 		public string Name { get; private set; }
 	}
 
-	/// <summary>Where Fsm.Event(target, name) delivers: this FSM, or every FSM on a game object (and its children).</summary>
+	/// <summary>Where Fsm.Event(target, name) delivers: this FSM, or every FSM on the owner's game object (and its children).</summary>
 	[Serializable]
 	public class FsmEventTarget
 	{

@@ -146,7 +146,7 @@ namespace HutongGames.PlayMaker
 			Drain();
 		}
 
-		/// <summary>Sends the event to this FSM, or to every FSM on the target's game object (and its children when sendToChildren is true).</summary>
+		/// <summary>Sends the event to this FSM, or to every FSM on the owner's game object (and its children when sendToChildren is true).</summary>
 		public void Event(FsmEventTarget eventTarget, string fsmEventName)
 		{
 			if (eventTarget == null || eventTarget.target == FsmEventTarget.EventTarget.Self)

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Component and Behaviour.
-using System;
 
 namespace UnityEngine
 {
