@@ -43,7 +43,15 @@ public class vp_Timer : MonoBehaviour
 
 	static readonly List<Handle> s_Pending = new List<Handle>();
 	static vp_Timer s_Host;
-	static bool s_Hooked;
+
+	static vp_Timer()
+	{
+		UnityEngine.Engine.Resetting += () =>
+		{
+			CancelAll();
+			s_Host = null;
+		};
+	}
 
 	/// <summary>
 	/// Calls the callback once, delay seconds of game time from now (on the first frame at or
@@ -58,15 +66,6 @@ public class vp_Timer : MonoBehaviour
 		handle.m_Callback = callback;
 		handle.m_DueTime = Time.time + delay;
 		s_Pending.Add(handle);
-		if (!s_Hooked)
-		{
-			s_Hooked = true;
-			UnityEngine.Engine.Resetting += () =>
-			{
-				CancelAll();
-				s_Host = null;
-			};
-		}
 		if (s_Host == null)
 		{
 			GameObject go = new GameObject("vp_Timer");

@@ -32,7 +32,8 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 
 		/// <summary>
-		/// Runs one frame: level loading, Start for new components, Update, coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
+		/// Runs one frame: level loading, Start for new components, Update, coroutines, LateUpdate,
+		/// end-of-frame coroutines, then the destroys that are due.
 		/// </summary>
 		public static void Tick(float deltaTime)
 		{
@@ -65,8 +66,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Destroys every object, forgets scenes, resources, coroutines and pending loads, resets time, input,
-		/// screen and the log, then raises Resetting. PlayerPrefs keep their values.
+		/// Destroys every object, forgets scenes, resources, coroutines and pending loads, resets time, input
+		/// and screen, raises Resetting, then clears the log. PlayerPrefs keep their values.
 		/// </summary>
 		public static void Reset()
 		{
