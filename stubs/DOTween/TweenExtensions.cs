@@ -89,9 +89,9 @@ namespace DG.Tweening
 			return t != null && t.active;
 		}
 
-		public static void Kill(this Tween t, bool complete = false)
+		public static void Kill(this Tween t)
 		{
-			t.Kill(complete);
+			t.Kill(false);
 		}
 
 		/// <summary>Tweens play from creation; Play returns the tween for further chaining.</summary>

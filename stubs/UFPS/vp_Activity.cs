@@ -23,7 +23,6 @@ public class vp_Activity : vp_Event
 	public float MinDuration;
 
 	bool m_Active;
-	float m_NextAllowedStart;
 	float m_NextAllowedStop;
 	readonly vp_Timer.Handle m_AutoStop = new vp_Timer.Handle();
 
@@ -49,11 +48,11 @@ public class vp_Activity : vp_Event
 	}
 
 	/// <summary>
-	/// Starts the activity unless it is active, paused by a forced pause, or any CanStart_ refuses.
+	/// Starts the activity unless it is active or any CanStart_ refuses.
 	/// </summary>
 	public bool TryStart()
 	{
-		if (m_Active || Time.time < m_NextAllowedStart)
+		if (m_Active)
 			return false;
 		foreach (Func<bool> can in Each<Func<bool>>(2))
 			if (!can())
@@ -77,10 +76,9 @@ public class vp_Activity : vp_Event
 	}
 
 	/// <summary>
-	/// Starts the activity without asking; with forcedActiveDuration above 0 it stops after that
-	/// time instead of AutoDuration.
+	/// Starts the activity without asking.
 	/// </summary>
-	public void Start(float forcedActiveDuration = 0)
+	public void Start()
 	{
 		m_AutoStop.Cancel();
 		m_Active = true;
@@ -89,21 +87,19 @@ public class vp_Activity : vp_Event
 			a();
 		if (StateChanged != null)
 			StateChanged(true);
-		float duration = forcedActiveDuration > 0 ? forcedActiveDuration : AutoDuration;
-		if (m_Active && duration > 0)
-			vp_Timer.In(duration, () => Stop(), m_AutoStop);
+		if (m_Active && AutoDuration > 0)
+			vp_Timer.In(AutoDuration, Stop, m_AutoStop);
 	}
 
 	/// <summary>
-	/// Stops an active activity without asking; TryStart is then refused for forcedPauseDuration.
+	/// Stops an active activity without asking.
 	/// </summary>
-	public void Stop(float forcedPauseDuration = 0)
+	public void Stop()
 	{
 		if (!m_Active)
 			return;
 		m_AutoStop.Cancel();
 		m_Active = false;
-		m_NextAllowedStart = Time.time + forcedPauseDuration;
 		foreach (Action a in Each<Action>(1))
 			a();
 		if (StateChanged != null)

@@ -66,9 +66,9 @@ namespace UnityEngine
 				Engine.QueueDestroy(obj, Time.time + t);
 		}
 
-		public static void DestroyObject(Object obj, float t = 0f)
+		public static void DestroyObject(Object obj)
 		{
-			Destroy(obj, t);
+			Destroy(obj);
 		}
 
 		/// <summary>Destroys the object now: OnDisable and OnDestroy run before this returns.</summary>

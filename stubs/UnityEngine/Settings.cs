@@ -11,7 +11,7 @@ namespace UnityEngine
 			return s_level;
 		}
 
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
+		public static void SetQualityLevel(int index)
 		{
 			s_level = Mathf.Clamp(index, 0, 5);
 		}

@@ -82,11 +82,11 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return m_parent; }
-			set { SetParent(value, true); }
+			set { SetParent(value); }
 		}
 
-		/// <summary>Moves under a new parent; live state (Awake/OnEnable/OnDisable) follows the new parent's.</summary>
-		public void SetParent(Transform parent, bool worldPositionStays)
+		/// <summary>Moves under a new parent, keeping the world position, rotation and scale; live state (Awake/OnEnable/OnDisable) follows the new parent's.</summary>
+		void SetParent(Transform parent)
 		{
 			if (parent == m_parent)
 				return;
@@ -101,13 +101,10 @@ namespace UnityEngine
 			m_parent = parent;
 			if (parent != null)
 				parent.m_children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
-				m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
+			m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			m_gameObject.Refresh();
 		}
 
@@ -173,12 +170,12 @@ namespace UnityEngine
 			m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles);
 		}
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
+		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+			Rotate(new Vector3(xAngle, yAngle, zAngle));
 		}
 
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+		public void Rotate(Vector3 axis, float angle)
 		{
 			m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
 		}
