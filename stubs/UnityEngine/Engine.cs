@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, float>> s_destroy = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> s_destroy = new List<Object>();
 		static readonly List<KeyValuePair<string, Action>> s_scenes = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Runs one frame: level loading, Start for new components, Update, coroutines, LateUpdate,
-		/// end-of-frame coroutines, then the destroys that are due.
+		/// end-of-frame coroutines, then the destroys queued so far.
 		/// </summary>
 		public static void Tick(float deltaTime)
 		{
@@ -53,14 +53,10 @@ namespace UnityEngine
 			SendToAll("LateUpdate", null, true);
 			s_endCount++;
 			RunCoroutines(true);
-			foreach (KeyValuePair<Object, float> d in s_destroy.ToArray())
-			{
-				if (Time.time >= d.Value)
-				{
-					s_destroy.Remove(d);
-					DestroyNow(d.Key);
-				}
-			}
+			Object[] queued = s_destroy.ToArray();
+			s_destroy.Clear();
+			foreach (Object d in queued)
+				DestroyNow(d);
 			s_behaviours.RemoveAll(b => b.m_destroyed);
 			Input.EndFrame();
 		}
@@ -314,9 +310,9 @@ namespace UnityEngine
 
 		// ---- destroying
 
-		internal static void QueueDestroy(Object obj, float due)
+		internal static void QueueDestroy(Object obj)
 		{
-			s_destroy.Add(new KeyValuePair<Object, float>(obj, due));
+			s_destroy.Add(obj);
 		}
 
 		/// <summary>Destroys an object now: a GameObject with its children (OnDisable, then OnDestroy for awoken scripts), or one component.</summary>

@@ -212,9 +212,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
-			Engine.SendMessage(this, methodName, value, options, false);
+			Engine.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver, false);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)

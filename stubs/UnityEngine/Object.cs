@@ -59,11 +59,11 @@ namespace UnityEngine
 			return (object)o != null && !o.m_destroyed;
 		}
 
-		/// <summary>Destroys the object at the end of the frame (after t seconds of game time).</summary>
-		public static void Destroy(Object obj, float t = 0f)
+		/// <summary>Destroys the object at the end of the frame.</summary>
+		public static void Destroy(Object obj)
 		{
 			if (obj)
-				Engine.QueueDestroy(obj, Time.time + t);
+				Engine.QueueDestroy(obj);
 		}
 
 		public static void DestroyObject(Object obj)
