@@ -15,7 +15,7 @@ namespace HutongGames.PlayMaker
 		public string Name { get; private set; }
 	}
 
-	/// <summary>Where Fsm.Event(target, name) delivers: this FSM, or every FSM on a game object (and its children).</summary>
+	/// <summary>Where Fsm.Event(target, name) delivers: this FSM, or every FSM on the owner's game object (and its children).</summary>
 	[Serializable]
 	public class FsmEventTarget
 	{
@@ -34,16 +34,13 @@ namespace HutongGames.PlayMaker
 
 	public enum OwnerDefaultOption
 	{
-		UseOwner,
-		SpecifyGameObject
+		UseOwner
 	}
 
-	/// <summary>A game object field that is either the FSM's owner or a given object.</summary>
+	/// <summary>A game object field; the only option used is the FSM's owner.</summary>
 	[Serializable]
 	public class FsmOwnerDefault
 	{
 		public OwnerDefaultOption OwnerOption { get; set; }
-
-		public FsmGameObject GameObject { get; set; }
 	}
 }

@@ -121,11 +121,10 @@ namespace HutongGames.PlayMaker
 			return (FsmFloat)Resolve(new FsmFloat(varName));
 		}
 
+		/// <summary>The owner: UseOwner is the only option.</summary>
 		public GameObject GetOwnerDefaultTarget(FsmOwnerDefault ownerDefault)
 		{
-			if (ownerDefault == null || ownerDefault.OwnerOption == OwnerDefaultOption.UseOwner)
-				return GameObject;
-			return ownerDefault.GameObject != null ? ownerDefault.GameObject.Value : null;
+			return GameObject;
 		}
 
 		public void Event(FsmEvent fsmEvent)
@@ -147,7 +146,7 @@ namespace HutongGames.PlayMaker
 			Drain();
 		}
 
-		/// <summary>Sends the event to this FSM, or to every FSM on the target's game object (and its children when sendToChildren is true).</summary>
+		/// <summary>Sends the event to this FSM, or to every FSM on the owner's game object (and its children when sendToChildren is true).</summary>
 		public void Event(FsmEventTarget eventTarget, string fsmEventName)
 		{
 			if (eventTarget == null || eventTarget.target == FsmEventTarget.EventTarget.Self)
@@ -370,12 +369,7 @@ namespace HutongGames.PlayMaker
 				return Resolve((NamedVariable)value);
 			}
 			if (type == typeof(FsmOwnerDefault))
-			{
-				FsmOwnerDefault od = (FsmOwnerDefault)value ?? new FsmOwnerDefault();
-				if (od.GameObject != null)
-					od.GameObject = (FsmGameObject)Resolve(od.GameObject);
-				return od;
-			}
+				return value ?? new FsmOwnerDefault();
 			if (type == typeof(FsmVar))
 			{
 				FsmVar v = (FsmVar)value ?? new FsmVar();

@@ -14,23 +14,13 @@ namespace UnityEngine
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-		static readonly List<Invocation> s_invokes = new List<Invocation>();
-		static readonly List<KeyValuePair<Object, float>> s_destroy = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> s_destroy = new List<Object>();
 		static readonly List<KeyValuePair<string, Action>> s_scenes = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static readonly List<string> s_log = new List<string>();
 		/// <summary>Number of end-of-frame phases run so far.</summary>
 		internal static int s_endCount;
-
-		class Invocation
-		{
-			public MonoBehaviour owner;
-			public string method;
-			public float due;
-			public float repeat;
-			public int frame;
-		}
 
 		/// <summary>Raised by Reset, after the scene is emptied: other stand-ins clear their static state here.</summary>
 		public static event Action Resetting;
@@ -42,8 +32,8 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 
 		/// <summary>
-		/// Runs one frame: level loading, Start for new components, Update, Invoke and
-		/// coroutines, LateUpdate, end-of-frame coroutines, then the destroys that are due.
+		/// Runs one frame: level loading, Start for new components, Update, coroutines, LateUpdate,
+		/// end-of-frame coroutines, then the destroys queued so far.
 		/// </summary>
 		public static void Tick(float deltaTime)
 		{
@@ -59,26 +49,21 @@ namespace UnityEngine
 				}
 			}
 			SendToAll("Update", null, true);
-			RunInvokes();
 			RunCoroutines(false);
 			SendToAll("LateUpdate", null, true);
 			s_endCount++;
 			RunCoroutines(true);
-			foreach (KeyValuePair<Object, float> d in s_destroy.ToArray())
-			{
-				if (Time.time >= d.Value)
-				{
-					s_destroy.Remove(d);
-					DestroyNow(d.Key);
-				}
-			}
+			Object[] queued = s_destroy.ToArray();
+			s_destroy.Clear();
+			foreach (Object d in queued)
+				DestroyNow(d);
 			s_behaviours.RemoveAll(b => b.m_destroyed);
 			Input.EndFrame();
 		}
 
 		/// <summary>
-		/// Destroys every object, forgets scenes, resources, coroutines and pending loads, resets time, input,
-		/// screen and the log, then raises Resetting. PlayerPrefs keep their values.
+		/// Destroys every object, forgets scenes, resources, coroutines and pending loads, resets time, input
+		/// and screen, raises Resetting, then clears the log. PlayerPrefs keep their values.
 		/// </summary>
 		public static void Reset()
 		{
@@ -88,7 +73,6 @@ namespace UnityEngine
 			Objects.Clear();
 			s_behaviours.Clear();
 			s_coroutines.Clear();
-			s_invokes.Clear();
 			s_destroy.Clear();
 			s_scenes.Clear();
 			s_resources.Clear();
@@ -135,7 +119,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour)
 				{
 					((MonoBehaviour)c).m_on = false;
-					StopCoroutines((MonoBehaviour)c, co => true);
+					StopCoroutines((MonoBehaviour)c);
 				}
 			}
 			foreach (Transform t in go.m_transform.m_children)
@@ -171,7 +155,6 @@ namespace UnityEngine
 			foreach (GameObject go in Objects.ToArray())
 				if (go.m_transform.m_parent == null && !go.m_keep && !go.m_asset)
 					DestroyNow(go);
-			Application.loadedLevel = index;
 			Application.loadedLevelName = s_scenes[index].Key;
 			if (s_scenes[index].Value != null)
 				s_scenes[index].Value();
@@ -236,30 +219,24 @@ namespace UnityEngine
 			return null;
 		}
 
-		static object Invoke(MethodInfo m, MonoBehaviour b, object arg)
+		static void Invoke(MethodInfo m, MonoBehaviour b, object arg)
 		{
 			try
 			{
-				return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
+				m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
 			}
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException ?? e, b);
-				return null;
 			}
 		}
 
 		/// <summary>Calls the behaviour's method of that name, if it has one; exceptions are logged as Unity does.</summary>
-		internal static object Call(MonoBehaviour b, string name, object arg = null, bool logMissing = false)
+		internal static void Call(MonoBehaviour b, string name, object arg = null)
 		{
 			MethodInfo m = Select(Methods(b.GetType(), name), arg);
-			if (m == null)
-			{
-				if (logMissing)
-					Debug.LogError("Method " + name + " not found on " + b.GetType().Name);
-				return null;
-			}
-			return Invoke(m, b, arg);
+			if (m != null)
+				Invoke(m, b, arg);
 		}
 
 		/// <summary>
@@ -301,17 +278,17 @@ namespace UnityEngine
 				Gather(t.m_gameObject, into);
 		}
 
-		// ---- coroutines and Invoke
+		// ---- coroutines
 
 		internal static void AddCoroutine(Coroutine co)
 		{
 			s_coroutines.Add(co);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_coroutines)
-				if (ReferenceEquals(co.m_owner, owner) && which(co))
+				if (ReferenceEquals(co.m_owner, owner))
 					co.m_done = true;
 		}
 
@@ -331,40 +308,11 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(co => co.m_done);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			s_invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat, frame = Time.frameCount });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string method)
-		{
-			s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation i in s_invokes.ToArray())
-			{
-				if (i.owner.m_destroyed)
-				{
-					s_invokes.Remove(i);
-					continue;
-				}
-				if (Time.time < i.due || Time.frameCount <= i.frame || !s_invokes.Contains(i))
-					continue;
-				if (i.repeat > 0f)
-					i.due += i.repeat;
-				else
-					s_invokes.Remove(i);
-				Call(i.owner, i.method, null, true);
-			}
-		}
-
 		// ---- destroying
 
-		internal static void QueueDestroy(Object obj, float due)
+		internal static void QueueDestroy(Object obj)
 		{
-			s_destroy.Add(new KeyValuePair<Object, float>(obj, due));
+			s_destroy.Add(obj);
 		}
 
 		/// <summary>Destroys an object now: a GameObject with its children (OnDisable, then OnDestroy for awoken scripts), or one component.</summary>
@@ -400,8 +348,7 @@ namespace UnityEngine
 
 		static void EndBehaviour(MonoBehaviour b)
 		{
-			StopCoroutines(b, co => true);
-			CancelInvokes(b, null);
+			StopCoroutines(b);
 			if (b.m_on)
 			{
 				b.m_on = false;

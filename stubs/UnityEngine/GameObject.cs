@@ -21,10 +21,6 @@ namespace UnityEngine
 		/// <summary>Being destroyed: no longer live.</summary>
 		internal bool m_dying;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
 		}
@@ -216,19 +212,14 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
-			Engine.SendMessage(this, methodName, value, options, false);
+			Engine.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver, false);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			Engine.SendMessage(this, methodName, null, options, false);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Engine.SendMessage(this, methodName, parameter, options, true);
 		}
 
 		public void BroadcastMessage(string methodName, SendMessageOptions options)

@@ -59,16 +59,16 @@ namespace UnityEngine
 			return (object)o != null && !o.m_destroyed;
 		}
 
-		/// <summary>Destroys the object at the end of the frame (after t seconds of game time).</summary>
-		public static void Destroy(Object obj, float t = 0f)
+		/// <summary>Destroys the object at the end of the frame.</summary>
+		public static void Destroy(Object obj)
 		{
 			if (obj)
-				Engine.QueueDestroy(obj, Time.time + t);
+				Engine.QueueDestroy(obj);
 		}
 
-		public static void DestroyObject(Object obj, float t = 0f)
+		public static void DestroyObject(Object obj)
 		{
-			Destroy(obj, t);
+			Destroy(obj);
 		}
 
 		/// <summary>Destroys the object now: OnDisable and OnDestroy run before this returns.</summary>
@@ -89,13 +89,7 @@ namespace UnityEngine
 		/// <summary>Clones a GameObject or component with its whole hierarchy (see Cloner), or any other object field by field.</summary>
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Clone(original, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Cloner.Clone(original, t => { t.localPosition = position; t.localRotation = rotation; });
-			return copy;
+			return Cloner.Clone(original);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
@@ -107,11 +101,6 @@ namespace UnityEngine
 		{
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
 		}
 
 		/// <summary>Every object of the type on active GameObjects in the scene (prefabs registered as resources are not in the scene).</summary>
