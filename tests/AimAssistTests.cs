@@ -13,7 +13,7 @@ public class AimAssistTests : PlayerTest
 
 	public AimAssistTests()
 	{
-		rig = new PlayerRig(new[] { "1Rifle" });
+		rig = new PlayerRig(new[] { "1Rifle" }, "zhuqiang03");
 		cross = new GameObject("Crosshair");
 	}
 
@@ -92,6 +92,9 @@ public class AimAssistTests : PlayerTest
 		AutoTrackingAliveMonster button = Button();
 		Monster(-10);
 		Monster(10);
+		rig.Ammo.StartRounds = 0;
+		rig.Ammo.StartClips = 1;
+		rig.Handler.StartWeapon = 1;
 		Tick();
 		button.SendMessage("OnClick");
 		Tick(20);
@@ -99,7 +102,7 @@ public class AimAssistTests : PlayerTest
 		Tick(40);
 		Assert.Equal(side, Mathf.Sign(rig.Camera.Angle.y));
 		button.OnFire();
-		Assert.Equal(1, rig.Ammo.RefilledCurrent);
+		Assert.Equal(32, rig.Player.SpecifiedWeaponAmmoCount.Send(1));
 		Tick(60);
 		Assert.Equal(-side, Mathf.Sign(rig.Camera.Angle.y));
 		rig.Lock.Unlock();

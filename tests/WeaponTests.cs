@@ -8,7 +8,8 @@ using Xunit;
 /// <summary>Job 11: the player's weapons, shield, reloaders and weapon settings.</summary>
 public class WeaponTests : PlayerTest
 {
-	static PlayerRig Rig(params Type[] settings)
+	/// <summary>Weapon 1 is the Halo (two scopes, five rounds), weapon 2 the M4A1 (one scope) when given.</summary>
+	static PlayerRig Rig(params object[] settings)
 	{
 		return new PlayerRig(new[] { "1Rifle", "2Pistol" }, settings);
 	}
@@ -47,7 +48,7 @@ public class WeaponTests : PlayerTest
 	[Fact]
 	public void ZoomStartsScopeAfterDelayFlipsScopesHidesModelAndSwitchCancels()
 	{
-		PlayerRig rig = Rig(typeof(TwoScopeGun), typeof(OneScopeGun));
+		PlayerRig rig = Rig("fuqiang05", "zhuqiang03");
 		FPSEventHandler p = rig.Player;
 		Tick();
 		rig.Handler.StartWeapon = 1;
@@ -81,10 +82,10 @@ public class WeaponTests : PlayerTest
 	public void ShieldTakesHitsBreaksWhenAttackingOrEmptyAndRestores()
 	{
 		DOTween.Init();
+		NGUIShieldToggle toggle = new GameObject("ShieldToggle").AddComponent<NGUIShieldToggle>();
 		PlayerRig rig = Rig();
 		FPSShield shield = rig.Shield;
 		Material hp = shield.HPEffectRenderer.material;
-		NGUIShieldToggle toggle = new GameObject("ShieldToggle").AddComponent<NGUIShieldToggle>();
 		int deaths = 0;
 		Messenger.AddListener<AudioClip, Vector3, Quaternion>("PlayAudioEffectAt", (c, at, r) => deaths++);
 		Tick();
@@ -116,29 +117,33 @@ public class WeaponTests : PlayerTest
 	}
 
 	[Fact]
-	public void ShieldUpWithEmptyWeaponAutoReloadsAfterASwitch()
+	public void ShieldUpWithEmptyWeaponAutoReloadsAfterASwitchAndTheReloadRefillsIt()
 	{
-		PlayerRig rig = Rig();
+		PlayerRig rig = Rig("fuqiang05");
+		rig.Ammo.StartRounds = 0;
+		rig.Ammo.StartClips = 1;
 		Tick();
 		rig.Shield.CurrentWeaponIndex = 1;
 		rig.Shield.enabled = true;
-		rig.Ammo.Rounds[1] = 5;
 		rig.Player.SetWeapon.TryStart(1);
-		Tick(20);
-		Assert.False(rig.Player.Reload.Active);
-		rig.Ammo.Rounds[1] = 0;
-		rig.Player.SetWeapon.TryStart(2);
 		Tick(10);
 		Assert.False(rig.Player.Reload.Active);
 		Tick(10);
 		Assert.True(rig.Player.Reload.Active);
+		Tick(80);
+		Assert.Equal(5, rig.Player.SpecifiedWeaponAmmoCount.Send(1));
+		rig.Player.SetWeapon.TryStart(2);
+		Tick(20);
+		Assert.False(rig.Player.Reload.Active);
 	}
 
 	[Fact]
-	public void ShieldReloaderTakesTheShieldWeaponsReloadAndRefusesFullOrNoSpareClip()
+	public void ShieldReloaderFillsTheShieldWeaponFromSpareClipsUpToItsBuffedCapacity()
 	{
-		PlayerRig rig = Rig();
-		Tick();
+		PlayerRig rig = null;
+		Engine.RegisterScene("Game", () => rig = Rig("fuqiang05", "zhuqiang03"));
+		Application.LoadLevelAsync("Game");
+		Tick(5);
 		FPSEventHandler p = rig.Player;
 		AudioClip sound = new AudioClip();
 		rig.Shield.CurrentWeaponIndex = 2;
@@ -147,30 +152,36 @@ public class WeaponTests : PlayerTest
 		FPSShieldReloader reloader = rig.Shield.gameObject.AddComponent<FPSShieldReloader>();
 		Assert.Equal(1.5f, reloader.ReloadDuration);
 		Assert.Same(sound, reloader.SoundReload);
-		rig.Ammo.Max[2] = rig.Ammo.Rounds[2] = 8;
-		rig.Ammo.Clips[2] = 1;
-		Assert.False(p.Reload.TryStart());
-		rig.Ammo.Rounds[2] = 3;
-		rig.Ammo.Clips[2] = 0;
-		Assert.False(p.Reload.TryStart());
-		rig.Ammo.Clips[2] = 1;
+		rig.Ammo.StartRounds = 0;
+		rig.Ammo.StartClips = 2;
 		Assert.True(p.Reload.TryStart());
 		Assert.Equal(1.5f, p.Reload.AutoDuration);
 		Tick(44);
-		Assert.Empty(rig.Ammo.Refilled);
+		Assert.Equal(0, p.SpecifiedWeaponAmmoCount.Send(2));
 		Tick(2);
-		Assert.Equal(new[] { 2 }, rig.Ammo.Refilled);
+		Assert.Equal(32, p.SpecifiedWeaponAmmoCount.Send(2));
+		Assert.Equal(1, p.SpecifiedWeaponClipCount.Send(2));
+		Assert.False(p.Reload.TryStart());
 
-		p.Reload.TryStart();
+		AllySkills skill = new AllySkills { AmmoBuff = 50 };
+		AlliesController.Instance.IncreaseAllySkillBenifits(skill);
+		Assert.True(p.Reload.TryStart());
+		Tick(46);
+		Assert.Equal(48, p.SpecifiedWeaponAmmoCount.Send(2));
+		AlliesController.Instance.IncreaseAllySkillBenifits(skill);
+		Assert.False(p.Reload.TryStart());
+
+		rig.Shield.CurrentWeaponIndex = 1;
+		Assert.True(p.Reload.TryStart());
 		p.SetWeapon.TryStart(1);
 		p.Reload.Stop();
-		Assert.Single(rig.Ammo.Refilled);
+		Assert.Equal(0, p.SpecifiedWeaponAmmoCount.Send(1));
 	}
 
 	[Fact]
 	public void WeaponPartsTakeTheGunsReloadAndCapacityAndTheEffectShowsProgress()
 	{
-		PlayerRig rig = Rig(typeof(TwoScopeGun));
+		PlayerRig rig = Rig("zhuqiang03");
 		GameObject bar = new GameObject("ReloadBar");
 		GameObject go = new GameObject("ReloadEffect");
 		go.SetActive(false);
@@ -180,14 +191,14 @@ public class WeaponTests : PlayerTest
 		Tick();
 		rig.Handler.StartWeapon = 1;
 		Tick(10);
-		Assert.Equal(2f, rig.Weapons[0].GetComponent<FPSWeaponReloader>().ReloadDuration);
+		Assert.Equal(2.09f, rig.Weapons[0].GetComponent<FPSWeaponReloader>().ReloadDuration, 3);
 		Assert.Equal(32, ((vp_UnitBankType)rig.Weapons[0].GetComponent<FPSItemIdentifier>().Type).Capacity);
 		rig.Player.Reload.TryStart();
-		Assert.Equal(2f, rig.Player.Reload.AutoDuration);
+		Assert.Equal(2.09f, rig.Player.Reload.AutoDuration, 3);
 		Tick(30);
 		Assert.True(bar.activeSelf);
-		Assert.Equal(0.5f, bar.GetComponent<UIProgressBar>().value, 2);
-		Tick(31);
+		Assert.Equal(1 / 2.09f, bar.GetComponent<UIProgressBar>().value, 2);
+		Tick(34);
 		Assert.False(rig.Player.Reload.Active);
 		Assert.False(bar.activeSelf);
 	}
@@ -196,7 +207,7 @@ public class WeaponTests : PlayerTest
 	public void ItemCapacityFollowsTheGunAndTheAllyAmmoBuffAfterALevelLoad()
 	{
 		PlayerRig rig = null;
-		Engine.RegisterScene("Game", () => rig = Rig(typeof(TwoScopeGun)));
+		Engine.RegisterScene("Game", () => rig = Rig("zhuqiang03"));
 		Application.LoadLevelAsync("Game");
 		Tick(5);
 		vp_UnitBankType bank = (vp_UnitBankType)rig.Weapons[0].GetComponent<FPSItemIdentifier>().Type;
@@ -211,15 +222,18 @@ public class WeaponTests : PlayerTest
 	[Fact]
 	public void GatlingAndMeleeSettingsFillTheirGunsAndHandThemToTheWeaponsParts()
 	{
-		PlayerRig rig = new PlayerRig(new[] { "1Gatling", "2Melee" }, typeof(FPSGatlineSetting), typeof(FPSCloseCombatSetting));
+		PlayerRig rig = new PlayerRig(new[] { "1Gatling", "2Melee", "3RPG" }, typeof(FPSGatlineSetting), typeof(FPSCloseCombatSetting), "hjt03");
 		FPSGatlineSetting gatling = rig.Weapons[0].GetComponent<FPSGatlineSetting>();
 		FPSCloseCombatSetting melee = rig.Weapons[1].GetComponent<FPSCloseCombatSetting>();
-		Assert.All(rig.Weapons, w => Assert.Equal(0f, w.GetComponent<FPSWeaponReloader>().ReloadDuration));
+		Assert.All(rig.Weapons.GetRange(0, 2), w => Assert.Equal(0f, w.GetComponent<FPSWeaponReloader>().ReloadDuration));
 		Assert.Equal(1050f, gatling.ProjectileInitSetting.Damage);
 		Assert.Equal("ProjectileBulletTrailMulti", gatling.ProjectileInitSetting.BulletName);
 		Assert.Equal(E_DamageType.Bullet, gatling.ProjectileInitSetting.WeaponType);
 		Assert.Equal(5f, melee.ProjectileInitSetting.Range);
 		Assert.Equal(E_DamageType.CloseCombat, melee.ProjectileInitSetting.WeaponType);
+		ProjectileInitSettings rocket = rig.Weapons[2].GetComponent<FPSGunSetting>().ProjectileInitSetting;
+		Assert.Equal(E_DamageType.Explosion, rocket.WeaponType);
+		Assert.Equal("Rocket", rocket.BulletName);
 	}
 
 	class StateProbe : vp_Component

@@ -9,17 +9,16 @@ public class NGUIShieldToggle : MonoBehaviour
 	public static NGUIShieldToggle Instance { get; private set; }
 
 	/// <summary>
-	/// The player's event handler; when unassigned, the controls' player.
+	/// The controls' player, looked up when first needed (the button may wake before the player).
 	/// </summary>
-	public FPSEventHandler Player;
+	public FPSEventHandler Player
+	{
+		get { return NGUIControl.Bind(); }
+	}
 
 	void Awake()
 	{
 		Instance = this;
-		if (Player == null)
-		{
-			Player = NGUIControl.Bind();
-		}
 	}
 
 	void OnDestroy()

@@ -6,8 +6,8 @@ namespace com.lanbenex.ufps
 	{
 		public virtual void SetWeaponSetting(com.lanbenex.ufps.FPSWeaponSetting setting)
 		{
-            // The reload length comes from the gun model handed in.
-            ReloadDuration=setting.Gun.ReloadDuration;
+            // The reload length is the gun's reload time at its level, as the store shows it.
+            ReloadDuration=setting.Gun.CurrentReloadDuration;
 		}
 
         /// <summary>
