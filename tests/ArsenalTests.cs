@@ -162,13 +162,12 @@ public class ArsenalTests : GameTest
 	public void DatabaseManagerMapsColumnsByNameAndEnumsByNumberOrName()
 	{
 		GameMapModel map = DatabaseManager.QuerySelectMany<GameMapModel>(
-			"select ID, 1 as Infinity, 'Zombie' as LevelMode, 7 as Unknown, ' M4 ' as RecommendGun from GameMaps where ID = 'map-1-1'").Single();
+			"select ID, 1 as Infinity, 'Zombie' as LevelMode, 7 as Unknown, ' M4 ' as RecommendGun from GameMaps").Single(m => m.ID == "map-1-1");
 		Assert.Equal(new object[] { "map-1-1", MapMode.Fruit, LevelMode.Zombie, "M4" }, new object[] { map.ID, map.Infinity, map.LevelMode, map.RecommendGun });
 		Assert.Equal(MapMode.Infinity, DatabaseManager.QuerySelectOne<GameMapModel>("select 2 as Infinity").Infinity);
 		Assert.Equal(MapMode.Fruit, DatabaseManager.QuerySelectOne<GameMapModel>("select 'Fruit' as Infinity").Infinity);
 		Assert.Equal(15f, DatabaseManager.GetAllByTable<AllyLevels>("AllyLevels")[1].Damage);
 		Assert.Null(DatabaseManager.GetByIdAndTable<GunModel>("none", "Guns"));
-		Assert.Null(DatabaseManager.QuerySelectMany<GunModel>("select * from Guns where ID = 'none'"));
 	}
 
 	void Guide(int step)

@@ -149,7 +149,7 @@ public class MapMenuTests : GameTest
 		AssertNode(node, true, false);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 
-		// A fruit node whose variables name no map is hidden and the lookup logged.
+		// A fruit node whose variables name no map is hidden, the lookup logged, and nothing more read.
 		GameObject root = new GameObject("Root");
 		root.SetActive(false);
 		FruitMapState fruit = State(new FruitMapState(), root.transform);
@@ -158,6 +158,7 @@ public class MapMenuTests : GameTest
 		Tick(2);
 		Assert.False(fruit.goLocked.transform.parent.gameObject.activeSelf);
 		Assert.Contains(Engine.Log, l => l.StartsWith("[Error]") && l.Contains("chapter 9"));
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 	}
 
 	[Fact]

@@ -27,7 +27,6 @@ public class ShopOfferTests : GameTest
 		SaleManager.tick = P._MAX;
 		CACHE.UndoCache(CACHE_ENUM.StartupSale);
 		GameManager.CurrentPlayingGameMap = null;
-		GameManager.TrialGun = null;
 		base.Dispose();
 	}
 
@@ -230,7 +229,6 @@ public class ShopOfferTests : GameTest
 	{
 		Assert.Equal("Done", Run(new GOSTrialSale { IsOnTrial = false }).ActiveStateName);
 		GameManager.CurrentPlayingGameMap = new GameMapModel { RecommendGun = "fuqiang05" };
-		GameManager.TrialGun = Gun("fuqiang05");
 		GameManager.PlusOrMinusPlayerDiamond(30);
 		PlayMakerFSM fsm = Run(new GOSTrialSale { IsOnTrial = true });
 		Assert.Equal("TrialSale " + L("title-TrialDone"), State + " " + p.title.text);
@@ -239,7 +237,7 @@ public class ShopOfferTests : GameTest
 		Assert.Equal("Halo 36", normal.lbName.text + " " + normal.lbGunPrice.text);
 		Answer(R.OK);
 		Assert.True(Gun("fuqiang05").IsPurchased && GameManager.PlayerDiamond == 4 && fsm.ActiveStateName == "Done");
-		GameManager.TrialGun = Gun("zhuqiang11");
+		GameManager.CurrentPlayingGameMap.RecommendGun = "zhuqiang11";
 		fsm = Run(new GOSTrialSale { IsOnTrial = true });
 		Assert.Equal("Horizontal Frostwolf", State + " " + ((UIView3D)p.view_3d).lbName.text);
 		Assert.Null(GameManager.View3DMsg);

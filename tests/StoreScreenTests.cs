@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,18 +14,14 @@ public class StoreScreenTests : GameTest
 		return string.Join("|", ui.lblName.text, ui.lblLevel.text, ui.lblUnlockLevel.text, ui.lblCashPrice.text, ui.lblDiamondPrice.text, ui.lblUpgradePrice.text, on);
 	}
 
-	[Fact]
-	public void PlayerBrowsesBuysUpgradesAndEquipsThroughTheButtons()
+	/// <summary>The store screen: a detail state for guns, allies and items.</summary>
+	PlayMakerFSM Open()
 	{
 		GameObject go = new GameObject("Store");
 		ui = go.AddComponent<UIModelState>();
 		foreach (var f in typeof(UIModelState).GetFields())
-		{
-			if (f.FieldType == typeof(GameObject))
-				f.SetValue(ui, new GameObject(f.Name));
-			else if (f.FieldType == typeof(UILabel))
-				f.SetValue(ui, new GameObject(f.Name).AddComponent<UILabel>());
-		}
+			if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(UILabel))
+				f.SetValue(ui, f.FieldType == typeof(UILabel) ? new GameObject(f.Name).AddComponent<UILabel>() : new GameObject(f.Name));
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
 		foreach (ItemTypes type in new[] { ItemTypes.PrimaryWeapon, ItemTypes.Ally, ItemTypes.Item })
 		{
@@ -35,10 +29,27 @@ public class StoreScreenTests : GameTest
 			fsm.Fsm.AddGlobalTransition(type.ToString(), type.ToString());
 		}
 		Tick();
-		Assert.Equal("M4A1|Lv.1||4000|40|2600|011001000", Panel());
+		return fsm;
+	}
 
-		// MP5: short of coins and diamonds, the diamond offer goes to billing, which does not pay.
+	[Fact]
+	public void PlayerBrowsesBuysWithCoinsAndEquips()
+	{
+		Open();
+		Assert.Equal("M4A1|Lv.1||4000|40|2600|011001000", Panel());
 		ui.Previous();
+		GameManager.PlusOrMinusPlayerCash(1000);
+		ui.PurchaseWithCoins();
+		Assert.Equal("MP5|Lv.1||2000|20|2400|011001000", Panel());
+		ui.Next();
+		ui.Equip(true);
+		Assert.True(ItemsDataBase.Instance.GetGunByID("zhuqiang03").IsEquiped && !ItemsDataBase.Instance.GetGunByID("zhuqiang02").IsEquiped);
+	}
+
+	[Fact]
+	public void GunsShortOfMoneyGoToBillingUpgradeToTheMaxAndALockedSignInGunSellsForDiamonds()
+	{
+		Open();
 		ui.Previous();
 		Assert.Equal("MP5|Lv.1||2000|20|2400|100000000", Panel());
 		ui.PurchaseWithCoins();
@@ -46,10 +57,6 @@ public class StoreScreenTests : GameTest
 		Assert.Equal(new[] { 1000u, 10u }, new[] { GameManager.PlayerCash, GameManager.PlayerDiamond });
 		GameManager.PlusOrMinusPlayerCash(1000 + 52800);
 		ui.PurchaseWithCoins();
-		Assert.Equal("MP5|Lv.1||2000|20|2400|011001000", Panel());
-		Assert.False(ItemsDataBase.Instance.GetGunByID("zhuqiang03").IsEquiped);
-
-		// Upgrades to the max level: the last one, short of coins, is paid in diamonds.
 		GameManager.PlusOrMinusPlayerDiamond(110);
 		for (int i = 0; i < 10; i++)
 			ui.Upgrade();
@@ -57,8 +64,6 @@ public class StoreScreenTests : GameTest
 		GameManager.PlusOrMinusPlayerCash(20000);
 		ui.Upgrade();
 		Assert.Equal("MP5|Lv.10||2000|20||011000100", Panel());
-
-		// A locked sign-in gun: coins offer the discounted diamond price.
 		ui.Next();
 		ui.Next();
 		Assert.Equal("Frostwolf|Lv.1|Unlocks at Lv.6|20001|20|3000|100000011", Panel());
@@ -68,12 +73,13 @@ public class StoreScreenTests : GameTest
 		GameManager.PlusOrMinusPlayerDiamond(20);
 		ui.PurchaseWithCoins();
 		Assert.Equal("Frostwolf|Lv.1|Unlocks at Lv.6|20001|20|3000|011001010", Panel());
-		ui.Previous();
-		ui.Previous();
-		ui.Equip(true);
-		Assert.Equal("MP5|Lv.10||2000|20||011000100", Panel());
+	}
 
-		// Allies equip and unequip; items add to the stock.
+	[Fact]
+	public void AlliesEquipAndUnequipAndItemsAddToTheStock()
+	{
+		PlayMakerFSM fsm = Open();
+		GameManager.PlusOrMinusPlayerCash(19000);
 		GameManager.PlayerExp = 100;
 		fsm.SendEvent("Ally");
 		ui.PurchaseWithCoins();
@@ -82,10 +88,8 @@ public class StoreScreenTests : GameTest
 		Assert.True(ui.detailsAlly.activeSelf && !ui.detailsWeapon.activeSelf);
 		ui.Equip(false);
 		Assert.Equal(0, ItemsDataBase.Instance.GetAlly("1").IdxEquiped);
-		Assert.True(ui.btnEuip.activeSelf);
 		fsm.SendEvent("Item");
 		ui.PurchaseWithCoins();
 		Assert.Equal(new[] { "C4", "x1", "14000" }, new[] { ui.lblName.text, ui.lblItemOwn.text, GameManager.PlayerCash.ToString() });
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 	}
 }

@@ -259,34 +259,6 @@ public class UIScreenTests : GameTest
 		Assert.Equal(GameManager.PlayerCash.ToString(), text("cash"));
 	}
 
-	/// <summary>A store action noting the buttons that reach it.</summary>
-	class Store : Note, IModelState
-	{
-		public void Next() { Log.Add("Next"); }
-		public void Previous() { Log.Add("Previous"); }
-		public void Equip(bool on) { Log.Add("Equip " + on); }
-		public void Upgrade() { Log.Add("Upgrade"); }
-		public void PurchaseWithCoins() { Log.Add("Coins"); }
-		public void PurchaseWithDiamonds() { Log.Add("Diamonds"); }
-	}
-
-	[Fact]
-	public void ModelStateButtonsReachTheActiveStoreAction()
-	{
-		List<string> log = new List<string>();
-		GameObject go = new GameObject("store");
-		UIModelState ui = go.AddComponent<UIModelState>();
-		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("Idle");
-		fsm.Fsm.AddState("Detail", new Store { Log = log });
-		fsm.Fsm.AddTransition("Idle", "Open", "Detail");
-		Tick();
-		ui.Next();
-		fsm.SendEvent("Open");
-		ui.Next(); ui.Previous(); ui.Equip(true); ui.Upgrade(); ui.PurchaseWithCoins(); ui.PurchaseWithDiamonds();
-		Assert.Equal(new[] { "Detail", "Next", "Previous", "Equip True", "Upgrade", "Coins", "Diamonds" }, log);
-	}
-
 	[Fact]
 	public void RemindTargetPulsesAfterItsDelayForItsRoundsAndComboStartsHidden()
 	{

@@ -61,8 +61,7 @@ public abstract class AbstractMapState : FsmStateAction
 				Fsm.Variables.GetFsmInt("level").Value,
 				Fsm.Variables.GetFsmInt("branch").Value);
 		} catch(System.Exception e) {
-			// On a failed lookup the node is hidden and MapModel stays unset, yet OnEnter still
-			// goes on to read it.
+			// On a failed lookup the node is hidden and MapModel stays unset.
 			Fsm.GameObject.SetActive(false);
 			DEBUG.LogError(e.Message);
 		}
@@ -71,6 +70,9 @@ public abstract class AbstractMapState : FsmStateAction
 	public override void OnEnter ()
 	{
 		init();
+		if(MapModel == null){
+			return;
+		}
 
 		lclName.key = MapModel.ID;
 		lclName.SendMessage("OnLocalize", SendMessageOptions.DontRequireReceiver);

@@ -123,9 +123,12 @@ public static class GameManager
 	public static string NormalSaleGun;
 
 	/// <summary>
-	/// The gun lent for the current level's trial.
+	/// The gun lent for the current level's trial: the current map's recommended gun.
 	/// </summary>
-	public static GunModel TrialGun;
+	public static GunModel TrialGun
+	{
+		get { return ItemsDataBase.Instance.GetGunByID(CurrentPlayingGameMap.RecommendGun); }
+	}
 
 	/// <summary>
 	/// Message of the next 3D view popup; the view clears it once drawn.

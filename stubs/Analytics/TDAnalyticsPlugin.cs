@@ -8,7 +8,7 @@ using UnityEngine;
 public static class TDAnalyticsPlugin
 {
 	/// <summary>
-	/// The xDataPrefs section holding the analytics profile (first start day, last start date,
+	/// The xDataPrefs section holding the analytics profile (the first-start day "FirstStartupDay",
 	/// pay tier, chapter level).
 	/// </summary>
 	public static string TDProfile = "TDProfile";
