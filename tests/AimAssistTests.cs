@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 12: the camera lock, auto tracking and the tracking action.</summary>
-public class AimAssistTests : PlayerTest
+public class AimAssistTests : GameTest
 {
 	PlayerRig rig;
 	GameObject cross;
@@ -20,17 +20,17 @@ public class AimAssistTests : PlayerTest
 	/// <summary>The level's manager and the HUD's auto tracking button (built as the scene holds it).</summary>
 	AutoTrackingAliveMonster Button(float duration = 5f, float cooldown = 30f)
 	{
-		PlayerRig.Child(cross, "Fx").AddComponent<ParticleSystem>();
+		Child(cross, "Fx").AddComponent<ParticleSystem>();
 		rig.Handler.autoTrackingCrosshair = cross;
 		new GameObject("GamingManager").AddComponent<GamingManager>();
 		GameObject go = new GameObject("AutoTrack");
 		go.SetActive(false);
 		var button = go.AddComponent<AutoTrackingAliveMonster>();
 		foreach (string f in new[] { "goCooldown", "goProcess", "icon", "iconCooldown", "iconProcess" })
-			PlayerRig.Set(button, f, PlayerRig.Child(go, f));
-		button.spProcess = PlayerRig.Child(go, "Process").AddComponent<UISprite>();
-		PlayerRig.Set(button, "spCooldown", PlayerRig.Child(go, "Cooldown").AddComponent<UISprite>());
-		control = PlayerRig.Child(go, "Fire").AddComponent<UIWidget>();
+			PlayerRig.Set(button, f, Child(go, f));
+		button.spProcess = Child(go, "Process").AddComponent<UISprite>();
+		PlayerRig.Set(button, "spCooldown", Child(go, "Cooldown").AddComponent<UISprite>());
+		control = Child(go, "Fire").AddComponent<UIWidget>();
 		button.controls = new UIRect[] { control };
 		button.exclude = new[] { GamingManager.SpecialNameType.Hostage };
 		button.duration = duration;
@@ -43,7 +43,7 @@ public class AimAssistTests : PlayerTest
 	{
 		GameObject go = new GameObject(model);
 		go.transform.position = new Vector3(x, 0, 10);
-		PlayerRig.Child(go, "Chest").transform.localPosition = Vector3.up;
+		Child(go, "Chest").transform.localPosition = Vector3.up;
 		var monster = go.AddComponent<MonsterInfo>();
 		monster.MonsterProp = new MonsterProps { Model = model, HP = "100" };
 		return monster;

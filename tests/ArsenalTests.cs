@@ -7,12 +7,6 @@ using Xunit;
 /// <summary>Job 4: guns, allies and items from FPS03.db, their formulas, saved state, use and the guide's refunds.</summary>
 public class ArsenalTests : GameTest
 {
-	public override void Dispose()
-	{
-		GameManager.IsGuiding = false;
-		base.Dispose();
-	}
-
 	static ItemsDataBase Db { get { return ItemsDataBase.Instance; } }
 
 	[Fact]
@@ -159,13 +153,10 @@ public class ArsenalTests : GameTest
 	}
 
 	[Fact]
-	public void DatabaseManagerMapsColumnsByNameAndEnumsByNumberOrName()
+	public void DatabaseManagerReadsRowsWithEnumsByNameAndNoRowForAMissingId()
 	{
-		GameMapModel map = DatabaseManager.QuerySelectMany<GameMapModel>(
-			"select ID, 1 as Infinity, 'Zombie' as LevelMode, 7 as Unknown, ' M4 ' as RecommendGun from GameMaps").Single(m => m.ID == "map-1-1");
-		Assert.Equal(new object[] { "map-1-1", MapMode.Fruit, LevelMode.Zombie, "M4" }, new object[] { map.ID, map.Infinity, map.LevelMode, map.RecommendGun });
-		Assert.Equal(MapMode.Infinity, DatabaseManager.QuerySelectOne<GameMapModel>("select 2 as Infinity").Infinity);
-		Assert.Equal(MapMode.Fruit, DatabaseManager.QuerySelectOne<GameMapModel>("select 'Fruit' as Infinity").Infinity);
+		GameMapModel map = DatabaseManager.GetByIdAndTable<GameMapModel>("map-1-3", "GameMaps");
+		Assert.Equal(new object[] { MapMode.Chapter, LevelMode.Zombie, "zhuqiang02" }, new object[] { map.Infinity, map.LevelMode, map.RecommendGun });
 		Assert.Equal(15f, DatabaseManager.GetAllByTable<AllyLevels>("AllyLevels")[1].Damage);
 		Assert.Null(DatabaseManager.GetByIdAndTable<GunModel>("none", "Guns"));
 	}

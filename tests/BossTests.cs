@@ -31,28 +31,23 @@ public class BossTests : LevelScene
 		marker.SetActive(false);
 		marker.AddComponent<UIFollowTarget>();
 		states = go.AddComponent<BossPartsStates>();
-		Set("partStateSequence", new[]
+		PlayerRig.Set(states, "partStateSequence", new[]
 		{
 			new BossPartsStates.PartState { randomPart = new[] { 1, 2 } },
 			new BossPartsStates.PartState { randomPart = new[] { 3 }, takeDownDuration = secondTakeDown },
 		});
-		Set("partColliderMaterials", Enumerable.Range(0, 3).Select(i => new BossPartsStates.PartColliderMaterial
+		PlayerRig.Set(states, "partColliderMaterials", Enumerable.Range(0, 3).Select(i => new BossPartsStates.PartColliderMaterial
 		{
 			part = i + 1, damageAbleParts = new[] { parts[i] }, highLightMaterialsIndex = new[] { i }, slowPercent = 0.5f,
 		}).ToArray());
-		Set("monsterInfo", boss);
-		Set("highLightUIprefab", marker.transform);
-		Set("renderer", body);
+		PlayerRig.Set(states, "monsterInfo", boss);
+		PlayerRig.Set(states, "highLightUIprefab", marker.transform);
+		PlayerRig.Set(states, "renderer", body);
 		go.SetActive(true);
 		boss.MonsterProp = new MonsterProps { Model = "Boss", HP = "5000" };
 		animator.SetFloat("Speed", 1);
 		Tick();
 		Gatling.ProjectileInitSetting.Damage = 100;
-	}
-
-	void Set(string field, object value)
-	{
-		typeof(BossPartsStates).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(states, value);
 	}
 
 	Transform[] Markers()

@@ -83,7 +83,7 @@ public class CombatTests : LevelScene
 	{
 		BuildLevel();
 		MonsterInfo truck = Monster("Truck01", DatabaseManager.GetByIdAndTable<MonsterProps>("4", "Monsters"), "TRUCK_Wheel", "Body");
-		MonsterInfo car = Monster<MonsterInfo, AgentEnemyCar>("Car01", Props("Soldier01", "500,300"), "Shield_Door", "TRUCK_Hood");
+		MonsterInfo car = Monster<AgentEnemyCar>("Car01", Props("Soldier01", "500,300"), "Shield_Door", "TRUCK_Hood");
 		MonsterInfo hostage = Monster("Hostage01", Props("Hostage", "50"), "Head");
 		Tick();
 		Assert.Equal(700f, truck.HP);

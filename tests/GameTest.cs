@@ -31,8 +31,22 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	/// <summary>A new object under <paramref name="parent"/>, at its position.</summary>
+	public static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
+		return go;
+	}
+
+	/// <summary>Restores the game's static state that tests change, then empties the scene.</summary>
 	public virtual void Dispose()
 	{
+		GameManager.CurrentPlayingGameMap = null;
+		GameManager.IsGuiding = GameManager.IsNoAllyLevel = false;
+		TimeManager.ForceStopTimeScale();
+		NGUITouchLook.CanControlLook = true;
 		Engine.Reset();
 		Directory.Delete(dataPath, true);
 	}

@@ -54,16 +54,16 @@ public abstract class LevelScene : GameTest
 	/// <summary>A monster with its main FSM ("GetHurt", "Dead", "CurrentHP"), hit zones and props.</summary>
 	protected MonsterInfo Monster(string name, MonsterProps props, params string[] zones)
 	{
-		return Monster<MonsterInfo, AgentEnemy>(name, props, zones);
+		return Monster<AgentEnemy>(name, props, zones);
 	}
 
-	protected TInfo Monster<TInfo, TAgent>(string name, MonsterProps props, params string[] zones) where TInfo : MonsterInfo where TAgent : AgentEnemy
+	protected MonsterInfo Monster<TAgent>(string name, MonsterProps props, params string[] zones) where TAgent : AgentEnemy
 	{
 		GameObject go = new GameObject(name);
 		go.SetActive(false);
 		PlayMakerFSM fsm = Fsm(go, "FSM_Main", "Idle", "GetHurt", "Dead");
 		fsm.Fsm.Variables.GetFsmFloat("CurrentHP");
-		TInfo info = go.AddComponent<TInfo>();
+		MonsterInfo info = go.AddComponent<MonsterInfo>();
 		go.AddComponent<TAgent>().AgentType = E_AgentType.Enemy;
 		foreach (string zone in zones)
 		{
@@ -98,14 +98,6 @@ public abstract class LevelScene : GameTest
 		return zone;
 	}
 
-	protected static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = Vector3.zero;
-		return go;
-	}
-
 	protected static HitZone ZoneOf(Component owner, string name)
 	{
 		return owner.transform.Find(name).GetComponent<HitZone>();
@@ -128,10 +120,6 @@ public abstract class LevelScene : GameTest
 
 	public override void Dispose()
 	{
-		GameManager.CurrentPlayingGameMap = null;
-		GameManager.IsGuiding = false;
-		GameManager.IsNoAllyLevel = false;
-		TimeManager.ForceStopTimeScale();
 		MonsterInfo.Monsters.Clear();
 		base.Dispose();
 	}

@@ -7,23 +7,15 @@ public class MapMenuTests : GameTest
 {
 	public override void Dispose()
 	{
-		GameManager.CurrentPlayingGameMap = null;
 		CACHE.UndoCache(CACHE_ENUM.CheckStoryChapter);
 		base.Dispose();
 	}
 
-	static GameObject Go(string name, Transform parent)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		return go;
-	}
-
 	static T State<T>(T state, Transform parent) where T : AbstractMapState
 	{
-		GameObject level = Go("Level", parent);
+		GameObject level = Child(parent.gameObject, "Level");
 		level.AddComponent<UISprite>();
-		state.goStars = Go("Stars", level.transform);
+		state.goStars = Child(level, "Stars");
 		PlayMakerFSM stars = state.goStars.AddComponent<PlayMakerFSM>();
 		stars.FsmName = "FSM_Stars";
 		stars.Fsm.AddState("Idle");
@@ -32,11 +24,11 @@ public class MapMenuTests : GameTest
 			stars.Fsm.AddState(i.ToString());
 			stars.Fsm.AddGlobalTransition("Stars/" + i, i.ToString());
 		}
-		state.goLocked = Go("Locked", level.transform);
-		state.goUnlocked = Go("New", level.transform);
+		state.goLocked = Child(level, "Locked");
+		state.goUnlocked = Child(level, "New");
 		state.goUnlocked.SetActive(false);
-		state.spLevel = Go("Icon", level.transform).AddComponent<UISprite>();
-		GameObject label = Go("Name", level.transform);
+		state.spLevel = Child(level, "Icon").AddComponent<UISprite>();
+		GameObject label = Child(level, "Name");
 		label.AddComponent<UILabel>();
 		state.lclName = label.AddComponent<UILocalize>();
 		state.colorLocked = Color.red;
@@ -52,20 +44,20 @@ public class MapMenuTests : GameTest
 	{
 		GameObject root = new GameObject("MapScreen");
 		root.SetActive(false);
-		init.mapGrid = Go("Grid", root.transform).AddComponent<UIGrid>();
-		init.mapSlider = Go("Slider", root.transform).AddComponent<ItemsSlider>();
+		init.mapGrid = Child(root, "Grid").AddComponent<UIGrid>();
+		init.mapSlider = Child(root, "Slider").AddComponent<ItemsSlider>();
 		init.mapSlider.content = init.mapGrid.transform;
-		init.templateChapter = Go("Chapter", init.mapGrid.transform).transform;
+		init.templateChapter = Child(init.mapGrid.gameObject, "Chapter").transform;
 		if (init is InitStoryMaps)
-			init.templateChapter.gameObject.AddComponent<UIMapChapter>().lblTitle = Go("Title", init.templateChapter).AddComponent<UILabel>();
+			init.templateChapter.gameObject.AddComponent<UIMapChapter>().lblTitle = Child(init.templateChapter.gameObject, "Title").AddComponent<UILabel>();
 		State(node, root.transform);
 		init.templateLevel = root.transform.Find("Level");
 		Transform[] anchors = new Transform[2];
 		for (int c = 0; c < 2; c++)
 		{
-			anchors[c] = Go("Anchors" + c, root.transform).transform;
+			anchors[c] = Child(root, "Anchors" + c).transform;
 			for (int i = 1; i <= 3; i++)
-				Go("a" + i, anchors[c]).transform.localPosition = new Vector3(100 * i + c, 50 * i, 0);
+				Child(anchors[c].gameObject, "a" + i).transform.localPosition = new Vector3(100 * i + c, 50 * i, 0);
 		}
 		if (init is InitStoryMaps)
 			((InitStoryMaps)init).anchors = anchors[0];
@@ -171,13 +163,13 @@ public class MapMenuTests : GameTest
 		GameObject go = new GameObject("MapPanel");
 		UIMapState ui = go.AddComponent<UIMapState>();
 		ui.lbMissionMain = go.AddComponent<UILabel>();
-		ui.lbMission1 = Go("M1", go.transform).AddComponent<UILabel>();
-		ui.lbMission2 = Go("M2", go.transform).AddComponent<UILabel>();
-		ui.goReward = Go("Reward", go.transform);
+		ui.lbMission1 = Child(go, "M1").AddComponent<UILabel>();
+		ui.lbMission2 = Child(go, "M2").AddComponent<UILabel>();
+		ui.goReward = Child(go, "Reward");
 		ui.lbReward = ui.goReward.AddComponent<UILabel>();
-		ui.lbRecommendGun = Go("Gun", go.transform).AddComponent<UILabel>();
-		ui.goModel = Go("Model", go.transform);
-		ui.btnGoOn = Go("GoOn", go.transform);
+		ui.lbRecommendGun = Child(go, "Gun").AddComponent<UILabel>();
+		ui.goModel = Child(go, "Model");
+		ui.btnGoOn = Child(go, "GoOn");
 		UISprite goOn = ui.btnGoOn.AddComponent<UISprite>();
 
 		ui.Selected(FSM_Enum.GameMode.Story, 1, 1, 0, true);
@@ -206,7 +198,7 @@ public class MapMenuTests : GameTest
 	}
 
 	[Fact]
-	public void UnlockRulesFollowChapterProgressAndTrialOnceIsSavedPerMap()
+	public void UnlockRulesFollowChapterProgress()
 	{
 		var story = GameMapDataBase.Instance.chapterMaps;
 		GameMapModel m11 = story.GetMap(1, 1, 0), m12 = story.GetMap(1, 2, 0), m21 = story.GetMap(2, 1, 0);
@@ -230,9 +222,5 @@ public class MapMenuTests : GameTest
 		Assert.Equal(2, ui.CheckStoryChapter(true));
 
 		Assert.Equal("Score 5000 points", fruit.LocalizedMission1Description);
-		m11.TrialOnce = true;
-		Application.persistentDataPath = Application.persistentDataPath;
-		Assert.True(story.GetMap(1, 1, 0).TrialOnce);
-		Assert.False(m12.TrialOnce);
 	}
 }

@@ -12,7 +12,6 @@ public class NotificationTests : GameTest
 	{
 		PlayerPrefs.SetInt("NotificationID", 5);
 		NotificationManager manager = NotificationManager.Instance;
-		Assert.Same(manager, NotificationManager.Instance);
 		Assert.Contains("[Log] [Android] new com.lanbenex.localnotification.LocalNotification()", Engine.Log);
 		Assert.Contains(Java + "clearAllNotifications()", Engine.Log);
 

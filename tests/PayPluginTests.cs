@@ -19,12 +19,6 @@ public class PayPluginTests : GameTest
 
 	readonly List<string> results = new List<string>();
 
-	/// <summary>The start-up object turns the game's debug lines off for the whole process; these tests read them.</summary>
-	public PayPluginTests()
-	{
-		DEBUG.Disabled = false;
-	}
-
 	static MonoBehaviour Add(Type type)
 	{
 		return (MonoBehaviour)new GameObject(type.Name).AddComponent(type);

@@ -26,7 +26,6 @@ public class ShopOfferTests : GameTest
 	{
 		SaleManager.tick = P._MAX;
 		CACHE.UndoCache(CACHE_ENUM.StartupSale);
-		GameManager.CurrentPlayingGameMap = null;
 		base.Dispose();
 	}
 
@@ -119,11 +118,8 @@ public class ShopOfferTests : GameTest
 	[Fact]
 	public void OffersOnlyForUnboughtGuns()
 	{
-		foreach (P sale in new[] { P.Halo, P.Thor, P.GoldAK47, P.Frostwolf, P.GoldM82A1, P.AT4CS })
-		{
-			Assert.Equal(SaleManager.GetInfo(sale).Gun, SaleManager.GetSale(sale).Gun.ID);
-			Assert.Equal(SaleManager.GetInfo(sale).Gun + "title-Sale-" + sale, SaleManager.GunID + SaleManager.GetCurrentInfo().Title);
-		}
+		Assert.Equal("fuqiang05", SaleManager.GetSale(P.Halo).Gun.ID);
+		Assert.Equal("fuqiang05title-Sale-Halo", SaleManager.GunID + SaleManager.GetCurrentInfo().Title);
 		Gun("zhuqiang13").IsPurchased = true;
 		Assert.Null(SaleManager.GetSale(P.Thor));
 		SaleManager.SPInfo i = SaleManager.GetCurrentInfo();

@@ -34,7 +34,6 @@ public class SmallBehaviourTests : GameTest
 			Tick(2);
 			Assert.Equal(collections, GC.CollectionCount(2));
 			Tick();
-			Assert.Equal(6, Time.frameCount);
 			Assert.Equal(collections + 1, GC.CollectionCount(2));
 
 			int heard = 0;

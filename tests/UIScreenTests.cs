@@ -203,26 +203,19 @@ public class UIScreenTests : GameTest
 		}
 	}
 
-	static T Part<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
 	[Fact]
 	public void TopBarIsClonedPerParentAndFollowsCashStaminaAndExperienceLevelByLevel()
 	{
 		GameObject bar = new GameObject("bar");
 		bar.SetActive(false);
 		bar.AddComponent<UIPanel>();
-		ProgressGrid grid = Part<ProgressGrid>(bar, "grid");
-		grid.cellTemplate = Part<UISprite>(bar, "cell");
+		ProgressGrid grid = Child(bar, "grid").AddComponent<ProgressGrid>();
+		grid.cellTemplate = Child(bar, "cell").AddComponent<UISprite>();
 		bar.AddComponent<PlayMakerFSM>().Fsm.AddState("Run", new UITopBar
 		{
-			Cash = Part<UILabel>(bar, "cash").gameObject, Diamond = Part<UILabel>(bar, "diamond").gameObject,
-			Stamina = Part<UILabel>(bar, "stamina").gameObject, StaminaProgress = grid, Exp = Part<UIProgressBar>(bar, "exp").gameObject,
-			ExpLabel = new GameObject("expLabel"), LevelLabel = Part<UILabel>(bar, "level"), cashChangeAudio = new AudioClip()
+			Cash = Child(bar, "cash").AddComponent<UILabel>().gameObject, Diamond = Child(bar, "diamond").AddComponent<UILabel>().gameObject,
+			Stamina = Child(bar, "stamina").AddComponent<UILabel>().gameObject, StaminaProgress = grid, Exp = Child(bar, "exp").AddComponent<UIProgressBar>().gameObject,
+			ExpLabel = new GameObject("expLabel"), LevelLabel = Child(bar, "level").AddComponent<UILabel>(), cashChangeAudio = new AudioClip()
 		});
 		Transform p1 = new GameObject("p1").transform, p2 = new GameObject("p2").transform;
 		new GameObject("init").AddComponent<PlayMakerFSM>().Fsm.AddState("A", new InitTopBar
@@ -263,7 +256,7 @@ public class UIScreenTests : GameTest
 	public void RemindTargetPulsesAfterItsDelayForItsRoundsAndComboStartsHidden()
 	{
 		GameObject parent = new GameObject("parent");
-		UIRemindTarget remind = Part<UISprite>(parent, "target").gameObject.AddComponent<UIRemindTarget>();
+		UIRemindTarget remind = Child(parent, "target").AddComponent<UISprite>().gameObject.AddComponent<UIRemindTarget>();
 		remind.singleLoops = 1;
 		remind.parentScaleFrom = Vector3.one * 2;
 		UISprite combo = new GameObject("combo").AddComponent<UISprite>();
@@ -290,8 +283,8 @@ public class UIScreenTests : GameTest
 	public void CutSceneShowsLinesBySpeakerATapFinishesTypingAndPastTheLastItFinishes()
 	{
 		GameObject root = new GameObject("cut");
-		TypewriterEffect[] typing = { Part<TypewriterEffect>(root, "playerSay"), Part<TypewriterEffect>(root, "npcSay") };
-		UISprite player = Part<UISprite>(root, "player"), npc = Part<UISprite>(root, "npc");
+		TypewriterEffect[] typing = { Child(root, "playerSay").AddComponent<TypewriterEffect>(), Child(root, "npcSay").AddComponent<TypewriterEffect>() };
+		UISprite player = Child(root, "player").AddComponent<UISprite>(), npc = Child(root, "npc").AddComponent<UISprite>();
 		UILabel playerSay = typing[0].gameObject.AddComponent<UILabel>(), npcSay = typing[1].gameObject.AddComponent<UILabel>();
 		PlayMakerFSM fsm = root.AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Talk", new CutScene { idx = new FsmInt("idx"), Player = player, PlayerSay = playerSay, NPC = npc, NPCSay = npcSay });
@@ -334,7 +327,7 @@ public class UIScreenTests : GameTest
 		UIRoot ui = root.AddComponent<UIRoot>();
 		ui.scalingStyle = UIRoot.Scaling.Constrained;
 		ui.manualHeight = 960;
-		PlayMakerFSM fsm = Part<PlayMakerFSM>(root, "swipe");
+		PlayMakerFSM fsm = Child(root, "swipe").AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Idle");
 		fsm.Fsm.AddState("Swipe", new UISwipe { SwipeThreadHold = 100, OnSwipeLeft = new FsmEvent("L"), OnSwipeRight = new FsmEvent("R") });
 		fsm.Fsm.AddState("Left");

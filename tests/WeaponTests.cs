@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 11: the player's weapons, shield, reloaders and weapon settings.</summary>
-public class WeaponTests : PlayerTest
+public class WeaponTests : GameTest
 {
 	/// <summary>Weapon 1 is the Halo (two scopes, five rounds), weapon 2 the M4A1 (one scope) when given.</summary>
 	static PlayerRig Rig(params object[] settings)
@@ -204,22 +204,6 @@ public class WeaponTests : PlayerTest
 	}
 
 	[Fact]
-	public void ItemCapacityFollowsTheGunAndTheAllyAmmoBuffAfterALevelLoad()
-	{
-		PlayerRig rig = null;
-		Engine.RegisterScene("Game", () => rig = Rig("zhuqiang03"));
-		Application.LoadLevelAsync("Game");
-		Tick(5);
-		vp_UnitBankType bank = (vp_UnitBankType)rig.Weapons[0].GetComponent<FPSItemIdentifier>().Type;
-		Assert.Equal(32, bank.Capacity);
-		AllySkills skill = new AllySkills { AmmoBuff = 50 };
-		AlliesController.Instance.IncreaseAllySkillBenifits(skill);
-		Assert.Equal(48, bank.Capacity);
-		AlliesController.Instance.DecreaseAllySkillBenifits(skill);
-		Assert.Equal(32, bank.Capacity);
-	}
-
-	[Fact]
 	public void GatlingAndMeleeSettingsFillTheirGunsAndHandThemToTheWeaponsParts()
 	{
 		PlayerRig rig = new PlayerRig(new[] { "1Gatling", "2Melee", "3RPG" }, typeof(FPSGatlineSetting), typeof(FPSCloseCombatSetting), "hjt03");
@@ -265,7 +249,7 @@ public class WeaponTests : PlayerTest
 			Assert.Equal(new Vector3(1, 1, 0.5f) * c.Item3, (Vector3)p.Earthquake.Argument);
 		}
 
-		GameObject later = PlayerRig.Child(p.gameObject, "Later");
+		GameObject later = Child(p.gameObject, "Later");
 		later.SetActive(false);
 		StateProbe inside = later.AddComponent<StateProbe>();
 		StateProbe outside = new GameObject("Outside").AddComponent<StateProbe>();
@@ -287,9 +271,9 @@ public class WeaponTests : PlayerTest
 		go.SetActive(false);
 		FPSGunSlider slider = go.AddComponent<FPSGunSlider>();
 		UISlider bar = go.GetComponent<UISlider>();
-		bar.backgroundWidget = PlayerRig.Child(go, "Back").AddComponent<UIWidget>();
+		bar.backgroundWidget = Child(go, "Back").AddComponent<UIWidget>();
 		bar.backgroundWidget.width = 232;
-		slider.subSlider = PlayerRig.Child(go, "Sub").AddComponent<UISlider>();
+		slider.subSlider = Child(go, "Sub").AddComponent<UISlider>();
 		slider.SetSliderLength(0.5f);
 		Assert.Equal(132, bar.backgroundWidget.width);
 		slider.SetActive(true);

@@ -1,15 +1,14 @@
 // Stand-in for UFPS: the player's inventory (the rounds in each weapon's clip and its spare clips).
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
-/// The player's ammunition. While enabled it is registered with the player's event handler in its
-/// parents. For each weapon below the handler (1..n, sorted by name as SetWeapon counts them) it
+/// The player's ammunition, a component of the player (registered with its event handler while
+/// enabled). For each weapon below the handler (1..n, sorted by name as SetWeapon counts them) it
 /// keeps the rounds in the clip and the spare clips. A clip holds the capacity of the weapon's
 /// vp_ItemIdentifier (its vp_UnitBankType); a weapon starts with StartRounds and StartClips.
 /// RefillCurrentWeapon fills the current weapon's clip from one spare clip.
 /// </summary>
-public class vp_PlayerInventory : MonoBehaviour
+public class vp_PlayerInventory : vp_Component
 {
 	/// <summary>
 	/// Rounds in each weapon's clip at the start; below 0 for a full clip.
@@ -20,33 +19,14 @@ public class vp_PlayerInventory : MonoBehaviour
 	/// </summary>
 	public int StartClips;
 
-	protected vp_PlayerEventHandler m_Player;
-
 	readonly Dictionary<vp_Weapon, int[]> m_Ammo = new Dictionary<vp_Weapon, int[]>();
-
-	protected virtual void Awake()
-	{
-		m_Player = GetComponentInParent<vp_PlayerEventHandler>();
-	}
-
-	protected virtual void OnEnable()
-	{
-		if (m_Player != null)
-			m_Player.Register(this);
-	}
-
-	protected virtual void OnDisable()
-	{
-		if (m_Player != null)
-			m_Player.Unregister(this);
-	}
 
 	/// <summary>
 	/// The weapons below the handler, sorted by name.
 	/// </summary>
 	List<vp_Weapon> Weapons()
 	{
-		List<vp_Weapon> weapons = new List<vp_Weapon>(m_Player.GetComponentsInChildren<vp_Weapon>(true));
+		List<vp_Weapon> weapons = new List<vp_Weapon>(EventHandler.GetComponentsInChildren<vp_Weapon>(true));
 		weapons.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		return weapons;
 	}
