@@ -27,7 +27,7 @@ public class CombatTests : LevelScene
 		Tick();
 		ComboManager.Instance.Combo = 20;
 
-		ZoneOf(soldier, "Head").OnProjectileHit(Shot(Gatling), new HitInfo(new Vector3(0, 2, 0)));
+		ZoneOf(soldier, "Head").OnProjectileHit(Shot(Gatling), new HitInfo { point = new Vector3(0, 2, 0) });
 		Assert.Equal(5240 - 1050 * 2 * 1.2f, soldier.HP, 2);
 		Assert.Equal("GetHurt", soldier.FSMMainCompo.ActiveStateName);
 		Assert.Equal(1, FsmVariables.GlobalVariables.GetFsmInt("GAMING/Statistics/HeadShots").Value);

@@ -87,8 +87,8 @@ public class MapMenuTests : GameTest
 	[Fact]
 	public void StoryScreenBuildsChaptersAndNodesFromMapsAndProgress()
 	{
-		GameManager.ChapterUnlockIndex["Chapter1"].CurrentUnlockIndex = 1;
-		new PlayerMapModel("map-1-1").MapValue = 2;
+		xDataPrefs.Set(GameManager.UserDocument, "UnlockIndex_Chapter1", 1);
+		xDataPrefs.Set(GameManager.UserDocument, "MapStars_map-1-1", 2);
 		FSMs.GameMode.Value = FSM_Enum.GameMode.Story;
 		FSMs.GameChapter.Value = 2;
 		InitStoryMaps init = new InitStoryMaps();
@@ -124,8 +124,8 @@ public class MapMenuTests : GameTest
 	[Fact]
 	public void ModeNodesFollowTheModeFlagAndAFailedLookupHidesTheNode()
 	{
-		GameManager.ChapterUnlockIndex["Chapter1"].CurrentUnlockIndex = 3;
-		GameManager.ChapterUnlockIndex["Chapter2"].CurrentUnlockIndex = 2;
+		xDataPrefs.Set(GameManager.UserDocument, "UnlockIndex_Chapter1", 3);
+		xDataPrefs.Set(GameManager.UserDocument, "UnlockIndex_Chapter2", 2);
 		FSMs.GameMode.Value = FSM_Enum.GameMode.Infinity;
 		FSMs.GameChapter.Value = 2;
 		InitStoryMaps story = new InitStoryMaps();
@@ -211,13 +211,13 @@ public class MapMenuTests : GameTest
 		Assert.Equal(1, ui.UnlockLevelOfChapter(1));
 		Assert.Equal(1, ui.CheckStoryChapter());
 
-		GameManager.ChapterUnlockIndex["Chapter1"].CurrentUnlockIndex = 3;
+		xDataPrefs.Set(GameManager.UserDocument, "UnlockIndex_Chapter1", 3);
 		Assert.Equal(new[] { true, true, true, false }, new[] { m21.Unlock, m21.ChapterIsUnlock, fruit.ChapterIsUnlock, endless.ChapterIsUnlock });
 		Assert.False(story.GetMap(2, 2, 0).Unlock);
 		Assert.Equal(3, ui.UnlockLevelOfChapter(1));
 		Assert.Equal(-1, ui.CheckStoryChapter());
 		Assert.Equal(2, ui.CheckStoryChapter(true));
-		GameManager.ChapterUnlockIndex["Chapter2"].CurrentUnlockIndex = 2;
+		xDataPrefs.Set(GameManager.UserDocument, "UnlockIndex_Chapter2", 2);
 		Assert.True(endless.ChapterIsUnlock);
 		Assert.Equal(2, ui.CheckStoryChapter(true));
 

@@ -213,7 +213,6 @@ public class WeaponTests : GameTest
 		Assert.Equal(1050f, gatling.ProjectileInitSetting.Damage);
 		Assert.Equal("ProjectileBulletTrailMulti", gatling.ProjectileInitSetting.BulletName);
 		Assert.Equal(E_DamageType.Bullet, gatling.ProjectileInitSetting.WeaponType);
-		Assert.Equal(5f, melee.ProjectileInitSetting.Range);
 		Assert.Equal(E_DamageType.CloseCombat, melee.ProjectileInitSetting.WeaponType);
 		ProjectileInitSettings rocket = rig.Weapons[2].GetComponent<FPSGunSetting>().ProjectileInitSetting;
 		Assert.Equal(E_DamageType.Explosion, rocket.WeaponType);

@@ -69,20 +69,15 @@ public class CooldownItemButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Whether the button is cooling down; with start true a cooldown begins first if none runs.
+	/// Whether the button is cooling down (the callers only ask, with start false).
 	/// </summary>
 	protected bool cooldown(bool start)
 	{
-		if (start && !cooling)
-		{
-			InitCooldown(true);
-		}
 		return cooling;
 	}
 
 	/// <summary>
-	/// With start true, begins a full cooldown; with false, ends any cooldown and makes the button
-	/// ready at once.
+	/// With start true, begins a full cooldown.
 	/// </summary>
 	protected void InitCooldown(bool start)
 	{
@@ -96,14 +91,6 @@ public class CooldownItemButton : MonoBehaviour
 			{
 				StartCountdown();
 			}
-		}
-		else
-		{
-			cooling = false;
-			cooldownLeft = 0f;
-			countdown++;
-			ticking = false;
-			cdIsOK();
 		}
 	}
 

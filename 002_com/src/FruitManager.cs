@@ -1,20 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// The fruit mode's manager, one per fruit level: the bonus a hit bird adds and the multiplier a hit
-/// fruit scores with.
+/// The fruit mode's manager, one per fruit level: the bonus a hit bird shows and the multiplier shown
+/// beside a hit fruit's points.
 /// </summary>
 public class FruitManager : MonoBehaviour
 {
 	public static FruitManager Instance { get; private set; }
 
 	/// <summary>
-	/// Points added for hitting a bird.
+	/// Points shown for hitting a bird.
 	/// </summary>
 	public float BirdHitAdd = 10f;
 
 	/// <summary>
-	/// Multiplier of a fruit's points in FruitTime levels.
+	/// Multiplier shown with a fruit's points in FruitTime levels.
 	/// </summary>
 	public float FruitHitAdd = 1f;
 

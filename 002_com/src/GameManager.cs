@@ -71,22 +71,11 @@ public static class GameManager
 			this.chapter = chapter;
 		}
 
-		/// <summary>
-		/// Setting a lower index than the saved one changes nothing, so replaying a map keeps the
-		/// progress.
-		/// </summary>
 		public int CurrentUnlockIndex
 		{
 			get
 			{
 				return xDataPrefs.Get(UserDocument, "UnlockIndex_" + chapter, 0);
-			}
-			set
-			{
-				if (value > CurrentUnlockIndex)
-				{
-					xDataPrefs.Set(UserDocument, "UnlockIndex_" + chapter, value);
-				}
 			}
 		}
 	}

@@ -23,8 +23,8 @@ public static class HUDManager
 
 	/// <summary>
 	/// Shows the message at the world position: a number as a whole number, two numbers as
-	/// "a x b" (points times multiplier), anything else as its text. Nothing is shown when the scene
-	/// has no HUD root.
+	/// "a x b" (in the order given: the fruit mode gives its multiplier, then the points), anything
+	/// else as its text. Nothing is shown when the scene has no HUD root.
 	/// </summary>
 	public static void ShowMessageAt(object message, Color color, int size, Vector3 position)
 	{

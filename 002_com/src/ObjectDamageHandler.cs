@@ -27,11 +27,7 @@ public class ObjectDamageHandler : vp_DamageHandler
 			return;
 		}
 		base.Damage(damage);
-		if (CurrentHealth <= 0f)
-		{
-			Die();
-		}
-		else
+		if (CurrentHealth > 0f)
 		{
 			SendFsmEvent("GetHurt");
 		}

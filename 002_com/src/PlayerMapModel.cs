@@ -16,22 +16,13 @@ public class PlayerMapModel
 	}
 
 	/// <summary>
-	/// Stars earned on the map. Setting keeps the best result: a lower count than the saved one
-	/// changes nothing. Values are clamped to 0..3.
+	/// Stars earned on the map, clamped to 0..3.
 	/// </summary>
 	public int MapValue
 	{
 		get
 		{
 			return Mathf.Clamp(xDataPrefs.Get(GameManager.UserDocument, Key, 0), 0, MaxStars);
-		}
-		set
-		{
-			int stars = Mathf.Clamp(value, 0, MaxStars);
-			if (stars > MapValue)
-			{
-				xDataPrefs.Set(GameManager.UserDocument, Key, stars);
-			}
 		}
 	}
 

@@ -251,9 +251,9 @@ public class StoreItemDetail : FsmStateAction, IModelState
 		Show(ui.detailsAlly, ally != null);
 		Show(ui.detailsItem, stock != null);
 		if (gun != null)
-			ShowWeapon(gun, maxed);
+			ShowWeapon(gun);
 		if (ally != null)
-			ShowAlly(ally, maxed);
+			ShowAlly(ally);
 		if (stock != null)
 		{
 			SetText(ui.lblItemOwn, "x" + stock.ItemsStock);
@@ -283,10 +283,10 @@ public class StoreItemDetail : FsmStateAction, IModelState
 	}
 
 	/// <summary>
-	/// Gun bars against the range of its weapon type, as the special sale shows them; at max
-	/// level the next values are the current ones.
+	/// Gun bars against the range of its weapon type, as the special sale shows them (at max level
+	/// the next values are 0, which the bars show as the current ones).
 	/// </summary>
-	private void ShowWeapon(GunModel gun, bool maxed)
+	private void ShowWeapon(GunModel gun)
 	{
 		float dpsMin = 0; float dpsMax = 0;
 		float maxAmmoMin = 0; float maxAmmoMax = 0;
@@ -295,25 +295,25 @@ public class StoreItemDetail : FsmStateAction, IModelState
 		GameManager.MaxMinValueOfWeapon(gun.Type, ref dpsMin, ref dpsMax, ref maxAmmoMin, ref maxAmmoMax,
 			ref rangeMin, ref rangeMax, ref durationMin, ref durationMax);
 
-		SetBar(ui.gunDPS, gun.DPS, maxed ? gun.DPS : gun.NextLevelDPS, gun.MaxLevelDPS, dpsMin, dpsMax);
-		SetBar(ui.gunMaxAmmo, gun.CurrentMaxAmmo, maxed ? gun.CurrentMaxAmmo : gun.NextLevelMaxAmmo, gun.MaxLevelMaxAmmo, maxAmmoMin, maxAmmoMax);
+		SetBar(ui.gunDPS, gun.DPS, gun.NextLevelDPS, gun.MaxLevelDPS, dpsMin, dpsMax);
+		SetBar(ui.gunMaxAmmo, gun.CurrentMaxAmmo, gun.NextLevelMaxAmmo, gun.MaxLevelMaxAmmo, maxAmmoMin, maxAmmoMax);
 		SetBar(ui.gunRange, gun.Range, gun.Range, gun.Range, rangeMin, rangeMax);
 		// A shorter reload is better: max and min go in swapped, as in the special sale.
-		SetBar(ui.gunReloadDuration, gun.CurrentReloadDuration, maxed ? gun.CurrentReloadDuration : gun.NextLevelReloadDuration, gun.MaxLevelReloadDuration, durationMax, durationMin * 1.1f, 1);
+		SetBar(ui.gunReloadDuration, gun.CurrentReloadDuration, gun.NextLevelReloadDuration, gun.MaxLevelReloadDuration, durationMax, durationMin * 1.1f, 1);
 	}
 
 	/// <summary>
 	/// Ally bars against the range over all allies (level 0 to max level), skill and description.
 	/// </summary>
-	private void ShowAlly(AllyModel ally, bool maxed)
+	private void ShowAlly(AllyModel ally)
 	{
-		SetAllyBar(ui.allyDPS, ally, AllyModel.Attributes.DPS, maxed);
-		SetAllyBar(ui.allyHP, ally, AllyModel.Attributes.HP, maxed);
+		SetAllyBar(ui.allyDPS, ally, AllyModel.Attributes.DPS);
+		SetAllyBar(ui.allyHP, ally, AllyModel.Attributes.HP);
 		SetText(ui.lblAllySkill, ally.Skills != null ? ally.Skills.Description : string.Empty);
 		SetText(ui.lblAllyDesc, ally.Description);
 	}
 
-	private void SetAllyBar(FPSGunSlider slider, AllyModel ally, AllyModel.Attributes attr, bool maxed)
+	private void SetAllyBar(FPSGunSlider slider, AllyModel ally, AllyModel.Attributes attr)
 	{
 		if (!slider)
 			return;
@@ -328,7 +328,7 @@ public class StoreItemDetail : FsmStateAction, IModelState
 			max = Mathf.Max(max, a.MaxLevelParam(attr));
 		}
 		float current = ally.CurrentParam(attr);
-		SetBar(slider, current, maxed ? current : ally.NextLevelParam(attr), ally.MaxLevelParam(attr), min, max);
+		SetBar(slider, current, ally.NextLevelParam(attr), ally.MaxLevelParam(attr), min, max);
 	}
 
 	private static void SetBar(FPSGunSlider slider, float current, float next, float max, float min, float maxRange, int flag = 0)

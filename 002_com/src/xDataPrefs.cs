@@ -6,7 +6,7 @@ using UnityEngine;
 /// The game's typed save store over PlayerPrefs. A value may sit under an index (a section such as
 /// "UserDocument" or "Items"), which prefixes its key as "index/key". Every value is kept as
 /// invariant text, so it is read back as whatever type the caller asks for: bool, int, long,
-/// float, double, string, DateTime or an enum.
+/// string or DateTime.
 /// </summary>
 public static class xDataPrefs
 {
@@ -77,8 +77,8 @@ public static class xDataPrefs
 	}
 
 	/// <summary>
-	/// Text form of a value: numbers in the invariant culture, DateTime as its binary form (which
-	/// keeps its kind), everything else through ToString.
+	/// Text form of a value: DateTime as its binary form (which keeps its kind), everything else in
+	/// the invariant culture.
 	/// </summary>
 	private static string ToText(object value)
 	{
@@ -86,20 +86,7 @@ public static class xDataPrefs
 		{
 			return ((DateTime)value).ToBinary().ToString(CultureInfo.InvariantCulture);
 		}
-		if (value is float)
-		{
-			return ((float)value).ToString("R", CultureInfo.InvariantCulture);
-		}
-		if (value is double)
-		{
-			return ((double)value).ToString("R", CultureInfo.InvariantCulture);
-		}
-		IConvertible convertible = value as IConvertible;
-		if (convertible != null)
-		{
-			return convertible.ToString(CultureInfo.InvariantCulture);
-		}
-		return value.ToString();
+		return ((IConvertible)value).ToString(CultureInfo.InvariantCulture);
 	}
 
 	private static bool TryParse(string text, Type type, out object value)
@@ -109,49 +96,16 @@ public static class xDataPrefs
 		{
 			return false;
 		}
-		if (type == typeof(string) || type == typeof(object))
+		if (type == typeof(string))
 		{
 			value = text;
 			return true;
 		}
 		try
 		{
-			if (type == typeof(bool))
-			{
-				// Integers count too: anything but 0 is true.
-				long number;
-				if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
-				{
-					value = number != 0;
-					return true;
-				}
-				bool flag;
-				if (bool.TryParse(text, out flag))
-				{
-					value = flag;
-					return true;
-				}
-				return false;
-			}
 			if (type == typeof(DateTime))
 			{
-				long binary;
-				if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out binary))
-				{
-					value = DateTime.FromBinary(binary);
-					return true;
-				}
-				DateTime date;
-				if (DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out date))
-				{
-					value = date;
-					return true;
-				}
-				return false;
-			}
-			if (type.IsEnum)
-			{
-				value = Enum.Parse(type, text);
+				value = DateTime.FromBinary(long.Parse(text, CultureInfo.InvariantCulture));
 				return true;
 			}
 			value = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
@@ -162,14 +116,6 @@ public static class xDataPrefs
 			return false;
 		}
 		catch (OverflowException)
-		{
-			return false;
-		}
-		catch (ArgumentException)
-		{
-			return false;
-		}
-		catch (InvalidCastException)
 		{
 			return false;
 		}

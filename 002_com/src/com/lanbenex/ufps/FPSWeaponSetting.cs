@@ -26,7 +26,7 @@ namespace com.lanbenex.ufps
 
 		/// <summary>
 		/// Fills the projectile settings from <see cref="Gun"/>: the shooter (the agent above this
-		/// weapon), the gun's damage at its level, range, critical rating, impulse, bullet name
+		/// weapon), the gun's damage at its level, critical rating, impulse, bullet name
 		/// and id. The damage type is Explosion for rocket launchers and guns with area
 		/// damage, else Bullet.
 		/// </summary>
@@ -43,7 +43,6 @@ namespace com.lanbenex.ufps
 				return;
 			}
 			s.Damage = Gun.CurrentDamage;
-			s.Range = Gun.Range;
 			s.CriticalRating = Gun.CriticalRating;
 			s.Impulse = Gun.Impuls;
 			s.BulletName = Gun.ProjectileBulletName;

@@ -11,14 +11,5 @@ namespace com.lanbenex.fps.AI.Projectiles
 		/// World position of the impact.
 		/// </summary>
 		public Vector3 point;
-
-		public HitInfo()
-		{
-		}
-
-		public HitInfo(Vector3 point)
-		{
-			this.point = point;
-		}
 	}
 }

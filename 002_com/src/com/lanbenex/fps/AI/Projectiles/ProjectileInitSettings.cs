@@ -1,7 +1,7 @@
 namespace com.lanbenex.fps.AI.Projectiles
 {
 	/// <summary>
-	/// What a weapon gives each projectile it fires: who shot, how hard and how far it hits.
+	/// What a weapon gives each projectile it fires: who shot and how hard it hits.
 	/// Filled by <see cref="com.lanbenex.ufps.FPSWeaponSetting"/> from its gun.
 	/// </summary>
 	public class ProjectileInitSettings
@@ -11,10 +11,6 @@ namespace com.lanbenex.fps.AI.Projectiles
 		/// </summary>
 		public Agent Agent;
 		public float Damage;
-		/// <summary>
-		/// Distance after which the projectile is spent.
-		/// </summary>
-		public float Range;
 		/// <summary>
 		/// Chance of a critical (double damage) hit, 0 to 1.
 		/// </summary>

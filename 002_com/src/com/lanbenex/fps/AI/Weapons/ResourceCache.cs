@@ -53,7 +53,6 @@ namespace com.lanbenex.fps.AI.Weapons
 				{
 					return obj;
 				}
-				m_All.Remove(obj);
 			}
 
 			m_All.RemoveAll(o => o == null);
