@@ -8,7 +8,7 @@ namespace IAP
 {
 	/// <summary>
 	/// The billing facade. Products come from a fixed list with price strings. A purchase is
-	/// answered on a later frame: unpaid (failed) unless <see cref="PurchasePays"/> is set.
+	/// answered on a later frame, always unpaid (failed).
 	/// </summary>
 	public static class IAPInitialize
 	{
@@ -16,12 +16,6 @@ namespace IAP
 		/// Code of a purchase that was not paid.
 		/// </summary>
 		public const int UnpaidCode = -1;
-
-		/// <summary>
-		/// Test switch: when true, purchases are answered as paid. False by default and after
-		/// <c>Engine.Reset()</c>.
-		/// </summary>
-		public static bool PurchasePays;
 
 		private static readonly Dictionary<IAPSKU, string> prices = new Dictionary<IAPSKU, string>
 		{
@@ -37,7 +31,6 @@ namespace IAP
 		{
 			Engine.Resetting += delegate
 			{
-				PurchasePays = false;
 				StoreIsUndefined = false;
 				runner = null;
 			};
@@ -59,7 +52,7 @@ namespace IAP
 
 		/// <summary>
 		/// Starts a purchase and returns true (request sent). On a later frame the callback gets
-		/// (sku, paid, code, message): code 0 when paid, <see cref="UnpaidCode"/> otherwise.
+		/// (sku, false, <see cref="UnpaidCode"/>, message).
 		/// </summary>
 		public static bool Purchase(IAPSKU sku, Action<IAPSKU, bool, int, string> callback, object extra = null)
 		{
@@ -70,16 +63,16 @@ namespace IAP
 				runner = go.AddComponent<Runner>();
 			}
 			Debug.Log("IAP: purchase " + sku);
-			runner.StartCoroutine(Answer(sku, PurchasePays, callback));
+			runner.StartCoroutine(Answer(sku, callback));
 			return true;
 		}
 
-		private static IEnumerator Answer(IAPSKU sku, bool paid, Action<IAPSKU, bool, int, string> callback)
+		private static IEnumerator Answer(IAPSKU sku, Action<IAPSKU, bool, int, string> callback)
 		{
 			yield return null;
-			Debug.Log("IAP: purchase " + sku + (paid ? " paid" : " not paid"));
+			Debug.Log("IAP: purchase " + sku + " not paid");
 			if (callback != null)
-				callback(sku, paid, paid ? 0 : UnpaidCode, paid ? string.Empty : "Payment not completed");
+				callback(sku, false, UnpaidCode, "Payment not completed");
 		}
 
 		/// <summary>
