@@ -58,7 +58,6 @@ namespace UnityEngine
 			s_loading = null;
 			Engine.LoadScene(op.m_index);
 			op.progress = 1f;
-			op.isDone = true;
 		}
 
 		internal static void Reset()
@@ -79,7 +78,6 @@ namespace UnityEngine
 			allowSceneActivation = true;
 		}
 
-		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; }
 	}

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): coroutines and the yield instructions.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -26,12 +25,12 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
+	/// A running coroutine: its enumerator and what it waits for.
 	/// </summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_owner;
-		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+		readonly IEnumerator m_routine;
 		internal bool m_done;
 		object m_wait;
 		int m_frame;
@@ -41,17 +40,12 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
-			m_stack.Push(routine);
-		}
-
-		internal bool Waits(Coroutine other)
-		{
-			return m_wait == other;
+			m_routine = routine;
 		}
 
 		internal bool waitsForEndOfFrame { get { return m_wait is WaitForEndOfFrame; } }
 
-		/// <summary>True when what it waits for has come (frame, time, inner coroutine, async operation).</summary>
+		/// <summary>True when what it waits for has come (frame, time).</summary>
 		internal bool Ready(bool endOfFrame)
 		{
 			if (waitsForEndOfFrame)
@@ -60,54 +54,34 @@ namespace UnityEngine
 				return false;
 			if (m_wait is WaitForSeconds)
 				return Time.time >= m_until;
-			if (m_wait is Coroutine)
-				return ((Coroutine)m_wait).m_done;
-			if (m_wait is AsyncOperation)
-				return ((AsyncOperation)m_wait).isDone;
 			return true;
 		}
 
 		/// <summary>Runs the coroutine until it yields something to wait for, or ends.</summary>
 		internal void Step()
 		{
-			while (!m_done)
+			bool more;
+			try
 			{
-				if (m_stack.Count == 0)
-				{
-					m_done = true;
-					Engine.ResumeWaiters(this);
-					return;
-				}
-				IEnumerator top = m_stack.Peek();
-				bool more;
-				try
-				{
-					more = top.MoveNext();
-				}
-				catch (Exception e)
-				{
-					m_done = true;
-					Debug.LogException(e, m_owner);
-					return;
-				}
-				if (!more)
-				{
-					m_stack.Pop();
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator)
-				{
-					m_stack.Push((IEnumerator)y);
-					continue;
-				}
-				m_wait = y;
-				m_frame = Time.frameCount;
-				m_end = Engine.s_endCount;
-				if (y is WaitForSeconds)
-					m_until = Time.time + ((WaitForSeconds)y).m_seconds;
+				more = m_routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				m_done = true;
+				Debug.LogException(e, m_owner);
 				return;
 			}
+			if (!more)
+			{
+				m_done = true;
+				return;
+			}
+			object y = m_routine.Current;
+			m_wait = y;
+			m_frame = Time.frameCount;
+			m_end = Engine.s_endCount;
+			if (y is WaitForSeconds)
+				m_until = Time.time + ((WaitForSeconds)y).m_seconds;
 		}
 	}
 }

@@ -292,14 +292,6 @@ namespace UnityEngine
 					co.m_done = true;
 		}
 
-		/// <summary>Coroutines waiting on one that just ended go on at once, as in Unity.</summary>
-		internal static void ResumeWaiters(Coroutine finished)
-		{
-			foreach (Coroutine co in s_coroutines.ToArray())
-				if (!co.m_done && co.Waits(finished))
-					co.Step();
-		}
-
 		static void RunCoroutines(bool endOfFrame)
 		{
 			foreach (Coroutine co in s_coroutines.ToArray())
