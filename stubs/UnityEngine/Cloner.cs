@@ -24,13 +24,7 @@ namespace UnityEngine
 			if (!original)
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			GameObject source = original as GameObject ?? (original is Component ? ((Component)original).m_gameObject : null);
-			if (source == null)
-			{
-				Object copy = (Object)CloneValue(original, map, true);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject source = original as GameObject ?? ((Component)original).m_gameObject;
 			GameObject root = Build(source, null, map);
 			root.name = source.name + "(Clone)";
 			foreach (KeyValuePair<object, object> kv in new List<KeyValuePair<object, object>>(map))
@@ -97,7 +91,7 @@ namespace UnityEngine
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
 			foreach (FieldInfo f in Fields(from.GetType()))
-				f.SetValue(to, CloneValue(f.GetValue(from), map, false));
+				f.SetValue(to, CloneValue(f.GetValue(from), map));
 		}
 
 		static bool IsSerializable(Type t)
@@ -110,8 +104,8 @@ namespace UnityEngine
 			return false;
 		}
 
-		/// <summary>The value a clone holds in place of v (see the class summary); force copies an engine object that is not in the map.</summary>
-		static object CloneValue(object v, Dictionary<object, object> map, bool force)
+		/// <summary>The value a clone holds in place of v (see the class summary).</summary>
+		static object CloneValue(object v, Dictionary<object, object> map)
 		{
 			if (v == null || v is string || v is Delegate || v is Type || v is MemberInfo)
 				return v;
@@ -121,7 +115,7 @@ namespace UnityEngine
 			object done;
 			if (map.TryGetValue(v, out done))
 				return done;
-			if (v is Object && !force)
+			if (v is Object)
 				return v;
 			if (type.IsValueType && !IsSerializable(type))
 				return v;
@@ -131,7 +125,7 @@ namespace UnityEngine
 				Array copy = Array.CreateInstance(type.GetElementType(), array.Length);
 				map[v] = copy;
 				for (int i = 0; i < array.Length; i++)
-					copy.SetValue(CloneValue(array.GetValue(i), map, false), i);
+					copy.SetValue(CloneValue(array.GetValue(i), map), i);
 				return copy;
 			}
 			if (type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(List<>) || type.GetGenericTypeDefinition() == typeof(Dictionary<,>)))
@@ -140,18 +134,16 @@ namespace UnityEngine
 				map[v] = copy;
 				if (v is IList)
 					foreach (object item in (IList)v)
-						((IList)copy).Add(CloneValue(item, map, false));
+						((IList)copy).Add(CloneValue(item, map));
 				else
 					foreach (DictionaryEntry e in (IDictionary)v)
-						((IDictionary)copy).Add(CloneValue(e.Key, map, false), CloneValue(e.Value, map, false));
+						((IDictionary)copy).Add(CloneValue(e.Key, map), CloneValue(e.Value, map));
 				return copy;
 			}
-			if (!IsSerializable(type) && !(v is Object))
+			if (!IsSerializable(type))
 				return v;
 			object clone = RuntimeHelpers.GetUninitializedObject(type);
 			map[v] = clone;
-			if (v is Object)
-				((Object)clone).m_id = Object.NextId();
 			CopyFields(v, clone, map);
 			return clone;
 		}

@@ -86,15 +86,10 @@ namespace UnityEngine
 				go.transform.root.gameObject.m_keep = true;
 		}
 
-		/// <summary>Clones a GameObject or component with its whole hierarchy (see Cloner), or any other object field by field.</summary>
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original);
-		}
-
+		/// <summary>Clones a GameObject or component with its whole hierarchy (see Cloner).</summary>
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Instantiate((Object)original);
+			return (T)Cloner.Clone(original);
 		}
 
 		public static Object FindObjectOfType(Type type)
