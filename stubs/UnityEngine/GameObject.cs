@@ -227,27 +227,12 @@ namespace UnityEngine
 			Engine.SendMessage(this, methodName, null, options, true);
 		}
 
-		/// <summary>An active object by name, or by path ("a/b"; a leading "/" means a root object).</summary>
+		/// <summary>An active object by name.</summary>
 		public static GameObject Find(string name)
 		{
-			string first = name.TrimStart('/');
-			string rest = null;
-			int slash = first.IndexOf('/');
-			if (slash >= 0)
-			{
-				rest = first.Substring(slash + 1);
-				first = first.Substring(0, slash);
-			}
 			foreach (GameObject go in Engine.Objects)
-			{
-				if (!go.m_on || go.name != first || (name.StartsWith("/") && go.m_transform.m_parent != null))
-					continue;
-				if (rest == null)
+				if (go.m_on && go.name == name)
 					return go;
-				Transform t = go.m_transform.Find(rest);
-				if (t != null && t.m_gameObject.m_on)
-					return t.m_gameObject;
-			}
 			return null;
 		}
 	}

@@ -125,26 +125,13 @@ namespace UnityEngine
 			return m_children[index];
 		}
 
-		/// <summary>A descendant by name, or by path "a/b/c" (each step a direct child).</summary>
+		/// <summary>A direct child by name.</summary>
 		public Transform Find(string name)
 		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.m_children)
-				{
-					if (c.name == part)
-					{
-						next = c;
-						break;
-					}
-				}
-				if (next == null)
-					return null;
-				t = next;
-			}
-			return t;
+			foreach (Transform c in m_children)
+				if (c.name == name)
+					return c;
+			return null;
 		}
 
 		public Transform FindChild(string name)
