@@ -212,10 +212,6 @@ namespace UnityEngine
 			foreach (MethodInfo m in methods)
 				if (m.GetParameters().Length == 0)
 					return m;
-			if (arg == null)
-				foreach (MethodInfo m in methods)
-					if (!m.GetParameters()[0].ParameterType.IsValueType)
-						return m;
 			return null;
 		}
 
