@@ -123,13 +123,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>The first component whose class name (short or full) is the given one.</summary>
+		/// <summary>The first component whose class name is the given one.</summary>
 		public Component GetComponent(string type)
 		{
 			foreach (Component c in m_components)
-				for (Type t = c.GetType(); t != null; t = t.BaseType)
-					if ((t.Name == type || t.FullName == type) && !c.m_destroyed)
-						return c;
+				if (c.GetType().Name == type && !c.m_destroyed)
+					return c;
 			return null;
 		}
 
