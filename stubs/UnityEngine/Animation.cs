@@ -3,11 +3,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>Keeps its float parameters and triggers by name; no animation runs.</summary>
+	/// <summary>Keeps its float parameters by name; no animation runs.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
-		readonly List<string> m_triggers = new List<string>();
 
 		public float GetFloat(string name)
 		{
@@ -20,36 +19,29 @@ namespace UnityEngine
 			m_floats[name] = value;
 		}
 
-		/// <summary>Sets the trigger; it stays set (no state machine consumes it).</summary>
+		/// <summary>No state machine runs, so a trigger has no effect.</summary>
 		public void SetTrigger(string name)
 		{
-			if (!m_triggers.Contains(name))
-				m_triggers.Add(name);
 		}
 	}
 
-	/// <summary>A particle effect: plays from Play until Stop; nothing is drawn.</summary>
+	/// <summary>A particle effect: Play and Stop act on it and on the effects of its children; nothing is drawn.</summary>
 	public class ParticleSystem : Component
 	{
 		bool m_playing;
 
 		public bool isPlaying { get { return m_playing; } }
 
-		public void Play(bool withChildren = true)
+		public void Play(bool withChildren)
 		{
-			foreach (ParticleSystem p in Targets(withChildren))
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
 				p.m_playing = true;
 		}
 
-		public void Stop(bool withChildren = true)
+		public void Stop(bool withChildren)
 		{
-			foreach (ParticleSystem p in Targets(withChildren))
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
 				p.m_playing = false;
-		}
-
-		ParticleSystem[] Targets(bool withChildren)
-		{
-			return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
 		}
 	}
 
