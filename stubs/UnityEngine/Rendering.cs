@@ -3,10 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>Named shader properties; nothing is drawn.</summary>
+	/// <summary>Keeps float shader properties by name (colours are not kept); nothing is drawn.</summary>
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 
 		public Material(string contents)
@@ -16,13 +15,11 @@ namespace UnityEngine
 		public Material(Material source)
 		{
 			name = source.name;
-			m_colors = new Dictionary<string, Color>(source.m_colors);
 			m_floats = new Dictionary<string, float>(source.m_floats);
 		}
 
 		public void SetColor(string propertyName, Color color)
 		{
-			m_colors[propertyName] = color;
 		}
 
 		public void SetFloat(string propertyName, float value)

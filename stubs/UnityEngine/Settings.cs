@@ -19,18 +19,14 @@ namespace UnityEngine
 
 	public enum AndroidActivityIndicatorStyle
 	{
-		DontShow = -1,
 		Large = 0
 	}
 
-	/// <summary>Device features of a phone: the style of the activity indicator.</summary>
+	/// <summary>Device features of a phone: there is no screen, so the activity indicator's style has no effect.</summary>
 	public static class Handheld
 	{
-		internal static AndroidActivityIndicatorStyle s_style = AndroidActivityIndicatorStyle.DontShow;
-
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style)
 		{
-			s_style = style;
 		}
 	}
 }
