@@ -24,12 +24,12 @@ namespace UnityEngine
 		public static void LogException(Exception exception, Object context) { Write("Exception", exception, context); }
 
 		/// <summary>There is no renderer: the line is printed.</summary>
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true)
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest)
 		{
 			Write("DrawLine", start + " -> " + end + " " + color, null);
 		}
 
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true)
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest)
 		{
 			Write("DrawRay", start + " + " + dir + " " + color, null);
 		}

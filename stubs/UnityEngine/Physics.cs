@@ -119,7 +119,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
 		{
 			RaycastHit hit;
 			return Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);

@@ -77,7 +77,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 
 		public static bool HasKey(string key)
 		{
