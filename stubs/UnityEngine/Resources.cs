@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Loads assets by path: one the host registered (Engine.RegisterResource), else a TextAsset read from
-	/// Resources/&lt;path&gt;.txt, .csv or .bytes in the program's folder, else null.
+	/// Resources/&lt;path&gt;.csv in the program's folder, else null.
 	/// </summary>
 	public static class Resources
 	{
@@ -32,17 +32,12 @@ namespace UnityEngine
 			}
 			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
 				return null;
-			foreach (string ext in new[] { ".txt", ".csv", ".bytes" })
-			{
-				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-				if (File.Exists(file))
-					return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
-			}
-			return null;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".csv");
+			return File.Exists(file) ? new TextAsset(File.ReadAllBytes(file)) : null;
 		}
 	}
 
-	/// <summary>A text or binary file asset.</summary>
+	/// <summary>A text file asset.</summary>
 	public class TextAsset : Object
 	{
 		readonly byte[] m_bytes;
@@ -53,11 +48,6 @@ namespace UnityEngine
 		}
 
 		public string text { get { return new StreamReader(new MemoryStream(m_bytes), true).ReadToEnd(); } }
-
-		public override string ToString()
-		{
-			return text;
-		}
 	}
 
 	/// <summary>A data asset that is not attached to a GameObject.</summary>
