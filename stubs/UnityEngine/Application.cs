@@ -40,7 +40,7 @@ namespace UnityEngine
 			return s_loading;
 		}
 
-		/// <summary>Sends OnApplicationQuit to every enabled behaviour and raises Engine.QuitRequested.</summary>
+		/// <summary>Sends OnApplicationQuit to every enabled behaviour and sets Engine.QuitRequested.</summary>
 		public static void Quit()
 		{
 			Engine.SendToAll("OnApplicationQuit");

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Quaternion.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -188,21 +187,6 @@ namespace UnityEngine
 			Vector3 q = new Vector3(rotation.x, rotation.y, rotation.z);
 			Vector3 t = 2f * Vector3.Cross(q, point);
 			return point + rotation.w * t + Vector3.Cross(q, t);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Quaternion && x.Equals(((Quaternion)other).x) && y.Equals(((Quaternion)other).y) && z.Equals(((Quaternion)other).z) && w.Equals(((Quaternion)other).w);
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }
