@@ -36,7 +36,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Holds materials. As in Unity, material/materials give this renderer its own copies on first use;
-	/// sharedMaterials are the shared ones.
+	/// setting sharedMaterials hands it shared ones again.
 	/// </summary>
 	public class Renderer : Component
 	{
@@ -49,7 +49,6 @@ namespace UnityEngine
 
 		public Material[] sharedMaterials
 		{
-			get { return (Material[])m_materials.Clone(); }
 			set
 			{
 				m_materials = (Material[])value.Clone();
