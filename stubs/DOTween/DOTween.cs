@@ -33,12 +33,12 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
 		{
-			return new TweenerCore<float>(getter, setter, endValue, duration, (s, e, f) => s + (e - s) * f, (s, e) => Math.Abs(e - s));
+			return new TweenerCore<float>(getter, setter, endValue, duration, (s, e, f) => s + (e - s) * f, null);
 		}
 
 		public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
 		{
-			return new TweenerCore<int>(getter, setter, endValue, duration, (s, e, f) => (int)Math.Round(s + (e - s) * f), (s, e) => Math.Abs(e - s));
+			return new TweenerCore<int>(getter, setter, endValue, duration, (s, e, f) => (int)Math.Round(s + (e - s) * f), null);
 		}
 
 		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
@@ -62,7 +62,7 @@ namespace DG.Tweening
 		/// random directions (<paramref name="randomness"/>: 0 = straight back and forth, 180 = any
 		/// way), fading from <paramref name="strength"/> to nothing, ending at the start value.
 		/// </summary>
-		public static Tweener Shake(DOGetter<Vector3> getter, DOSetter<Vector3> setter, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool ignoreZAxis = true)
+		public static Tweener Shake(DOGetter<Vector3> getter, DOSetter<Vector3> setter, float duration, float strength, int vibrato, float randomness, bool ignoreZAxis)
 		{
 			return Shake(getter, setter, duration, new Vector3(strength, strength, strength), vibrato, randomness, ignoreZAxis);
 		}
@@ -94,19 +94,19 @@ namespace DG.Tweening
 			return new Sequence();
 		}
 
-		/// <summary>Kills every running tween whose id or target is <paramref name="targetOrId"/>; returns how many.</summary>
-		public static int Kill(object targetOrId, bool complete = false)
+		/// <summary>
+		/// Kills every running tween whose id or target is <paramref name="targetOrId"/> where it stands
+		/// (the game passes <paramref name="complete"/> false).
+		/// </summary>
+		public static void Kill(object targetOrId, bool complete)
 		{
-			int count = 0;
 			foreach (Tween t in s_Tweens.ToArray())
 			{
 				if (t.active && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId)))
 				{
-					t.Kill(complete);
-					count++;
+					t.Kill();
 				}
 			}
-			return count;
 		}
 
 		internal static void Register(Tween t)
@@ -139,7 +139,7 @@ namespace DG.Tweening
 				catch (Exception e)
 				{
 					Debug.LogWarning("DOTween: a tween target failed and the tween is killed: " + e.Message);
-					t.Kill(false);
+					t.Kill();
 				}
 			}
 			s_Tweens.RemoveAll(t => !t.active);

@@ -21,10 +21,9 @@ namespace DG.Tweening
 		Yoyo
 	}
 
-	/// <summary>How DORotate turns: the shortest way, or through the full Euler difference.</summary>
+	/// <summary>How DORotate turns: through the full Euler difference (the one mode the game uses).</summary>
 	public enum RotateMode
 	{
-		Fast,
 		FastBeyond360
 	}
 }

@@ -57,9 +57,9 @@ namespace DG.Tweening
 			}
 		}
 
-		internal override void Kill(bool complete)
+		internal override void Kill()
 		{
-			base.Kill(complete);
+			base.Kill();
 			foreach (Tween t in m_Tweens)
 			{
 				t.active = false;

@@ -32,10 +32,10 @@ namespace DG.Tweening
 		{
 		}
 
-		/// <summary>Length of all loops; an endless tween counts one loop.</summary>
+		/// <summary>Length of all loops.</summary>
 		internal float FullDuration
 		{
-			get { return loops < 0 ? duration : duration * loops; }
+			get { return duration * loops; }
 		}
 
 		/// <summary>Reads the start values (and works out a speed-based duration).</summary>
@@ -56,7 +56,7 @@ namespace DG.Tweening
 				Startup();
 			}
 			elapsed = time;
-			bool done = loops >= 0 && time >= FullDuration;
+			bool done = time >= FullDuration;
 			float position = 0f;
 			int loop = 0;
 			if (done)
@@ -83,25 +83,17 @@ namespace DG.Tweening
 				}
 				if (autoKill && !isSequenced)
 				{
-					Kill(false);
+					Kill();
 				}
 			}
 		}
 
-		/// <summary>Stops the tween for good (after jumping to its end when asked) and runs OnKill.</summary>
-		internal virtual void Kill(bool complete)
+		/// <summary>Stops the tween for good where it stands and runs OnKill.</summary>
+		internal virtual void Kill()
 		{
 			if (!active)
 			{
 				return;
-			}
-			if (complete && !completed)
-			{
-				Goto(FullDuration);
-				if (!active)
-				{
-					return;
-				}
 			}
 			active = false;
 			if (onKill != null)

@@ -1,5 +1,4 @@
 // Stand-in for DOTween (DG.Tweening): settings, control and Transform shortcuts of tweens.
-using System;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -26,10 +25,10 @@ namespace DG.Tweening
 			return t;
 		}
 
-		/// <summary>Plays the tween <paramref name="loops"/> times (-1: endlessly; 0 counts as 1), restarting each time.</summary>
+		/// <summary>Plays the tween <paramref name="loops"/> times (1 or more), restarting each time.</summary>
 		public static T SetLoops<T>(this T t, int loops) where T : Tween
 		{
-			t.loops = loops < -1 ? -1 : loops == 0 ? 1 : loops;
+			t.loops = loops;
 			return t;
 		}
 
@@ -86,12 +85,12 @@ namespace DG.Tweening
 		/// <summary>True while the tween is alive (neither completed with auto-kill nor killed).</summary>
 		public static bool IsActive(this Tween t)
 		{
-			return t != null && t.active;
+			return t.active;
 		}
 
 		public static void Kill(this Tween t)
 		{
-			t.Kill(false);
+			t.Kill();
 		}
 
 		/// <summary>Tweens play from creation; Play returns the tween for further chaining.</summary>
@@ -104,42 +103,32 @@ namespace DG.Tweening
 	/// <summary>Tweens of a Transform, with the Transform as their target.</summary>
 	public static class ShortcutExtensions
 	{
+		/// <summary>Moves to <paramref name="endValue"/>; no caller snaps, so <paramref name="snapping"/> is not applied.</summary>
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
-			Tweener t = DOTween.To(() => target.position, v => target.position = snapping ? Snap(v) : v, endValue, duration);
+			Tweener t = DOTween.To(() => target.position, v => target.position = v, endValue, duration);
 			t.target = target;
 			return t;
 		}
 
 		/// <summary>
-		/// Turns to the Euler angles <paramref name="endValue"/>: Fast takes the shortest way on each
-		/// axis, FastBeyond360 the whole difference (so 720 more turns twice).
+		/// Turns to the Euler angles <paramref name="endValue"/> through the whole difference (so 720
+		/// more turns twice), as <see cref="RotateMode.FastBeyond360"/> does.
 		/// </summary>
-		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
 		{
-			Func<Vector3, Vector3, Vector3> change = (s, e) => mode == RotateMode.Fast ? new Vector3(Wrap(e.x - s.x), Wrap(e.y - s.y), Wrap(e.z - s.z)) : e - s;
 			Tweener t = new TweenerCore<Vector3>(() => target.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration,
-				(s, e, f) => s + change(s, e) * f, (s, e) => Vector3.Distance(s, s + change(s, e)));
+				(s, e, f) => s + (e - s) * f, Vector3.Distance);
 			t.target = target;
 			return t;
 		}
 
-		public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool snapping = false)
+		/// <summary>Shakes the local position; no caller snaps, so <paramref name="snapping"/> is not applied.</summary>
+		public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato, float randomness, bool snapping)
 		{
-			Tweener t = DOTween.Shake(() => target.localPosition, v => target.localPosition = snapping ? Snap(v) : v, duration, strength, vibrato, randomness, false);
+			Tweener t = DOTween.Shake(() => target.localPosition, v => target.localPosition = v, duration, strength, vibrato, randomness, false);
 			t.target = target;
 			return t;
-		}
-
-		private static float Wrap(float angle)
-		{
-			angle %= 360f;
-			return angle > 180f ? angle - 360f : angle < -180f ? angle + 360f : angle;
-		}
-
-		private static Vector3 Snap(Vector3 v)
-		{
-			return new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
 		}
 	}
 }
