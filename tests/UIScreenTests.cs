@@ -325,7 +325,6 @@ public class UIScreenTests : GameTest
 	{
 		GameObject root = new GameObject("root");
 		UIRoot ui = root.AddComponent<UIRoot>();
-		ui.scalingStyle = UIRoot.Scaling.Constrained;
 		ui.manualHeight = 960;
 		PlayMakerFSM fsm = Child(root, "swipe").AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Idle");

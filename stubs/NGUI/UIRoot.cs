@@ -3,41 +3,20 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The top of a UI hierarchy. It scales UI units to screen pixels: Flexible keeps pixels between
-/// the minimum and maximum height, Constrained fits the manual height to the screen.
+/// The top of a UI hierarchy. It scales UI units to screen pixels by fitting the manual height to
+/// the screen (NGUI's Constrained scaling).
 /// </summary>
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling
-	{
-		Flexible,
-		Constrained
-	}
-
 	/// <summary>The enabled roots.</summary>
 	public static readonly List<UIRoot> list = new List<UIRoot>();
 
-	public Scaling scalingStyle = Scaling.Flexible;
 	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
 
 	/// <summary>UI units per screen pixel at a screen <paramref name="height"/>.</summary>
 	public float GetPixelSizeAdjustment(int height)
 	{
-		if (scalingStyle == Scaling.Constrained)
-		{
-			return (float)manualHeight / height;
-		}
-		if (height < minimumHeight)
-		{
-			return (float)minimumHeight / height;
-		}
-		if (height > maximumHeight)
-		{
-			return (float)maximumHeight / height;
-		}
-		return 1f;
+		return (float)manualHeight / height;
 	}
 
 	/// <summary>UI units per screen pixel for the root above <paramref name="go"/> (1 without a root).</summary>

@@ -4,13 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// Animates a value from 0 to 1 (forward) or 1 to 0 (reverse) over <see cref="duration"/> seconds
-/// after <see cref="delay"/>, one step each Update, on unscaled time unless
-/// <see cref="ignoreTimeScale"/> is off. At the end it samples the last value, disables itself
-/// and runs <see cref="onFinished"/> (callbacks added while it runs wait for the next finish).
+/// after <see cref="delay"/>, one step each Update, on unscaled time. At the end it samples the
+/// last value, disables itself and runs <see cref="onFinished"/> (callbacks added while it runs
+/// wait for the next finish).
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
-	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -22,8 +21,8 @@ public abstract class UITweener : MonoBehaviour
 
 	private void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+		float delta = Time.unscaledDeltaTime;
+		float time = Time.unscaledTime;
 		if (!m_Started)
 		{
 			m_Started = true;
@@ -42,13 +41,6 @@ public abstract class UITweener : MonoBehaviour
 			List<EventDelegate> finished = onFinished;
 			onFinished = new List<EventDelegate>();
 			EventDelegate.Execute(finished);
-			foreach (EventDelegate d in finished)
-			{
-				if (!onFinished.Contains(d))
-				{
-					onFinished.Add(d);
-				}
-			}
 		}
 		else
 		{
