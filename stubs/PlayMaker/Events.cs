@@ -15,13 +15,12 @@ namespace HutongGames.PlayMaker
 		public string Name { get; private set; }
 	}
 
-	/// <summary>Where Fsm.Event(target, name) delivers: this FSM, or every FSM on the owner's game object (and its children).</summary>
+	/// <summary>Where Fsm.Event(target, name) delivers: the game only sets every FSM on the owner's game object and its children.</summary>
 	[Serializable]
 	public class FsmEventTarget
 	{
 		public enum EventTarget
 		{
-			Self,
 			GameObject
 		}
 

@@ -146,17 +146,11 @@ namespace HutongGames.PlayMaker
 			Drain();
 		}
 
-		/// <summary>Sends the event to this FSM, or to every FSM on the owner's game object (and its children when sendToChildren is true).</summary>
+		/// <summary>Sends the event to every FSM on the owner's game object and its children (the one target the game sets).</summary>
 		public void Event(FsmEventTarget eventTarget, string fsmEventName)
 		{
-			if (eventTarget == null || eventTarget.target == FsmEventTarget.EventTarget.Self)
-			{
-				Event(fsmEventName);
-				return;
-			}
 			GameObject go = GetOwnerDefaultTarget(eventTarget.gameObject);
-			bool children = eventTarget.sendToChildren != null && eventTarget.sendToChildren.Value;
-			foreach (PlayMakerFSM fsm in PlayMakerFSM.On(go, children))
+			foreach (PlayMakerFSM fsm in PlayMakerFSM.On(go, true))
 				fsm.SendEvent(fsmEventName);
 		}
 
@@ -375,8 +369,6 @@ namespace HutongGames.PlayMaker
 				FsmVar v = (FsmVar)value ?? new FsmVar();
 				if (v.NamedVar != null)
 					v.NamedVar = Resolve(v.NamedVar);
-				else if (!string.IsNullOrEmpty(v.variableName))
-					v.NamedVar = variables.Find(v.variableName, null) ?? FsmVariables.GlobalVariables.Find(v.variableName, null);
 				return v;
 			}
 			if (type.IsArray)

@@ -68,12 +68,12 @@ namespace HutongGames.PlayMaker
 			return found;
 		}
 
-		/// <summary>The variable with that name and exactly that type (any type when type is null), or null.</summary>
+		/// <summary>The variable with that name and exactly that type, or null.</summary>
 		internal NamedVariable Find(string name, Type type)
 		{
 			foreach (NamedVariable v in variables)
 			{
-				if (v.Name == name && (type == null || v.GetType() == type))
+				if (v.Name == name && v.GetType() == type)
 					return v;
 			}
 			return null;

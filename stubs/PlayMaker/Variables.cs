@@ -206,8 +206,8 @@ namespace HutongGames.PlayMaker
 	}
 
 	/// <summary>
-	/// A value of any variable type: bound to an FSM variable (NamedVar, or variableName resolved when
-	/// the FSM starts) or, without one, holding its own value.
+	/// A value of any variable type: bound to an FSM variable (NamedVar, resolved when the FSM starts)
+	/// or, without one, holding its own value.
 	/// </summary>
 	[Serializable]
 	public class FsmVar
