@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// An activity of the event handler. Bound methods: OnStart_X and OnStop_X run when it starts and
-/// stops; CanStart_X and CanStop_X (bool) must all allow TryStart and TryStop.
+/// stops; CanStart_X (bool) must all allow TryStart.
 /// </summary>
 public class vp_Activity : vp_Event
 {
@@ -44,7 +44,7 @@ public class vp_Activity : vp_Event
 	protected override Delegate[] Find(object target)
 	{
 		return new Delegate[] { Method<Action>(target, "OnStart_"), Method<Action>(target, "OnStop_"),
-			Method<Func<bool>>(target, "CanStart_"), Method<Func<bool>>(target, "CanStop_") };
+			Method<Func<bool>>(target, "CanStart_") };
 	}
 
 	/// <summary>
@@ -62,15 +62,12 @@ public class vp_Activity : vp_Event
 	}
 
 	/// <summary>
-	/// Stops the activity unless it is inactive, younger than MinDuration, or any CanStop_ refuses.
+	/// Stops the activity unless it is inactive or younger than MinDuration.
 	/// </summary>
 	public bool TryStop()
 	{
 		if (!m_Active || Time.time < m_NextAllowedStop)
 			return false;
-		foreach (Func<bool> can in Each<Func<bool>>(3))
-			if (!can())
-				return false;
 		Stop();
 		return true;
 	}

@@ -9,7 +9,7 @@ using UnityEngine;
 /// Holds named events: every field of an event type (vp_Activity, vp_Message, vp_Value,
 /// vp_Attempt and their generic forms), private and protected ones too, gets its own event named
 /// after the field. Objects registered with Register are bound to those events through their
-/// OnStart_/OnStop_/CanStart_/CanStop_/OnMessage_/OnValue_/OnAttempt_ members.
+/// OnStart_/OnStop_/CanStart_/OnMessage_/OnValue_/OnAttempt_ members.
 /// vp_Components register themselves with the handler above them.
 /// </summary>
 public abstract class vp_EventHandler : MonoBehaviour

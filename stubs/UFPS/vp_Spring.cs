@@ -31,15 +31,12 @@ public class vp_Spring
 	Vector3 m_Velocity = Vector3.zero;
 
 	/// <summary>
-	/// True when the owning weapon steps the spring every frame.
+	/// A spring the owning weapon steps every frame (every caller passes <paramref name="autoUpdate"/> true).
 	/// </summary>
-	internal readonly bool AutoUpdate;
-
-	public vp_Spring(Transform transform, UpdateMode mode, bool autoUpdate = true)
+	public vp_Spring(Transform transform, UpdateMode mode, bool autoUpdate)
 	{
 		m_Transform = transform;
 		m_Mode = mode;
-		AutoUpdate = autoUpdate;
 	}
 
 	/// <summary>

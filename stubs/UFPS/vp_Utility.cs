@@ -12,16 +12,16 @@ public static class vp_Layer
 	public const int Weapon = 31;
 
 	/// <summary>
-	/// Puts the object (and with recursive, everything below it, inactive too) on the layer.
+	/// Puts the object and everything below it, inactive too, on the layer (every caller passes
+	/// <paramref name="recursive"/> true).
 	/// </summary>
-	public static void Set(GameObject obj, int layer, bool recursive = false)
+	public static void Set(GameObject obj, int layer, bool recursive)
 	{
 		if (obj == null)
 			return;
 		obj.layer = layer;
-		if (recursive)
-			foreach (Transform t in obj.transform.GetComponentsInChildren<Transform>(true))
-				t.gameObject.layer = layer;
+		foreach (Transform t in obj.transform.GetComponentsInChildren<Transform>(true))
+			t.gameObject.layer = layer;
 	}
 }
 

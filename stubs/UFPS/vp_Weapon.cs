@@ -55,7 +55,7 @@ public class vp_Weapon : vp_Component
 	protected virtual void Update()
 	{
 		foreach (vp_Spring s in Springs)
-			if (s != null && s.AutoUpdate)
+			if (s != null)
 				s.Step();
 	}
 }
@@ -102,7 +102,6 @@ public class vp_FPWeapon : vp_Weapon
 	/// </summary>
 	public bool Rendering
 	{
-		get { return m_Rendering; }
 		set
 		{
 			m_Rendering = value;
