@@ -2,11 +2,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Health of an object. Damage lowers CurrentHealth; reaching 0 calls Die, which plays
-/// DeathSound and deactivates the object. Starts (Awake) and resets at MaxHealth. While enabled
-/// it is registered with the event handler in its parents, if any.
+/// Health of an object. Damage lowers CurrentHealth; reaching 0 calls Die. Starts (Awake) and
+/// resets at MaxHealth. While enabled it is registered with the event handler in its parents, if
+/// any.
 /// </summary>
-public class vp_DamageHandler : MonoBehaviour
+public abstract class vp_DamageHandler : MonoBehaviour
 {
 	public float MaxHealth = 100f;
 	public float CurrentHealth;
@@ -46,15 +46,9 @@ public class vp_DamageHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the death sound (through the object's AudioSource, if any) and deactivates the object.
+	/// What happens at 0 health; each kind of handler says.
 	/// </summary>
-	public virtual void Die()
-	{
-		AudioSource source = GetComponent<AudioSource>();
-		if (source != null && DeathSound != null)
-			source.PlayOneShot(DeathSound);
-		gameObject.SetActive(false);
-	}
+	public abstract void Die();
 
 	/// <summary>
 	/// Restores full health.

@@ -6,7 +6,7 @@ using UnityEngine;
 /// A weapon of the player. Its springs hold it at PositionOffset/RotationOffset and are stepped
 /// every frame. The weapon handler marks the current weapon wielded.
 /// </summary>
-public class vp_Weapon : vp_Component
+public abstract class vp_Weapon : vp_Component
 {
 	public Vector3 PositionOffset = Vector3.zero;
 	public Vector3 RotationOffset = Vector3.zero;
@@ -16,20 +16,14 @@ public class vp_Weapon : vp_Component
 	protected vp_Spring m_RotationSpring;
 
 	/// <summary>
-	/// True while this is the handler's current weapon.
+	/// True while this is the handler's current weapon (the handler sets m_Wielded).
 	/// </summary>
-	public virtual bool Wielded
-	{
-		get { return m_Wielded; }
-	}
+	public abstract bool Wielded { get; }
 
 	/// <summary>
 	/// The weapon's springs, in the order they are applied each frame.
 	/// </summary>
-	internal virtual vp_Spring[] Springs
-	{
-		get { return new vp_Spring[] { m_PositionSpring, m_RotationSpring }; }
-	}
+	internal abstract vp_Spring[] Springs { get; }
 
 	/// <summary>
 	/// Puts every spring at rest in its rest state.
@@ -64,7 +58,7 @@ public class vp_Weapon : vp_Component
 /// A first-person weapon: a model cloned from WeaponPrefab under the weapon, pivot springs and
 /// secondary (additive) springs, and the renderers that can be hidden.
 /// </summary>
-public class vp_FPWeapon : vp_Weapon
+public abstract class vp_FPWeapon : vp_Weapon
 {
 	public GameObject WeaponPrefab;
 	public Vector3 PositionPivot = Vector3.zero;
@@ -143,25 +137,10 @@ public class vp_FPWeapon : vp_Weapon
 	}
 
 	/// <summary>
-	/// Clones WeaponPrefab as the model under this weapon (replacing an earlier clone); without a
-	/// prefab the weapon's own object is the model. Then collects the model's renderers.
+	/// Makes m_WeaponModel (a clone of WeaponPrefab under this weapon, or the weapon's own object)
+	/// and collects its renderers with CacheRenderers.
 	/// </summary>
-	public virtual void InstantiateWeaponModel()
-	{
-		if (WeaponPrefab != null)
-		{
-			if (m_WeaponModel != null && m_WeaponModel != gameObject)
-				Destroy(m_WeaponModel);
-			m_WeaponModel = (GameObject)Instantiate(WeaponPrefab);
-			m_WeaponModel.transform.parent = transform;
-			m_WeaponModel.transform.localPosition = Vector3.zero;
-			m_WeaponModel.transform.localScale = new Vector3(1, 1, RenderingZScale);
-			m_WeaponModel.transform.localEulerAngles = Vector3.zero;
-		}
-		else
-			m_WeaponModel = gameObject;
-		CacheRenderers();
-	}
+	public abstract void InstantiateWeaponModel();
 
 	/// <summary>
 	/// Collects the renderers of the model, inactive ones too, and applies Rendering to them.

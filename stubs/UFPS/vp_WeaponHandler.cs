@@ -8,7 +8,7 @@ using UnityEngine;
 /// through the player's SetWeapon activity: it lasts SetWeaponDuration and sets the weapon named
 /// by its argument when it stops.
 /// </summary>
-public class vp_WeaponHandler : MonoBehaviour
+public abstract class vp_WeaponHandler : MonoBehaviour
 {
 	/// <summary>
 	/// The weapon (1..n) the player switches to once the handler starts; 0 for none.
@@ -26,8 +26,6 @@ public class vp_WeaponHandler : MonoBehaviour
 	protected int m_CurrentWeaponIndex = -1;
 	protected vp_PlayerEventHandler m_Player;
 	protected List<vp_Weapon> m_Weapons = new List<vp_Weapon>();
-
-	readonly vp_Timer.Handle m_StartWeaponTimer = new vp_Timer.Handle();
 
 	protected virtual void Awake()
 	{
@@ -52,14 +50,7 @@ public class vp_WeaponHandler : MonoBehaviour
 	/// <summary>
 	/// On the first frame: no weapon, then a switch to StartWeapon once a switch could be done.
 	/// </summary>
-	protected virtual void Update()
-	{
-		if (m_CurrentWeaponIndex != -1)
-			return;
-		SetWeapon(0);
-		if (StartWeapon > 0 && m_Player != null)
-			vp_Timer.In(SetWeaponDuration + 0.1f, () => m_Player.SetWeapon.TryStart(StartWeapon), m_StartWeaponTimer);
-	}
+	protected abstract void Update();
 
 	/// <summary>
 	/// Makes weapon weaponIndex (0 = none, 1..n) the current one at once: it alone is active and
@@ -82,11 +73,10 @@ public class vp_WeaponHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Cancels the handler's waiting timers.
+	/// Cancels the handler's waiting timers; the base handler keeps none.
 	/// </summary>
 	public virtual void CancelTimers()
 	{
-		m_StartWeaponTimer.Cancel();
 	}
 
 	/// <summary>
@@ -132,6 +122,6 @@ public class vp_WeaponHandler : MonoBehaviour
 /// <summary>
 /// The first-person player's weapon handler.
 /// </summary>
-public class vp_FPWeaponHandler : vp_WeaponHandler
+public abstract class vp_FPWeaponHandler : vp_WeaponHandler
 {
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The reloader of a weapon. While enabled it is registered with the player's event handler in
 /// its parents: it answers CurrentWeaponReloadDuration with ReloadDuration, makes the Reload
-/// activity last that long, plays SoundReload, and refills the current weapon when the reload
-/// ends.
+/// activity last that long and refills the current weapon when the reload ends. Only the game's
+/// shield reloader sets SoundReload, and it plays the sound itself.
 /// </summary>
 public class vp_WeaponReloader : MonoBehaviour
 {
@@ -52,8 +52,6 @@ public class vp_WeaponReloader : MonoBehaviour
 	protected virtual void OnStart_Reload()
 	{
 		m_Player.Reload.AutoDuration = m_Player.CurrentWeaponReloadDuration.Get();
-		if (m_Audio != null && SoundReload != null)
-			m_Audio.PlayOneShot(SoundReload);
 	}
 
 	protected virtual void OnStop_Reload()
