@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -26,17 +25,7 @@ public static class GameObjectUtils
 	/// </summary>
 	public static T[] GetComponentsInChildrenWithInterface<T>(GameObject go, bool includeInactive) where T : class
 	{
-		List<T> found = new List<T>();
-		Component[] components = go.transform.GetComponentsInChildren<Component>(includeInactive);
-		for (int i = 0; i < components.Length; i++)
-		{
-			T item = components[i] as T;
-			if (item != null)
-			{
-				found.Add(item);
-			}
-		}
-		return found.ToArray();
+		return go.GetComponentsInChildren<T>(includeInactive);
 	}
 
 	/// <summary>
@@ -44,16 +33,6 @@ public static class GameObjectUtils
 	/// </summary>
 	public static T GetFirstComponentUpward<T>(this GameObject go) where T : Component
 	{
-		Transform t = go.transform;
-		while (t != null)
-		{
-			T component = t.GetComponent<T>();
-			if (component != null)
-			{
-				return component;
-			}
-			t = t.parent;
-		}
-		return null;
+		return go.GetComponentInParent<T>();
 	}
 }

@@ -25,7 +25,7 @@ public class HitZone : MonoBehaviour
 	/// </summary>
 	public virtual void OnProjectileHit(Projectile proj, HitInfo hit)
 	{
-		IHitZoneOwner owner = FindOwner();
+		IHitZoneOwner owner = GetComponentInParent<IHitZoneOwner>();
 		if (owner != null && owner.IsValidHit(proj.Agent))
 		{
 			owner.OnHitZoneProjectileHit(this, proj, hit);
@@ -37,7 +37,7 @@ public class HitZone : MonoBehaviour
 	/// </summary>
 	public virtual void OnMeleeHit(DamageData data)
 	{
-		IHitZoneOwner owner = FindOwner();
+		IHitZoneOwner owner = GetComponentInParent<IHitZoneOwner>();
 		if (owner != null && owner.IsValidHit(data.Attacker))
 		{
 			owner.OnHitZoneMeleeDamage(this, data);
@@ -49,32 +49,10 @@ public class HitZone : MonoBehaviour
 	/// </summary>
 	public virtual void OnRangeDamage(Agent attacker, float damage, Vector3 impulse, string wpnID, E_DamageType wpnType)
 	{
-		IHitZoneOwner owner = FindOwner();
+		IHitZoneOwner owner = GetComponentInParent<IHitZoneOwner>();
 		if (owner != null && owner.IsValidHit(attacker))
 		{
 			owner.OnHitZoneRangeDamage(this, attacker, damage, impulse, wpnID, wpnType);
 		}
-	}
-
-	/// <summary>
-	/// The nearest owner: on this object first, then on each parent up to the root.
-	/// </summary>
-	private IHitZoneOwner FindOwner()
-	{
-		Transform t = transform;
-		while (t != null)
-		{
-			MonoBehaviour[] behaviours = t.GetComponents<MonoBehaviour>();
-			for (int i = 0; i < behaviours.Length; i++)
-			{
-				IHitZoneOwner owner = behaviours[i] as IHitZoneOwner;
-				if (owner != null)
-				{
-					return owner;
-				}
-			}
-			t = t.parent;
-		}
-		return null;
 	}
 }
