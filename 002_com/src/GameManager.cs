@@ -511,10 +511,7 @@ public static class GameManager
 	/// </summary>
 	public static void SetSpecialGun(GunModel gun)
 	{
-		if (gun != null)
-		{
-			ItemsDataBase.Instance.Equip(gun);
-		}
+		ItemsDataBase.Instance.Equip(gun);
 	}
 
 	/// <summary>

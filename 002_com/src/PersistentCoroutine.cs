@@ -23,8 +23,6 @@ public static class PersistentCoroutine
 	/// </summary>
 	public static PCT Timer(float interval, Action callback, PCTType type = PCTType.Once, bool realTime = true)
 	{
-		if (callback == null)
-			throw new ArgumentNullException("callback");
 		EnsureRunner();
 		return new PCT(interval, callback, null, type, realTime);
 	}
@@ -35,8 +33,6 @@ public static class PersistentCoroutine
 	/// </summary>
 	public static PCT Timer2(float interval, Func<bool> callback, PCTType type = PCTType.Idle, bool realTime = true)
 	{
-		if (callback == null)
-			throw new ArgumentNullException("callback");
 		EnsureRunner();
 		return new PCT(interval, null, callback, type, realTime);
 	}

@@ -17,8 +17,6 @@ public static class Platforms
 	/// </summary>
 	public static bool Is(params Platform[] platforms)
 	{
-		if (platforms == null)
-			return false;
 		foreach (Platform platform in platforms)
 		{
 			if (platform == current)

@@ -319,11 +319,8 @@ public class StoreItemDetail : FsmStateAction, IModelState
 			return;
 		float min = float.MaxValue;
 		float max = float.MinValue;
-		foreach (BaseItemModel other in items)
+		foreach (AllyModel a in items)
 		{
-			AllyModel a = other as AllyModel;
-			if (a == null || a.AllyProp == null)
-				continue;
 			min = Mathf.Min(min, a.MinLevelParam(attr));
 			max = Mathf.Max(max, a.MaxLevelParam(attr));
 		}
@@ -387,7 +384,7 @@ public class StoreItemDetail : FsmStateAction, IModelState
 		if (gun != null)
 			return gun.CurrentUpgradePrice;
 		AllyModel ally = item as AllyModel;
-		return ally != null && ally.AllyProp != null ? ally.CurrentUpgradePrice : 0;
+		return ally != null ? ally.CurrentUpgradePrice : 0;
 	}
 
 	private static void Show(GameObject go, bool show)

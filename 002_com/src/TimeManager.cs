@@ -105,15 +105,12 @@ public static class TimeManager
 	/// </summary>
 	public static void StartSlowTimeWithTag(object tag, float timeScale, float duration, bool realTime)
 	{
-		if (tag != null)
-			slowDowns.RemoveAll(s => tag.Equals(s.Tag));
+		slowDowns.RemoveAll(s => tag.Equals(s.Tag));
 		Add(tag, timeScale, duration, realTime);
 	}
 
 	public static void StopSlowTimeWithTag(object tag)
 	{
-		if (tag == null)
-			return;
 		slowDowns.RemoveAll(s => tag.Equals(s.Tag));
 		Apply();
 	}

@@ -30,11 +30,10 @@ public class UIDropDown : FsmStateAction
 	}
 
 	/// <summary>
-	/// Queues the notice for a gun the player just got; null is ignored.
+	/// Queues the notice for a gun the player just got.
 	/// </summary>
 	public static void ShowGetNewWeapon(GunModel gun)
 	{
-		if (gun != null)
-			taskQueue.Enqueue(gun);
+		taskQueue.Enqueue(gun);
 	}
 }

@@ -51,8 +51,6 @@ public class UITweenSpecial : MonoBehaviour
 				tween.Play(forward);
 		}
 
-		if (onFinished == null)
-			return;
 		done = PersistentCoroutine.Timer(length, () => {
 			done = null;
 			onFinished();

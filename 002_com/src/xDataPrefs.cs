@@ -24,20 +24,11 @@ public static class xDataPrefs
 	}
 
 	/// <summary>
-	/// Stores the value; a boxed value is stored by its runtime type. Storing null removes the key.
+	/// Stores the value; a boxed value is stored by its runtime type.
 	/// </summary>
 	public static void Set<T>(string index, string key, T value)
 	{
-		string fullKey = FullKey(index, key);
-		object boxed = value;
-		if (boxed == null)
-		{
-			PlayerPrefs.DeleteKey(fullKey);
-		}
-		else
-		{
-			PlayerPrefs.SetString(fullKey, ToText(boxed));
-		}
+		PlayerPrefs.SetString(FullKey(index, key), ToText(value));
 		PlayerPrefs.Save();
 	}
 
