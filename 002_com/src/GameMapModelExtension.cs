@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -11,18 +10,11 @@ public static class GameMapModelExtension
 	private const string ChapterPrefix = "Chapter";
 
 	/// <summary>
-	/// Chapter number of a chapter key: "Chapter2" gives 2. Throws FormatException for a key
-	/// that is not a prefix and a number.
+	/// Chapter number of a chapter key: "Chapter2" gives 2.
 	/// </summary>
 	public static int ToChapterValue(this string chapter)
 	{
-		int value;
-		if (chapter != null && chapter.StartsWith(ChapterPrefix, StringComparison.Ordinal)
-			&& int.TryParse(chapter.Substring(ChapterPrefix.Length), NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-		{
-			return value;
-		}
-		throw new FormatException(string.Format("Not a chapter key: {0}", chapter));
+		return int.Parse(chapter.Substring(ChapterPrefix.Length), CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>

@@ -162,10 +162,7 @@ public class ItemsDataBase
 				equiped[slot].IdxEquiped = 0;
 			}
 			ally.IdxEquiped = slot + 1;
-			return;
 		}
-
-		DEBUG.LogWarning(string.Format("ItemsDataBase: {0} cannot be equipped.", item == null ? "null" : item.ID));
 	}
 
 	/// <summary>
