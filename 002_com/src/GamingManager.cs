@@ -29,7 +29,7 @@ public class GamingManager : MonoBehaviour
 	public string shieldModelName = "Shield";
 
 	/// <summary>
-	/// Every Transform under the positions object, by name; null until collected.
+	/// Every Transform under the positions object, by name; null when the level has none.
 	/// </summary>
 	public Dictionary<string, Transform> AllPositions;
 
@@ -77,10 +77,6 @@ public class GamingManager : MonoBehaviour
 
 	protected virtual void Start()
 	{
-		if (AllPositions == null)
-		{
-			CollectPositions();
-		}
 		FindPlayerWeaponHandler();
 	}
 
