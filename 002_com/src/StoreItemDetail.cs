@@ -42,7 +42,7 @@ public class StoreItemDetail : FsmStateAction, IModelState
 	{
 		ui = Owner.GetComponent<UIModelState>();
 		BaseItemModel[] found;
-		items = ItemsDataBase.Instance.items.TryGetValue(itemType, out found) && found != null ? found : new BaseItemModel[0];
+		items = ItemsDataBase.Instance.items.TryGetValue(itemType, out found) ? found : new BaseItemModel[0];
 
 		index = -1;
 		string id = itemID != null && !itemID.IsNone ? itemID.Value : null;
@@ -117,7 +117,7 @@ public class StoreItemDetail : FsmStateAction, IModelState
 	public void Upgrade()
 	{
 		BaseItemModel item = Current;
-		if (item == null || !IsOwned(item) || Level(item) >= MaxLevel(item))
+		if (!IsOwned(item) || Level(item) >= MaxLevel(item))
 			return;
 		int price = UpgradePrice(item);
 		if (GameManager.PlayerCash < price)
@@ -145,7 +145,7 @@ public class StoreItemDetail : FsmStateAction, IModelState
 	public void Equip(bool isEquiped)
 	{
 		BaseItemModel item = Current;
-		if (item == null || item is ItemModel || !IsOwned(item))
+		if (!IsOwned(item))
 			return;
 		if (item is GunModel && !isEquiped)
 			return;
