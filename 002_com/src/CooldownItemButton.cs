@@ -26,12 +26,10 @@ public class CooldownItemButton : MonoBehaviour
 	protected bool cdIsOk = true;
 
 	private float cooldownLeft;
-	private bool cooling;
 	/// <summary>
 	/// Number of the running countdown; a countdown whose number is no longer current ends.
 	/// </summary>
 	private int countdown;
-	private bool ticking;
 	private FPSEventHandler registeredPlayer;
 
 	/// <summary>
@@ -50,7 +48,7 @@ public class CooldownItemButton : MonoBehaviour
 			registeredPlayer.Register(this);
 		}
 		// A cooldown interrupted by deactivation goes on from where it stopped.
-		if (cooling && !ticking)
+		if (!cdIsOk)
 		{
 			StartCountdown();
 		}
@@ -65,7 +63,6 @@ public class CooldownItemButton : MonoBehaviour
 		}
 		// The countdown stops with the object and goes on when it is enabled again.
 		countdown++;
-		ticking = false;
 	}
 
 	/// <summary>
@@ -73,7 +70,7 @@ public class CooldownItemButton : MonoBehaviour
 	/// </summary>
 	protected bool cooldown(bool start)
 	{
-		return cooling;
+		return !cdIsOk;
 	}
 
 	/// <summary>
@@ -84,10 +81,9 @@ public class CooldownItemButton : MonoBehaviour
 		if (start)
 		{
 			cdIsOk = false;
-			cooling = true;
 			cooldownLeft = cooldownTime;
 			SetFill(1f);
-			if (!ticking && enabled && gameObject.activeInHierarchy)
+			if (enabled && gameObject.activeInHierarchy)
 			{
 				StartCountdown();
 			}
@@ -106,7 +102,6 @@ public class CooldownItemButton : MonoBehaviour
 	private void StartCountdown()
 	{
 		countdown++;
-		ticking = true;
 		StartCoroutine(Countdown(countdown));
 	}
 
@@ -119,16 +114,14 @@ public class CooldownItemButton : MonoBehaviour
 		while (true)
 		{
 			yield return null;
-			if (number != countdown || !cooling)
+			if (number != countdown || cdIsOk)
 			{
 				yield break;
 			}
 			cooldownLeft -= TimeManager.DeltaTime(true);
 			if (cooldownLeft <= 0f)
 			{
-				cooling = false;
 				cooldownLeft = 0f;
-				ticking = false;
 				cdIsOK();
 				yield break;
 			}
