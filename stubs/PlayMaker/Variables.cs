@@ -140,10 +140,6 @@ namespace HutongGames.PlayMaker
 	[Serializable]
 	public class FsmVector3 : NamedVariable<Vector3>
 	{
-		public FsmVector3()
-		{
-		}
-
 		public static implicit operator FsmVector3(Vector3 value)
 		{
 			return new FsmVector3 { Value = value };
@@ -153,10 +149,6 @@ namespace HutongGames.PlayMaker
 	[Serializable]
 	public class FsmQuaternion : NamedVariable<Quaternion>
 	{
-		public FsmQuaternion()
-		{
-		}
-
 		public static implicit operator FsmQuaternion(Quaternion value)
 		{
 			return new FsmQuaternion { Value = value };
