@@ -95,14 +95,14 @@ namespace DG.Tweening
 		}
 
 		/// <summary>
-		/// Kills every running tween whose id or target is <paramref name="targetOrId"/> where it stands
+		/// Kills every running tween whose id is <paramref name="targetOrId"/> where it stands
 		/// (the game passes <paramref name="complete"/> false).
 		/// </summary>
 		public static void Kill(object targetOrId, bool complete)
 		{
 			foreach (Tween t in s_Tweens.ToArray())
 			{
-				if (t.active && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId)))
+				if (t.active && Equals(t.id, targetOrId))
 				{
 					t.Kill();
 				}

@@ -10,7 +10,6 @@ namespace DG.Tweening
 	public abstract class Tween
 	{
 		internal object id;
-		internal object target;
 		internal bool isIndependentUpdate;
 		internal bool autoKill = true;
 		internal bool isSpeedBased;

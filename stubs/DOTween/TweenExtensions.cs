@@ -100,15 +100,13 @@ namespace DG.Tweening
 		}
 	}
 
-	/// <summary>Tweens of a Transform, with the Transform as their target.</summary>
+	/// <summary>Tweens of a Transform.</summary>
 	public static class ShortcutExtensions
 	{
 		/// <summary>Moves to <paramref name="endValue"/>; no caller snaps, so <paramref name="snapping"/> is not applied.</summary>
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
-			Tweener t = DOTween.To(() => target.position, v => target.position = v, endValue, duration);
-			t.target = target;
-			return t;
+			return DOTween.To(() => target.position, v => target.position = v, endValue, duration);
 		}
 
 		/// <summary>
@@ -117,18 +115,13 @@ namespace DG.Tweening
 		/// </summary>
 		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
 		{
-			Tweener t = new TweenerCore<Vector3>(() => target.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration,
-				(s, e, f) => s + (e - s) * f, Vector3.Distance);
-			t.target = target;
-			return t;
+			return DOTween.To(() => target.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration);
 		}
 
 		/// <summary>Shakes the local position; no caller snaps, so <paramref name="snapping"/> is not applied.</summary>
 		public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato, float randomness, bool snapping)
 		{
-			Tweener t = DOTween.Shake(() => target.localPosition, v => target.localPosition = v, duration, strength, vibrato, randomness, false);
-			t.target = target;
-			return t;
+			return DOTween.Shake(() => target.localPosition, v => target.localPosition = v, duration, strength, vibrato, randomness, false);
 		}
 	}
 }
