@@ -43,7 +43,7 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
 		{
-			return new TweenerCore<Vector3>(getter, setter, endValue, duration, LerpVector3, Vector3.Distance);
+			return new TweenerCore<Vector3>(getter, setter, endValue, duration, (s, e, f) => s + (e - s) * f, Vector3.Distance);
 		}
 
 		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
@@ -75,7 +75,7 @@ namespace DG.Tweening
 			float mix = Mathf.Clamp01(randomness / 180f);
 			for (int i = 1; i < count; i++)
 			{
-				dir = Normalized(dir * -(1f - mix) + RandomDirection(ignoreZAxis) * mix);
+				dir = (dir * -(1f - mix) + RandomDirection(ignoreZAxis) * mix).normalized;
 				float fade = 1f - (float)i / count;
 				points[i] = new Vector3(dir.x * strength.x, dir.y * strength.y, dir.z * strength.z) * fade;
 			}
@@ -155,20 +155,9 @@ namespace DG.Tweening
 			s_Updater = null;
 		}
 
-		private static Vector3 LerpVector3(Vector3 s, Vector3 e, float f)
-		{
-			return s + (e - s) * f;
-		}
-
 		private static Vector3 RandomDirection(bool ignoreZAxis)
 		{
-			return Normalized(new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), ignoreZAxis ? 0f : UnityEngine.Random.Range(-1f, 1f)));
-		}
-
-		private static Vector3 Normalized(Vector3 v)
-		{
-			float length = Mathf.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z);
-			return length > 0.00001f ? v * (1f / length) : new Vector3(1f, 0f, 0f);
+			return new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), ignoreZAxis ? 0f : UnityEngine.Random.Range(-1f, 1f)).normalized;
 		}
 	}
 }
