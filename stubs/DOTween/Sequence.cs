@@ -15,7 +15,6 @@ namespace DG.Tweening
 
 		internal Sequence()
 		{
-			ease = Ease.Linear;
 			DOTween.Register(this);
 		}
 

@@ -11,7 +11,6 @@ namespace DG.Tweening
 	{
 		internal object id;
 		internal bool isIndependentUpdate;
-		internal bool autoKill = true;
 		internal bool isSpeedBased;
 		internal int loops = 1;
 		internal LoopType loopType = LoopType.Restart;
@@ -27,10 +26,6 @@ namespace DG.Tweening
 		/// <summary>Seconds played so far, over all loops.</summary>
 		internal float elapsed;
 
-		internal Tween()
-		{
-		}
-
 		/// <summary>Length of all loops.</summary>
 		internal float FullDuration
 		{
@@ -45,7 +40,7 @@ namespace DG.Tweening
 
 		/// <summary>
 		/// Moves the tween to <paramref name="time"/> seconds over all its loops; at the end of the last
-		/// loop it runs OnComplete once and, when auto-kill is on and it is not inside a sequence, dies.
+		/// loop it runs OnComplete once and, when it is not inside a sequence, dies.
 		/// </summary>
 		internal void Goto(float time)
 		{
@@ -80,7 +75,7 @@ namespace DG.Tweening
 				{
 					onComplete();
 				}
-				if (autoKill && !isSequenced)
+				if (!isSequenced)
 				{
 					Kill();
 				}
@@ -124,9 +119,6 @@ namespace DG.Tweening
 	/// <summary>A tween of one value from its start to an end value.</summary>
 	public abstract class Tweener : Tween
 	{
-		internal Tweener()
-		{
-		}
 	}
 
 	/// <summary>

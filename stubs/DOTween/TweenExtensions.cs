@@ -6,9 +6,9 @@ namespace DG.Tweening
 	/// <summary>Chained settings of a tween, set before it starts.</summary>
 	public static class TweenSettingsExtensions
 	{
+		/// <summary>Tweens already die when they complete; SetAutoKill returns the tween for further chaining.</summary>
 		public static T SetAutoKill<T>(this T t) where T : Tween
 		{
-			t.autoKill = true;
 			return t;
 		}
 
