@@ -29,13 +29,8 @@ public class UIWidget : UIRect
 	public virtual void MakePixelPerfect()
 	{
 		Vector3 pos = transform.localPosition;
-		transform.localPosition = new Vector3(Round(pos.x), Round(pos.y), Round(pos.z));
+		transform.localPosition = new Vector3(Mathf.RoundToInt(pos.x), Mathf.RoundToInt(pos.y), Mathf.RoundToInt(pos.z));
 		Vector3 scale = transform.localScale;
 		transform.localScale = new Vector3(scale.x < 0f ? -1f : 1f, scale.y < 0f ? -1f : 1f, 1f);
-	}
-
-	private static float Round(float f)
-	{
-		return (float)System.Math.Round(f);
 	}
 }
