@@ -5,26 +5,15 @@ using UnityEngine;
 public class UIScrollView : MonoBehaviour
 {
 	private Vector3 m_Start;
-	private bool m_HasStart;
 
 	private void Awake()
 	{
-		Remember();
+		m_Start = transform.localPosition;
 	}
 
 	/// <summary>Scrolls back to the start: the position the view had when it woke.</summary>
 	public void ResetPosition()
 	{
-		Remember();
 		transform.localPosition = m_Start;
-	}
-
-	private void Remember()
-	{
-		if (!m_HasStart)
-		{
-			m_HasStart = true;
-			m_Start = transform.localPosition;
-		}
 	}
 }
