@@ -13,11 +13,6 @@ public class EventDelegate
 		m_Callback = callback;
 	}
 
-	public void Execute()
-	{
-		m_Callback();
-	}
-
 	/// <summary>Adds <paramref name="callback"/> to the list (every caller passes <paramref name="oneShot"/> true).</summary>
 	public static void Add(List<EventDelegate> list, Callback callback, bool oneShot)
 	{
@@ -29,7 +24,7 @@ public class EventDelegate
 	{
 		while (list.Count > 0)
 		{
-			list[0].Execute();
+			list[0].m_Callback();
 			list.RemoveAt(0);
 		}
 	}

@@ -13,17 +13,11 @@ public class UIRoot : MonoBehaviour
 
 	public int manualHeight = 720;
 
-	/// <summary>UI units per screen pixel at a screen <paramref name="height"/>.</summary>
-	public float GetPixelSizeAdjustment(int height)
-	{
-		return (float)manualHeight / height;
-	}
-
 	/// <summary>UI units per screen pixel for the root above <paramref name="go"/> (1 without a root).</summary>
 	public static float GetPixelSizeAdjustment(GameObject go)
 	{
 		UIRoot root = go.transform.GetComponentInParent<UIRoot>();
-		return root != null ? root.GetPixelSizeAdjustment(Screen.height) : 1f;
+		return root != null ? (float)root.manualHeight / Screen.height : 1f;
 	}
 
 	/// <summary>Sends a message to every object under every enabled root.</summary>
