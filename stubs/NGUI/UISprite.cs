@@ -2,11 +2,5 @@
 /// <summary>A sprite from an atlas, named by its sprite name.</summary>
 public class UISprite : UIBasicSprite
 {
-	private string m_SpriteName;
-
-	public string spriteName
-	{
-		get { return m_SpriteName; }
-		set { m_SpriteName = value; }
-	}
+	public string spriteName { get; set; }
 }

@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIWidget : UIRect
 {
 	private Color m_Color = new Color(1f, 1f, 1f, 1f);
-	private int m_Width = 100;
 
 	public Color color
 	{
@@ -19,11 +18,7 @@ public class UIWidget : UIRect
 		set { m_Color.a = value; }
 	}
 
-	public int width
-	{
-		get { return m_Width; }
-		set { m_Width = value; }
-	}
+	public int width { get; set; } = 100;
 
 	/// <summary>Snaps the local position to whole pixels and the local scale to 1 (keeping its sign).</summary>
 	public virtual void MakePixelPerfect()
