@@ -11,7 +11,6 @@ public class TypewriterEffect : MonoBehaviour
 
 	private UILabel m_Label;
 	private string m_FullText = string.Empty;
-	private int m_Offset;
 	private float m_StartTime;
 	private bool m_Reset = true;
 	private bool m_Active;
@@ -47,7 +46,6 @@ public class TypewriterEffect : MonoBehaviour
 		m_Active = false;
 		if (!m_Reset)
 		{
-			m_Offset = m_FullText.Length;
 			m_Label.text = m_FullText;
 		}
 	}
@@ -65,9 +63,9 @@ public class TypewriterEffect : MonoBehaviour
 			m_FullText = m_Label.text;
 			m_StartTime = Time.unscaledTime;
 		}
-		m_Offset = System.Math.Min(m_FullText.Length, 1 + (int)((Time.unscaledTime - m_StartTime) * charsPerSecond + 0.001f));
-		m_Label.text = m_FullText.Substring(0, m_Offset);
-		if (m_Offset >= m_FullText.Length)
+		int offset = System.Math.Min(m_FullText.Length, 1 + (int)((Time.unscaledTime - m_StartTime) * charsPerSecond + 0.001f));
+		m_Label.text = m_FullText.Substring(0, offset);
+		if (offset >= m_FullText.Length)
 		{
 			m_Active = false;
 		}
