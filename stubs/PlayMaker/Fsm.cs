@@ -311,7 +311,7 @@ namespace HutongGames.PlayMaker
 
 		private FsmState FindTarget(FsmState from, string eventName)
 		{
-			string name = from.Target(eventName) ?? FsmTransition.Find(globalTransitions, eventName);
+			string name = FsmTransition.Find(from.Transitions, eventName) ?? FsmTransition.Find(globalTransitions, eventName);
 			if (name == null)
 				return null;
 			FsmState to = GetState(name);

@@ -32,12 +32,6 @@ namespace HutongGames.PlayMaker
 		{
 			get { return transitions; }
 		}
-
-		/// <summary>The target state's name for that event, or null.</summary>
-		internal string Target(string eventName)
-		{
-			return FsmTransition.Find(transitions, eventName);
-		}
 	}
 
 	/// <summary>An event name and the state it leads to.</summary>
