@@ -11,7 +11,6 @@ namespace DG.Tweening
 	{
 		private readonly List<Tween> m_Tweens = new List<Tween>();
 		private readonly List<float> m_Starts = new List<float>();
-		private float m_LastStart;
 
 		internal Sequence()
 		{
@@ -25,7 +24,7 @@ namespace DG.Tweening
 			t.isSequenced = true;
 			m_Tweens.Add(t);
 			m_Starts.Add(at);
-			m_LastStart = at;
+			LastStart = at;
 			if (at + t.FullDuration > duration)
 			{
 				duration = at + t.FullDuration;
@@ -33,10 +32,7 @@ namespace DG.Tweening
 		}
 
 		/// <summary>Where the last placed tween starts (Join places the next one there too).</summary>
-		internal float LastStart
-		{
-			get { return m_LastStart; }
-		}
+		internal float LastStart { get; private set; }
 
 		internal override void Startup()
 		{
