@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIWidget : UIRect
 {
 	private Color m_Color = new Color(1f, 1f, 1f, 1f);
-	private int m_Width = 100;
 
 	public Color color
 	{
@@ -19,23 +18,14 @@ public class UIWidget : UIRect
 		set { m_Color.a = value; }
 	}
 
-	public int width
-	{
-		get { return m_Width; }
-		set { m_Width = value; }
-	}
+	public int width { get; set; } = 100;
 
 	/// <summary>Snaps the local position to whole pixels and the local scale to 1 (keeping its sign).</summary>
 	public virtual void MakePixelPerfect()
 	{
 		Vector3 pos = transform.localPosition;
-		transform.localPosition = new Vector3(Round(pos.x), Round(pos.y), Round(pos.z));
+		transform.localPosition = new Vector3(Mathf.RoundToInt(pos.x), Mathf.RoundToInt(pos.y), Mathf.RoundToInt(pos.z));
 		Vector3 scale = transform.localScale;
 		transform.localScale = new Vector3(scale.x < 0f ? -1f : 1f, scale.y < 0f ? -1f : 1f, 1f);
-	}
-
-	private static float Round(float f)
-	{
-		return (float)System.Math.Round(f);
 	}
 }
