@@ -156,10 +156,7 @@ public class MapMenuTests : GameTest
 	[Fact]
 	public void SelectingALevelSetsTheMapThenFillsThePanelAFrameLater()
 	{
-		GameObject gun = new GameObject("zhuqiang03");
-		gun.SetActive(false);
-		Engine.RegisterResource("Weapons/_Models/zhuqiang03", gun);
-		gun.SetActive(true);
+		Engine.RegisterResource("Weapons/_Models/zhuqiang03", new GameObject("zhuqiang03"));
 		GameObject go = new GameObject("MapPanel");
 		UIMapState ui = go.AddComponent<UIMapState>();
 		ui.lbMissionMain = go.AddComponent<UILabel>();

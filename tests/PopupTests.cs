@@ -187,10 +187,7 @@ public class PopupTests : GameTest
 	{
 		UITreasureBox box = new UITreasureBox();
 		PlayMakerFSM fsm = Fsm(box, "TreasureBox/Show", "TreasureBox/Hide");
-		GameObject prefab = new GameObject("TreasureBox");
-		prefab.SetActive(false);
-		Engine.RegisterResource("Prefabs/TreasureBox", prefab);
-		prefab.SetActive(true);
+		Engine.RegisterResource("Prefabs/TreasureBox", new GameObject("TreasureBox"));
 		UITreasureBox.Show("a", 3f);
 		UITreasureBox.Show("b");
 		Tick();

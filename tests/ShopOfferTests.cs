@@ -89,10 +89,7 @@ public class ShopOfferTests : GameTest
 	[Fact]
 	public void StoreEntryBuysAndGrants()
 	{
-		GameObject model = new GameObject("fuqiang05");
-		model.SetActive(false);
-		Engine.RegisterResource("Weapons/_Models/fuqiang05", model);
-		model.SetActive(true);
+		Engine.RegisterResource("Weapons/_Models/fuqiang05", new GameObject("fuqiang05"));
 		UIDropDown notice = new UIDropDown();
 		PopupFsm.Fill(notice, null);
 		new GameObject("DropDown").AddComponent<PlayMakerFSM>().Fsm.AddState("Idle", notice);
