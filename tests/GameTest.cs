@@ -23,7 +23,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>Runs frames of the given length.</summary>
-	protected static void Tick(int frames = 1, float deltaTime = 1f / 30f)
+	public static void Tick(int frames = 1, float deltaTime = 1f / 30f)
 	{
 		for (int i = 0; i < frames; i++)
 		{

@@ -95,10 +95,11 @@ static class PopupFsm
 		}
 	}
 
-	/// <summary>Answers the page on screen.</summary>
-	public static void Answer(UIPopupResult result)
+	/// <summary>Answers the page on screen, then runs that many frames.</summary>
+	public static void Answer(UIPopupResult result, int frames = 1)
 	{
 		UIPopup.FSM.SendEvent("UI_Popup_Result/" + result);
+		GameTest.Tick(frames);
 	}
 
 	public static string State

@@ -14,22 +14,6 @@ public class PopupTests : GameTest
 		return r => answers.Add(who + ":" + r);
 	}
 
-	static void Next(UIPopupResult r = UIPopupResult.OK)
-	{
-		PopupFsm.Answer(r);
-		Tick();
-	}
-
-	static string State
-	{
-		get { return PopupFsm.State; }
-	}
-
-	static string L(string key)
-	{
-		return Localization.Get(key);
-	}
-
 	[Fact]
 	public void QueueShowsOneAtATimeAndAnswers()
 	{
@@ -37,10 +21,10 @@ public class PopupTests : GameTest
 		UIPopup.ShowMessage("msg-quit-game", Note("m"), "title-TrialDone");
 		UIPopup.ShowAlert("msg-RemindUpgrade", Note("a"));
 		Tick(2);
-		Assert.Equal("Message" + L("title-TrialDone") + L("msg-quit-game"), State + p.title.text + p.msg_center.text);
-		Next(UIPopupResult.Cancel);
-		Assert.Equal("Alert" + L("lb-title-Popup") + L("msg-RemindUpgrade"), State + p.title.text + p.msg_center.text);
-		Next();
+		Assert.Equal("Message" + Localization.Get("title-TrialDone") + Localization.Get("msg-quit-game"), PopupFsm.State + p.title.text + p.msg_center.text);
+		PopupFsm.Answer(UIPopupResult.Cancel);
+		Assert.Equal("Alert" + Localization.Get("lb-title-Popup") + Localization.Get("msg-RemindUpgrade"), PopupFsm.State + p.title.text + p.msg_center.text);
+		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.Equal("", p.msg_center.text);
 		Assert.Equal(new[] { "m:Cancel", "a:OK" }, answers);
 	}
@@ -58,21 +42,21 @@ public class PopupTests : GameTest
 		UIPopup.StartActivityIndicator("msg-purchase-failed");
 		Tick();
 		Assert.Equal("Thor zhuqiang13", p.msg_MissionIsHard.text + " " + p.sprite_MissionIsHard.spriteName);
-		Next();
+		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.Equal("up 5 Halo", p.msg_LevelUp.text + " " + p.label_LevelUp_Level.text + " " + p.label_LevelUp_Unlock.text);
 		Assert.True(p.sprite_LevelUp.gameObject.activeSelf);
-		Next();
+		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.Equal("x300 x4", p.label_RewardCoins.text + " " + p.label_RewardDiamonds.text);
 		Assert.True(p.btnDoubleReward.activeSelf);
-		Next();
+		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.Equal("x3 C4", p.label_RewardAmount.text + " " + p.sprite_FreeReward.spriteName);
-		Next();
+		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.True(p.btnBuy.activeSelf && p.btnFree.activeSelf);
-		Assert.Equal(L("msg-NotEnoughDiamonds"), p.msg_bottom.text);
-		Next();
-		Assert.Equal("ActivityIndicator" + L("msg-purchase-failed"), State + p.msg_ActivityIndicator.text);
+		Assert.Equal(Localization.Get("msg-NotEnoughDiamonds"), p.msg_bottom.text);
+		PopupFsm.Answer(UIPopupResult.OK);
+		Assert.Equal("ActivityIndicator" + Localization.Get("msg-purchase-failed"), PopupFsm.State + p.msg_ActivityIndicator.text);
 		// Level 1 unlocks a gun bought already: no unlock line.
-		Next(UIPopupResult.Done);
+		PopupFsm.Answer(UIPopupResult.Done);
 		GameManager.PlayerExp = 0;
 		UIPopup.ShowCustomized(UIPopup.Type.LevelUp, "up", null);
 		Tick();
@@ -89,12 +73,12 @@ public class PopupTests : GameTest
 		Tick();
 		UIPopup.KillAll();
 		Tick(2);
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 		Assert.Equal(new[] { "1:Cancel" }, answers);
 		UIPopup.StartActivityIndicator();
 		Tick();
 		UIPopup.KillAll();
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 		// The stop's action waits until the popup is idle again.
 		int ran = 0;
 		UIPopup.StartActivityIndicator();
@@ -102,10 +86,9 @@ public class PopupTests : GameTest
 		UIPopup.ShowMessage("3");
 		UIPopup.StopActivityIndicator(() => ran++);
 		Tick(6);
-		Assert.Equal("Message", State);
+		Assert.Equal("Message", PopupFsm.State);
 		Assert.Equal(0, ran);
-		PopupFsm.Answer(UIPopupResult.OK);
-		Tick(6);
+		PopupFsm.Answer(UIPopupResult.OK, 6);
 		Assert.Equal(1, ran);
 	}
 
@@ -121,7 +104,7 @@ public class PopupTests : GameTest
 		foreach (UIPopup.Type t in new[] { UIPopup.Type.Alert, UIPopup.Type.Message, UIPopup.Type.ActivityIndicator })
 			UIPopup.ShowCustomized(t, "x", Note("x"));
 		Tick(2);
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 		Assert.Contains("[Error] Should use ShowAlert(...).", Engine.Log);
 		Assert.Equal(4, answers.Count);
 	}
@@ -133,14 +116,14 @@ public class PopupTests : GameTest
 		StaminaManager.Instance.UseStamina(1);
 		StaminaManager.Instance.ShowPurchaseStamina();
 		Tick();
-		string msg = string.Format(L("msg-NotEnoughPower"), StaminaManager.STAMINE_DIAMOND_PRICE);
-		Assert.Equal(string.Format(L("msg-stamina-time-left"), 4, 59) + "\n" + msg, p.msg_bottom.text);
+		string msg = string.Format(Localization.Get("msg-NotEnoughPower"), StaminaManager.STAMINE_DIAMOND_PRICE);
+		Assert.Equal(string.Format(Localization.Get("msg-stamina-time-left"), 4, 59) + "\n" + msg, p.msg_bottom.text);
 		StaminaManager.Instance.Fill();
 		Tick(30);
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 		Tick(31);
-		Assert.Equal("PowerIsFull", State);
-		Assert.Equal(L("msg-PowerIsFull"), p.msg_bottom.text);
+		Assert.Equal("PowerIsFull", PopupFsm.State);
+		Assert.Equal(Localization.Get("msg-PowerIsFull"), p.msg_bottom.text);
 	}
 
 	/// <summary>"Idle" runs the action; show leads to "Show", back returns.</summary>
@@ -173,7 +156,7 @@ public class PopupTests : GameTest
 		Assert.Equal("-20 gems", toast.msg.text + " " + toast.sprite.spriteName);
 		Assert.Equal(new Vector2(0.28125f, -0.5f), XY(fsm));
 		Tick();
-		Assert.Equal(L("msg-quit-game"), toast.msg.text);
+		Assert.Equal(Localization.Get("msg-quit-game"), toast.msg.text);
 		Assert.Equal(new Vector2(0.5625f, -1f), XY(fsm));
 	}
 

@@ -59,17 +59,6 @@ public class ShopOfferTests : GameTest
 		UnityEngine.Random.seed = s;
 	}
 
-	static void Answer(R r, int frames = 1)
-	{
-		PopupFsm.Answer(r);
-		Tick(frames);
-	}
-
-	static string State
-	{
-		get { return PopupFsm.State; }
-	}
-
 	static SaleItem Entry(P promotion)
 	{
 		GameObject go = new GameObject("Entry");
@@ -79,11 +68,6 @@ public class ShopOfferTests : GameTest
 		go.AddComponent<SaleItem>().promotion = promotion;
 		go.SetActive(true);
 		return go.GetComponent<SaleItem>();
-	}
-
-	static string L(string key)
-	{
-		return Localization.Get(key);
 	}
 
 	[Fact]
@@ -99,15 +83,15 @@ public class ShopOfferTests : GameTest
 		entry.ShowSale(results.Add);
 		Tick();
 		var view = (UISalePackage)p.sale_package;
-		Assert.Equal("SalePackage 130 x5", State + " " + p.price_SalePackage.text + " " + view.lbHealth.text);
-		Assert.Equal(L("title-Sale-Halo") + L("discount3"), view.saleTitle.text + view.spDiscount.spriteName);
+		Assert.Equal("SalePackage 130 x5", PopupFsm.State + " " + p.price_SalePackage.text + " " + view.lbHealth.text);
+		Assert.Equal(Localization.Get("title-Sale-Halo") + Localization.Get("discount3"), view.saleTitle.text + view.spDiscount.spriteName);
 		Assert.Equal(1, view.goModel.transform.childCount);
-		Answer(R.OK);
+		PopupFsm.Answer(R.OK);
 		Assert.True(results[0] && GameManager.PlayerDiamond == 20 && Gun("fuqiang05").IsPurchased);
 		Assert.Equal(new[] { 5, 5, 5, 5, 0 }, Array.ConvertAll(goods, g => Stock(g) - stock[Array.IndexOf(goods, g)]));
 		Assert.False(entry.gameObject.activeSelf);
 		Assert.Equal("Halo", notice.lblName.text);
-		Assert.Equal(L("msg-purchase-succeed"), p.msg_center.text);
+		Assert.Equal(Localization.Get("msg-purchase-succeed"), p.msg_center.text);
 		Assert.Equal(0, view.goModel.transform.childCount);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 	}
@@ -134,16 +118,16 @@ public class ShopOfferTests : GameTest
 		entry.ShowSale(results.Add);
 		Tick();
 		Assert.Equal("x5", ((UISaleItems)p.sale_items).lbInvincible.text);
-		Answer(R.Cancel);
+		PopupFsm.Answer(R.Cancel);
 		foreach (R shop in new[] { R.Cancel, R.OK })
 		{
 			entry.ShowSale(results.Add);
 			Tick();
-			Answer(R.OK);
-			Assert.Equal("NotEnoughDiamonds", State);
-			Answer(shop, 3);
+			PopupFsm.Answer(R.OK);
+			Assert.Equal("NotEnoughDiamonds", PopupFsm.State);
+			PopupFsm.Answer(shop, 3);
 		}
-		Assert.Equal(L("msg-purchase-failed"), p.msg_center.text);
+		Assert.Equal(Localization.Get("msg-purchase-failed"), p.msg_center.text);
 		Assert.Equal(new[] { false, false, false }, results);
 		Assert.Equal(stock[4], Stock("Invincible"));
 	}
@@ -154,21 +138,21 @@ public class ShopOfferTests : GameTest
 		GameManager.IsGuiding = true;
 		Run(new StartupSale { promotion = P.Items });
 		GameManager.IsGuiding = false;
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 		Rolls(1, 1);
 		PlayMakerFSM fsm = Run(new StartupSale { promotion = P.Items });
-		Assert.Equal("SaleItems", State);
-		Answer(R.Cancel);
+		Assert.Equal("SaleItems", PopupFsm.State);
+		PopupFsm.Answer(R.Cancel);
 		Assert.Equal("Done", fsm.ActiveStateName);
-		Assert.Equal("SaleVIP $9.99 " + L("title-Sale-VIP"), State + " " + p.price_SaleVIP.text + " " + p.sale_vip.saleTitle.text);
-		Answer(R.OK, 3);
+		Assert.Equal("SaleVIP $9.99 " + Localization.Get("title-Sale-VIP"), PopupFsm.State + " " + p.price_SaleVIP.text + " " + p.sale_vip.saleTitle.text);
+		PopupFsm.Answer(R.OK, 3);
 		Assert.False(GameManager.RemoveAds);
 		Run(new StartupSale());
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 		CACHE.UndoCache(CACHE_ENUM.StartupSale);
 		Rolls(2, 1);
 		Run(new StartupSale());
-		Assert.Equal("SaleVIP", State);
+		Assert.Equal("SaleVIP", PopupFsm.State);
 	}
 
 	[Fact]
@@ -180,7 +164,7 @@ public class ShopOfferTests : GameTest
 		PlayMakerFSM fsm = Run(new PrepareSale());
 		var gold = (UISaleGoldPack)p.sale_goldpack;
 		Assert.Equal("$4.99 x80 x70 x" + 100000.ToString("N0"), string.Join(" ", p.price_SaleGoldPack.text, gold.lbDiamond.text, gold.lbAddDiamond.text, gold.lbAddCoin.text));
-		Answer(R.Cancel);
+		PopupFsm.Answer(R.Cancel);
 		Assert.Equal("Done", fsm.ActiveStateName);
 		Assert.Equal("Act", Run(new PrepareSale()).ActiveStateName);
 		GameManager.CurrentPlayingGameMap.Chapter = "Chapter1";
@@ -188,12 +172,12 @@ public class ShopOfferTests : GameTest
 		PrepareSale.ShowSale = true;
 		Rolls(1);
 		Run(new PrepareSale());
-		Assert.Equal("SaleVIP", State);
-		Answer(R.Cancel);
+		Assert.Equal("SaleVIP", PopupFsm.State);
+		PopupFsm.Answer(R.Cancel);
 		PrepareSale.ShowSale = true;
 		Rolls(2);
 		Assert.Equal("Done", Run(new PrepareSale()).ActiveStateName);
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 	}
 
 	[Fact]
@@ -203,16 +187,16 @@ public class ShopOfferTests : GameTest
 		GameManager.PlusOrMinusPlayerDiamond(130);
 		PlayMakerFSM fsm = Run(new GOSSpecialSale());
 		Assert.Equal(P.Thor, SaleManager.tick);
-		Assert.Equal(L("title-Sale-Thor"), p.sale_package.saleTitle.text);
-		Answer(R.OK);
+		Assert.Equal(Localization.Get("title-Sale-Thor"), p.sale_package.saleTitle.text);
+		PopupFsm.Answer(R.OK);
 		Assert.Equal(10u, GameManager.PlayerDiamond);
-		Answer(R.OK);
+		PopupFsm.Answer(R.OK);
 		Assert.True(Gun("zhuqiang13").IsPurchased);
 		Assert.Equal(stock[0] + 5, Stock("C4"));
 		Assert.Equal("Done", fsm.ActiveStateName);
 		fsm = Run(new GOSSpecialSale());
 		Assert.Equal(P.GoldAK47, SaleManager.tick);
-		Answer(R.Cancel);
+		PopupFsm.Answer(R.Cancel);
 		Assert.Equal("Done", fsm.ActiveStateName);
 		Assert.False(Gun("zhuqiang14").IsPurchased);
 	}
@@ -224,17 +208,17 @@ public class ShopOfferTests : GameTest
 		GameManager.CurrentPlayingGameMap = new GameMapModel { RecommendGun = "fuqiang05" };
 		GameManager.PlusOrMinusPlayerDiamond(30);
 		PlayMakerFSM fsm = Run(new GOSTrialSale { IsOnTrial = true });
-		Assert.Equal("TrialSale " + L("title-TrialDone"), State + " " + p.title.text);
-		Assert.Equal(L("msg-TrialDone") + "\n" + GameManager.GetDiscountString("Halo"), p.msg_NormalSale.text);
+		Assert.Equal("TrialSale " + Localization.Get("title-TrialDone"), PopupFsm.State + " " + p.title.text);
+		Assert.Equal(Localization.Get("msg-TrialDone") + "\n" + GameManager.GetDiscountString("Halo"), p.msg_NormalSale.text);
 		var normal = (UINormalSale)p.normal_sale;
 		Assert.Equal("Halo 36", normal.lbName.text + " " + normal.lbGunPrice.text);
-		Answer(R.OK);
+		PopupFsm.Answer(R.OK);
 		Assert.True(Gun("fuqiang05").IsPurchased && GameManager.PlayerDiamond == 4 && fsm.ActiveStateName == "Done");
 		GameManager.CurrentPlayingGameMap.RecommendGun = "zhuqiang11";
 		fsm = Run(new GOSTrialSale { IsOnTrial = true });
-		Assert.Equal("Horizontal Frostwolf", State + " " + ((UIView3D)p.view_3d).lbName.text);
+		Assert.Equal("Horizontal Frostwolf", PopupFsm.State + " " + ((UIView3D)p.view_3d).lbName.text);
 		Assert.Null(GameManager.View3DMsg);
-		Answer(R.Cancel);
+		PopupFsm.Answer(R.Cancel);
 		Assert.Equal(FSM_Enum.UI.Show7Day, FsmVariables.GlobalVariables.GetFsmInt("GAME/FinishUI").Value);
 		Assert.Equal("Done", fsm.ActiveStateName);
 	}
@@ -250,11 +234,11 @@ public class ShopOfferTests : GameTest
 		FsmVariables.GlobalVariables.GetFsmGameObject("ActiveUI/Major").Value = host.gameObject;
 		GameManager.CurrentPlayingGameMap = new GameMapModel { RecommendGun = "zhuqiang13" };
 		PlayMakerFSM fsm = Run(new GOSRemindUpgrade());
-		Assert.Equal("Alert" + L("title-RemindUpgrade"), State + p.title.text);
-		Answer(R.Cancel);
+		Assert.Equal("Alert" + Localization.Get("title-RemindUpgrade"), PopupFsm.State + p.title.text);
+		PopupFsm.Answer(R.Cancel);
 		Assert.Equal("Done Run", fsm.ActiveStateName + " " + host.ActiveStateName);
 		fsm = Run(new GOSRemindUpgrade());
-		Answer(R.OK);
+		PopupFsm.Answer(R.OK);
 		Assert.Equal("Done Over", fsm.ActiveStateName + " " + host.ActiveStateName);
 		Assert.Equal(FSM_Enum.UI.RemindUpgrade, FsmVariables.GlobalVariables.GetFsmInt("GAME/FinishUI").Value);
 	}
@@ -264,23 +248,23 @@ public class ShopOfferTests : GameTest
 	{
 		UIPopup.ShowCustomized(UIPopup.Type.NormalSale, "m", null);
 		Tick(2);
-		Assert.Equal("Idle", State);
+		Assert.Equal("Idle", PopupFsm.State);
 		SaleManager.GetSale(P.Halo);
 		UIPopup.ShowCustomized(UIPopup.Type.SpecialSale, "99", null);
 		Tick();
 		var special = (UISpecialSale)p.special_sale;
 		// Range 200 in pistols' 50..250: 3/4 of the bar past its 32 head.
-		Assert.Equal(L("title-SpecialSale-Halo") + " 182 200", special.saleTitle.text + " "
+		Assert.Equal(Localization.Get("title-SpecialSale-Halo") + " 182 200", special.saleTitle.text + " "
 			+ special.gunRange.GetComponent<UISlider>().backgroundWidget.width + " " + special.gunRange.label.text);
-		Answer(R.OK);
+		PopupFsm.Answer(R.OK);
 		// The 3D view draws its message once.
 		GameManager.View3DMsg = new GameManager.View3DMessage { AllyID = "1" };
 		UIPopup.ShowCustomized(UIPopup.Type.Vertical, "m", null);
 		UIPopup.ShowCustomized(UIPopup.Type.Vertical, "m", null);
 		Tick();
 		Assert.Equal(ItemsDataBase.Instance.GetAlly("1").LocalizedName, ((UIView3D)p.view_3d).lbName.text);
-		Answer(R.OK);
-		Assert.Equal("Idle", State);
+		PopupFsm.Answer(R.OK);
+		Assert.Equal("Idle", PopupFsm.State);
 	}
 
 	[Fact]

@@ -114,10 +114,8 @@ public class StaminaTests : GameTest
 			Tick();
 			Assert.Equal("NotEnoughPower", PopupFsm.State);
 			PopupFsm.Answer(UIPopupResult.OK);
-			Tick();
 			Assert.Equal("NotEnoughDiamonds", PopupFsm.State);
-			PopupFsm.Answer(shop);
-			Tick(5);
+			PopupFsm.Answer(shop, 5);
 		}
 		Assert.Equal("Message", PopupFsm.State);
 		Assert.Equal(Localization.Get("msg-purchase-failed"), p.msg_center.text);
