@@ -85,8 +85,7 @@ public class AllyTests : LevelScene
 		Assert.All(controller.AllAllies, a => Assert.Null(a));
 
 		GameObject slot = new GameObject("AllySlot");
-		new GameObject("UI").AddComponent<PlayMakerFSM>().Fsm.AddState("Lock", new AllyLock { gos = new[] { slot } });
-		Tick();
+		Run(new AllyLock { gos = new[] { slot } });
 		Assert.False(slot.activeSelf);
 		Assert.Null(GameManager.MissionIsHardGuidingID);
 	}

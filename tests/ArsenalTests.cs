@@ -164,10 +164,7 @@ public class ArsenalTests : GameTest
 	void Guide(int step)
 	{
 		xDataPrefs.Set("Guide", "GuideIdx", step);
-		GameObject go = new GameObject("Guide");
-		go.AddComponent<PlayMakerFSM>().Fsm.AddState("Guide", new InitializeGuide());
-		Tick();
-		Object.Destroy(go);
+		Object.Destroy(Run(new InitializeGuide()).gameObject);
 	}
 
 	class Record : FsmStateAction

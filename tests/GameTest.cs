@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,17 @@ public abstract class GameTest : IDisposable
 		{
 			Engine.Tick(deltaTime);
 		}
+	}
+
+	/// <summary>Runs the actions in state "A" of a new FSM for two frames; FINISHED goes on to "Done".</summary>
+	protected static PlayMakerFSM Run(params FsmStateAction[] actions)
+	{
+		PlayMakerFSM fsm = new GameObject("Run").AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("A", actions);
+		fsm.Fsm.AddState("Done");
+		fsm.Fsm.AddTransition("A", Fsm.FinishedEvent, "Done");
+		Tick(2);
+		return fsm;
 	}
 
 	/// <summary>A new object under <paramref name="parent"/>, at its position.</summary>

@@ -5,17 +5,6 @@ using Xunit;
 /// <summary>Job 15: the xDataPrefs actions write, read back and remove saved settings.</summary>
 public class SavedSettingsTests : GameTest
 {
-	/// <summary>Runs the actions in a state of a new FSM (each finishes, then FINISHED goes on to "Done").</summary>
-	static PlayMakerFSM Run(params FsmStateAction[] actions)
-	{
-		PlayMakerFSM fsm = new GameObject("prefs").AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("A", actions);
-		fsm.Fsm.AddState("Done");
-		fsm.Fsm.AddTransition("A", "FINISHED", "Done");
-		Engine.Tick(0.1f);
-		return fsm;
-	}
-
 	[Fact]
 	public void SetActionsWriteAndGetActionsReadBackAfterARestart()
 	{

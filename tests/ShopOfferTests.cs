@@ -39,17 +39,6 @@ public class ShopOfferTests : GameTest
 		return ItemsDataBase.Instance.GetGunByID(id);
 	}
 
-	/// <summary>"Act" runs the action, then "Done".</summary>
-	static PlayMakerFSM Run(FsmStateAction action)
-	{
-		PlayMakerFSM fsm = new GameObject("Sale").AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("Act", action);
-		fsm.Fsm.AddState("Done");
-		fsm.Fsm.AddTransition("Act", Fsm.FinishedEvent, "Done");
-		Tick(2);
-		return fsm;
-	}
-
 	/// <summary>Seeds the next Random.Range(1, 3) values.</summary>
 	static void Rolls(params int[] rolls)
 	{
@@ -166,7 +155,7 @@ public class ShopOfferTests : GameTest
 		Assert.Equal("$4.99 x80 x70 x" + 100000.ToString("N0"), string.Join(" ", p.price_SaleGoldPack.text, gold.lbDiamond.text, gold.lbAddDiamond.text, gold.lbAddCoin.text));
 		PopupFsm.Answer(R.Cancel);
 		Assert.Equal("Done", fsm.ActiveStateName);
-		Assert.Equal("Act", Run(new PrepareSale()).ActiveStateName);
+		Assert.Equal("A", Run(new PrepareSale()).ActiveStateName);
 		GameManager.CurrentPlayingGameMap.Chapter = "Chapter1";
 		GameManager.CurrentPlayingGameMap.UnLockIndex = 4;
 		PrepareSale.ShowSale = true;
