@@ -83,7 +83,7 @@ public class AimAssistTests : GameTest
 		Assert.Equal(1f, control.alpha);
 		button.SendMessage("OnClick");
 		Assert.False(button.IsRunning);
-		PlayerRig.AssertRanClean();
+		AssertRanClean();
 	}
 
 	[Fact]

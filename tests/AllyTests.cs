@@ -73,7 +73,7 @@ public class AllyTests : LevelScene
 		new GameObject("Level").AddComponent<GamingManager>().AllPositions = Level.AllPositions;
 		Tick();
 		Assert.Equal(hp, again.AllAllies[0].AllyProps.HP);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

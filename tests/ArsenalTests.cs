@@ -149,7 +149,7 @@ public class ArsenalTests : GameTest
 		Assert.Equal(cash + 20220, GameManager.PlayerCash);
 		Guide(4);
 		Assert.Equal(new object[] { false, 1, true, cash + 20220 + 5600 }, new object[] { eagle.IsPurchased, eagle.CurrentLevel, colt.IsEquiped, GameManager.PlayerCash });
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

@@ -98,7 +98,7 @@ public class BossTests : LevelScene
 		states.CurrentStateSequenceIndex = 2;
 		Assert.Empty(Markers());
 		Assert.False(parts[2].TakeDownOnDamage);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

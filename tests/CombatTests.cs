@@ -47,7 +47,7 @@ public class CombatTests : LevelScene
 		Assert.Equal("Dead", soldier.FSMMainCompo.ActiveStateName);
 		Assert.False(Level.AllLiveMonsters.ContainsKey(soldier.gameObject));
 		Assert.Equal(21, ComboManager.Instance.Combo);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]
@@ -147,7 +147,7 @@ public class CombatTests : LevelScene
 		Projectile missed = Shot(enemyGun);
 		Zone(bare, "Head", 1f).OnProjectileHit(missed, null);
 		Assert.False(missed.hitProcessed);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

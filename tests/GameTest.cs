@@ -52,6 +52,12 @@ public abstract class GameTest : IDisposable
 		return go;
 	}
 
+	/// <summary>Nothing the test drove threw.</summary>
+	protected static void AssertRanClean()
+	{
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+	}
+
 	/// <summary>Restores the game's static state that tests change, then empties the scene.</summary>
 	public virtual void Dispose()
 	{

@@ -139,7 +139,6 @@ public class MapMenuTests : GameTest
 		Assert.Equal(FSM_Enum.GameMode.Infinity, Fsm(node).FsmVariables.GetFsmInt("mode").Value);
 		Assert.Equal("icon_infinity_1", node.Find("Icon").GetComponent<UISprite>().spriteName);
 		AssertNode(node, true, false);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 
 		// A fruit node whose variables name no map is hidden, the lookup logged, and nothing more read.
 		GameObject root = new GameObject("Root");
@@ -150,7 +149,7 @@ public class MapMenuTests : GameTest
 		Tick(2);
 		Assert.False(fruit.goLocked.transform.parent.gameObject.activeSelf);
 		Assert.Contains(Engine.Log, l => l.StartsWith("[Error]") && l.Contains("chapter 9"));
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]
@@ -191,7 +190,7 @@ public class MapMenuTests : GameTest
 		Tick();
 		Assert.Equal("Special Mission", ui.lbMissionMain.text);
 		Assert.False(ui.goReward.activeSelf);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

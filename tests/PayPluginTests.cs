@@ -72,7 +72,7 @@ public class PayPluginTests : GameTest
 			Assert.Equal(new[] { "ok " + code }, results);
 			results.Clear();
 		}
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

@@ -68,7 +68,7 @@ public class SceneLoadingTests : GameTest
 		Assert.NotNull(GameObject.Find("Game"));
 		Assert.Null(GameObject.Find("Loading"));
 		Assert.Equal(new[] { "Loading", "Game" }, probe.levels);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

@@ -82,7 +82,7 @@ public class ShopOfferTests : GameTest
 		Assert.Equal("Halo", notice.lblName.text);
 		Assert.Equal(Localization.Get("msg-purchase-succeed"), p.msg_center.text);
 		Assert.Equal(0, view.goModel.transform.childCount);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

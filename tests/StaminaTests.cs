@@ -130,6 +130,6 @@ public class StaminaTests : GameTest
 		SM.ShowPurchaseStamina();
 		Tick();
 		Assert.Equal("PowerIsFull", PopupFsm.State);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 }

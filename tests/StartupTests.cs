@@ -124,7 +124,7 @@ public class StartupTests : GameTest
 		Assert.Equal(11.0, cam.touchDragThreshold, 1);
 		Assert.Equal(55.1, cam.mouseClickThreshold, 1);
 		Assert.Equal(55.1, cam.touchClickThreshold, 1);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]
@@ -183,7 +183,7 @@ public class StartupTests : GameTest
 		Assert.False(Engine.QuitRequested);
 		PopupFsm.Answer(UIPopupResult.OK);
 		Assert.True(Engine.QuitRequested);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

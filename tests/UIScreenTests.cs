@@ -105,7 +105,7 @@ public class UIScreenTests : GameTest
 		Assert.Equal(new[] { "START", "SHOW", "AWAKE", "SLEEP", "HIDE", "STOP" }, heard);
 		Assert.Equal(new[] { UIState.SHOW, UIState.AWAKE, UIState.SLEEP, UIState.HIDE, UIState.STOP }, monitor);
 		Assert.Equal(0f, ctl.FsmVariables.GetFsmFloat("TweenTime").Value);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]

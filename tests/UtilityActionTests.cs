@@ -185,6 +185,6 @@ public class UtilityActionTests : GameTest
 		Assert.Equal("Odd", fsm.ActiveStateName);
 		Assert.Contains("[Error] Behaviour is invalid!\n", Engine.Log);
 		Assert.Contains("[Error] Method Name is invalid: Subtract\n", Engine.Log);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 }

@@ -42,7 +42,7 @@ public class WeaponTests : GameTest
 		Tick();
 		Assert.True(model == null);
 		Assert.NotNull(rifle.transform.Find("1RifleModel"));
-		PlayerRig.AssertRanClean();
+		AssertRanClean();
 	}
 
 	[Fact]
@@ -75,7 +75,7 @@ public class WeaponTests : GameTest
 		Assert.False(p.Scope2.TryStart());
 		p.NextScope.Send();
 		Assert.True(p.Scope1.Active && !p.Scope2.Active);
-		PlayerRig.AssertRanClean();
+		AssertRanClean();
 	}
 
 	[Fact]
@@ -113,7 +113,7 @@ public class WeaponTests : GameTest
 		rig.Player.Attack.Start();
 		Tick();
 		Assert.False(shield.isActived);
-		PlayerRig.AssertRanClean();
+		AssertRanClean();
 	}
 
 	[Fact]
