@@ -88,8 +88,7 @@ public class ArsenalTests : GameTest
 	public void UsingAnItemSpendsStockThenDiamondsElseFailsWithOneCallback()
 	{
 		List<string> toasts = new List<string>();
-		GameObject t = new GameObject("Toast");
-		t.transform.parent = new GameObject("Toasts").transform;
+		GameObject t = Child(new GameObject("Toasts"), "Toast");
 		UIToast toast = new UIToast { uiCamera = t.AddComponent<Camera>(), msg = t.AddComponent<UILabel>(), sprite = t.AddComponent<UISprite>() };
 		PlayMakerFSM fsm = t.AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Idle", toast);

@@ -29,13 +29,10 @@ public abstract class LevelScene : GameTest
 		}
 		GameObject level = new GameObject("Level");
 		level.SetActive(false);
-		Transform root = new GameObject("Positions").transform;
-		root.parent = level.transform;
+		GameObject root = Child(level, "Positions");
 		for (int i = 0; i < positions.Length; i++)
 		{
-			Transform p = new GameObject(positions[i]).transform;
-			p.parent = root;
-			p.position = new Vector3(i, 0, 10);
+			Child(root, positions[i]).transform.position = new Vector3(i, 0, 10);
 		}
 		Level = level.AddComponent<GamingManager>();
 		level.SetActive(true);

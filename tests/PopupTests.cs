@@ -129,9 +129,7 @@ public class PopupTests : GameTest
 	/// <summary>"Idle" runs the action; show leads to "Show", back returns.</summary>
 	static PlayMakerFSM Fsm(FsmStateAction action, string show, string back)
 	{
-		PopupFsm.Clear();
-		GameObject go = new GameObject("Fsm");
-		go.transform.parent = new GameObject("Parent").transform;
+		GameObject go = Child(new GameObject("Parent"), "Fsm");
 		PopupFsm.Fill(action, go.transform);
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Idle", action);

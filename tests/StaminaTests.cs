@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>Job 5: stamina through StaminaManager.Instance.</summary>
 public class StaminaTests : GameTest
 {
-	const string Doc = "UserDocument";
-
 	static StaminaManager SM
 	{
 		get { return StaminaManager.Instance; }
@@ -33,8 +31,8 @@ public class StaminaTests : GameTest
 		Assert.True(SM.UseStamina(3));
 		Assert.False(SM.UseStamina(8));
 		Assert.Equal(7, SM.Stamina);
-		Assert.Equal(7, xDataPrefs.Get(Doc, "Stamina", 0));
-		Assert.Equal(SM.StaminaStartingRecoveryTime.Ticks, xDataPrefs.Get(Doc, "StaminaStartRecoveryTime", 0L));
+		Assert.Equal(7, xDataPrefs.Get(GameManager.UserDocument, "Stamina", 0));
+		Assert.Equal(SM.StaminaStartingRecoveryTime.Ticks, xDataPrefs.Get(GameManager.UserDocument, "StaminaStartRecoveryTime", 0L));
 		// 650 s gone: one point this frame, none the next.
 		Back(650);
 		Tick();
@@ -73,7 +71,7 @@ public class StaminaTests : GameTest
 		Assert.Equal(8, SM.Stamina);
 		Near(290, SM.SecondsLeft);
 		// A start time never saved counts as long ago: full.
-		xDataPrefs.Remove(Doc, "StaminaStartRecoveryTime");
+		xDataPrefs.Remove(GameManager.UserDocument, "StaminaStartRecoveryTime");
 		Engine.Reset();
 		Assert.Equal(10, SM.Stamina);
 	}

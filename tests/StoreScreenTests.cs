@@ -19,9 +19,7 @@ public class StoreScreenTests : GameTest
 	{
 		GameObject go = new GameObject("Store");
 		ui = go.AddComponent<UIModelState>();
-		foreach (var f in typeof(UIModelState).GetFields())
-			if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(UILabel))
-				f.SetValue(ui, f.FieldType == typeof(UILabel) ? new GameObject(f.Name).AddComponent<UILabel>() : new GameObject(f.Name));
+		PopupFsm.Fill(ui, go.transform);
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
 		foreach (ItemTypes type in new[] { ItemTypes.PrimaryWeapon, ItemTypes.Ally, ItemTypes.Item })
 		{

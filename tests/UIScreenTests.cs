@@ -42,9 +42,7 @@ public class UIScreenTests : GameTest
 		f.AddGlobalTransition("UI_HOST/STOP", "Hide");
 		f.AddTransition("Hide", "FINISHED", "Stop");
 
-		GameObject child = new GameObject("listener");
-		child.transform.parent = go.transform;
-		PlayMakerFSM listener = child.AddComponent<PlayMakerFSM>();
+		PlayMakerFSM listener = Child(go, "listener").AddComponent<PlayMakerFSM>();
 		listener.Fsm.AddState("Wait");
 		heard = new List<string>();
 		foreach (string s in Enum.GetNames(typeof(UIState)))
@@ -144,8 +142,7 @@ public class UIScreenTests : GameTest
 	{
 		List<string> heard;
 		GameObject screen = Screen("special", out heard);
-		GameObject part = new GameObject("part");
-		part.transform.parent = screen.transform;
+		GameObject part = Child(screen, "part");
 		TweenAlpha fade = part.AddComponent<TweenAlpha>();
 		UISprite sprite = part.AddComponent<UISprite>();
 		fade.from = 0f;
@@ -294,30 +291,23 @@ public class UIScreenTests : GameTest
 		fsm.Fsm.AddTransition("Talk", "FINISHED", "End");
 		fsm.Fsm.AddTransition("Tap", "Tap", "Talk");
 		GameManager.CurrentPlayingGameMap = new GameMapModel { ChatKeys = "0|lb-quit-game,2|msg-quit-game" };
-		try
-		{
-			Tick(1, 0.01f);
-			Assert.Equal("Q", playerSay.text);
-			Assert.Equal("Talking_Player", player.spriteName);
-			fsm.SendEvent("Tap");
-			Assert.Equal("Quit Game", playerSay.text);
-			Assert.Equal(0, fsm.FsmVariables.GetFsmInt("idx").Value);
-			fsm.SendEvent("Tap");
-			Assert.Equal("Talking_Allies_6", npc.spriteName);
-			Tick(30, 0.1f);
-			Assert.Equal("Do you really want to quit the game?", npcSay.text);
-			fsm.SendEvent("Tap");
-			Assert.Equal("End", fsm.ActiveStateName);
+		Tick(1, 0.01f);
+		Assert.Equal("Q", playerSay.text);
+		Assert.Equal("Talking_Player", player.spriteName);
+		fsm.SendEvent("Tap");
+		Assert.Equal("Quit Game", playerSay.text);
+		Assert.Equal(0, fsm.FsmVariables.GetFsmInt("idx").Value);
+		fsm.SendEvent("Tap");
+		Assert.Equal("Talking_Allies_6", npc.spriteName);
+		Tick(30, 0.1f);
+		Assert.Equal("Do you really want to quit the game?", npcSay.text);
+		fsm.SendEvent("Tap");
+		Assert.Equal("End", fsm.ActiveStateName);
 
-			GameManager.CurrentPlayingGameMap = new GameMapModel();
-			fsm.enabled = false;
-			fsm.enabled = true;
-			Assert.Equal("End", fsm.ActiveStateName);
-		}
-		finally
-		{
-			GameManager.CurrentPlayingGameMap = null;
-		}
+		GameManager.CurrentPlayingGameMap = new GameMapModel();
+		fsm.enabled = false;
+		fsm.enabled = true;
+		Assert.Equal("End", fsm.ActiveStateName);
 	}
 
 	[Fact]

@@ -123,8 +123,7 @@ public class UtilityActionTests : GameTest
 	{
 		Material mat = new Material("m");
 		GameObject body = new GameObject("body");
-		GameObject bone = new GameObject("bone");
-		bone.transform.parent = body.transform;
+		GameObject bone = Child(body, "bone");
 		Rigidbody rb = bone.AddComponent<Rigidbody>();
 		rb.isKinematic = true;
 		Animator animator = body.AddComponent<Animator>();
