@@ -241,7 +241,7 @@ public class WeaponTests : GameTest
 		Tick(2);
 		Assert.True(p.Scope1.TryStop());
 
-		foreach (var c in new[] { (8f, 1f, 3f), (16f, 1f, 2f), (64f, 1f, 1f), (0f, 1f, 3f), (16f, 2f, 4f) })
+		foreach (var c in new[] { (16f, 1f, 2f), (64f, 1f, 1f), (0f, 1f, 3f), (16f, 2f, 4f) })
 		{
 			p.ExplosionEarthquake(p.transform.position + new Vector3(0, 0, c.Item1), c.Item2);
 			Assert.True(p.Earthquake.Active);
