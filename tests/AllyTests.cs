@@ -73,7 +73,7 @@ public class AllyTests : LevelScene
 		new GameObject("Level").AddComponent<GamingManager>().AllPositions = Level.AllPositions;
 		Tick();
 		Assert.Equal(hp, again.AllAllies[0].AllyProps.HP);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]
@@ -85,8 +85,7 @@ public class AllyTests : LevelScene
 		Assert.All(controller.AllAllies, a => Assert.Null(a));
 
 		GameObject slot = new GameObject("AllySlot");
-		new GameObject("UI").AddComponent<PlayMakerFSM>().Fsm.AddState("Lock", new AllyLock { gos = new[] { slot } });
-		Tick();
+		Run(new AllyLock { gos = new[] { slot } });
 		Assert.False(slot.activeSelf);
 		Assert.Null(GameManager.MissionIsHardGuidingID);
 	}

@@ -88,8 +88,7 @@ public class ArsenalTests : GameTest
 	public void UsingAnItemSpendsStockThenDiamondsElseFailsWithOneCallback()
 	{
 		List<string> toasts = new List<string>();
-		GameObject t = new GameObject("Toast");
-		t.transform.parent = new GameObject("Toasts").transform;
+		GameObject t = Child(new GameObject("Toasts"), "Toast");
 		UIToast toast = new UIToast { uiCamera = t.AddComponent<Camera>(), msg = t.AddComponent<UILabel>(), sprite = t.AddComponent<UISprite>() };
 		PlayMakerFSM fsm = t.AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Idle", toast);
@@ -149,7 +148,7 @@ public class ArsenalTests : GameTest
 		Assert.Equal(cash + 20220, GameManager.PlayerCash);
 		Guide(4);
 		Assert.Equal(new object[] { false, 1, true, cash + 20220 + 5600 }, new object[] { eagle.IsPurchased, eagle.CurrentLevel, colt.IsEquiped, GameManager.PlayerCash });
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 
 	[Fact]
@@ -164,10 +163,7 @@ public class ArsenalTests : GameTest
 	void Guide(int step)
 	{
 		xDataPrefs.Set("Guide", "GuideIdx", step);
-		GameObject go = new GameObject("Guide");
-		go.AddComponent<PlayMakerFSM>().Fsm.AddState("Guide", new InitializeGuide());
-		Tick();
-		Object.Destroy(go);
+		Object.Destroy(Run(new InitializeGuide()).gameObject);
 	}
 
 	class Record : FsmStateAction

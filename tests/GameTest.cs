@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
@@ -23,12 +24,23 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>Runs frames of the given length.</summary>
-	protected static void Tick(int frames = 1, float deltaTime = 1f / 30f)
+	public static void Tick(int frames = 1, float deltaTime = 1f / 30f)
 	{
 		for (int i = 0; i < frames; i++)
 		{
 			Engine.Tick(deltaTime);
 		}
+	}
+
+	/// <summary>Runs the actions in state "A" of a new FSM for two frames; FINISHED goes on to "Done".</summary>
+	protected static PlayMakerFSM Run(params FsmStateAction[] actions)
+	{
+		PlayMakerFSM fsm = new GameObject("Run").AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("A", actions);
+		fsm.Fsm.AddState("Done");
+		fsm.Fsm.AddTransition("A", Fsm.FinishedEvent, "Done");
+		Tick(2);
+		return fsm;
 	}
 
 	/// <summary>A new object under <paramref name="parent"/>, at its position.</summary>
@@ -38,6 +50,12 @@ public abstract class GameTest : IDisposable
 		go.transform.parent = parent.transform;
 		go.transform.localPosition = Vector3.zero;
 		return go;
+	}
+
+	/// <summary>Nothing the test drove threw.</summary>
+	protected static void AssertRanClean()
+	{
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
 	}
 
 	/// <summary>Restores the game's static state that tests change, then empties the scene.</summary>

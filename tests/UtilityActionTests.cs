@@ -123,8 +123,7 @@ public class UtilityActionTests : GameTest
 	{
 		Material mat = new Material("m");
 		GameObject body = new GameObject("body");
-		GameObject bone = new GameObject("bone");
-		bone.transform.parent = body.transform;
+		GameObject bone = Child(body, "bone");
 		Rigidbody rb = bone.AddComponent<Rigidbody>();
 		rb.isKinematic = true;
 		Animator animator = body.AddComponent<Animator>();
@@ -185,6 +184,6 @@ public class UtilityActionTests : GameTest
 		Assert.Equal("Odd", fsm.ActiveStateName);
 		Assert.Contains("[Error] Behaviour is invalid!\n", Engine.Log);
 		Assert.Contains("[Error] Method Name is invalid: Subtract\n", Engine.Log);
-		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Exception]"));
+		AssertRanClean();
 	}
 }
