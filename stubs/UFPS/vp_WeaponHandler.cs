@@ -8,7 +8,7 @@ using UnityEngine;
 /// through the player's SetWeapon activity: it lasts SetWeaponDuration and sets the weapon named
 /// by its argument when it stops.
 /// </summary>
-public abstract class vp_WeaponHandler : MonoBehaviour
+public abstract class vp_WeaponHandler : vp_Component
 {
 	/// <summary>
 	/// The weapon (1..n) the player switches to once the handler starts; 0 for none.
@@ -27,24 +27,18 @@ public abstract class vp_WeaponHandler : MonoBehaviour
 	protected vp_PlayerEventHandler m_Player;
 	protected List<vp_Weapon> m_Weapons = new List<vp_Weapon>();
 
-	protected virtual void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
 		m_Player = GetComponentInParent<vp_PlayerEventHandler>();
 		m_Weapons = new List<vp_Weapon>(GetComponentsInChildren<vp_Weapon>(true));
 		m_Weapons.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 	}
 
-	protected virtual void OnEnable()
-	{
-		if (m_Player != null)
-			m_Player.Register(this);
-	}
-
-	protected virtual void OnDisable()
+	protected override void OnDisable()
 	{
 		CancelTimers();
-		if (m_Player != null)
-			m_Player.Unregister(this);
+		base.OnDisable();
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ using UnityEngine;
 /// activity last that long and refills the current weapon when the reload ends. Only the game's
 /// shield reloader sets SoundReload, and it plays the sound itself.
 /// </summary>
-public class vp_WeaponReloader : MonoBehaviour
+public class vp_WeaponReloader : vp_Component
 {
 	/// <summary>
 	/// Seconds a reload lasts.
@@ -18,22 +18,11 @@ public class vp_WeaponReloader : MonoBehaviour
 	protected vp_PlayerEventHandler m_Player;
 	protected AudioSource m_Audio;
 
-	protected virtual void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
 		m_Player = GetComponentInParent<vp_PlayerEventHandler>();
 		m_Audio = GetComponent<AudioSource>();
-	}
-
-	protected virtual void OnEnable()
-	{
-		if (m_Player != null)
-			m_Player.Register(this);
-	}
-
-	protected virtual void OnDisable()
-	{
-		if (m_Player != null)
-			m_Player.Unregister(this);
 	}
 
 	protected virtual float OnValue_CurrentWeaponReloadDuration
