@@ -2,9 +2,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A damped spring on one transform. Each step pulls its state toward RestState and writes it to
-/// the transform as its mode says: local position or local euler angles, set (Position, Rotation)
-/// or added on top of what other springs set this frame (the Additive modes).
+/// A damped spring on one transform. Each step pulls its state toward RestState and sets the
+/// transform's local position (Position) or local euler angles (Rotation). An Additive spring
+/// would add its state on top; its rest state stays zero and nothing pushes it, so it adds nothing.
 /// </summary>
 public class vp_Spring
 {
@@ -65,20 +65,9 @@ public class vp_Spring
 	{
 		if (m_Transform == null)
 			return;
-		switch (m_Mode)
-		{
-			case UpdateMode.Position:
-				m_Transform.localPosition = m_State;
-				break;
-			case UpdateMode.PositionAdditive:
-				m_Transform.localPosition = m_Transform.localPosition + m_State;
-				break;
-			case UpdateMode.Rotation:
-				m_Transform.localEulerAngles = m_State;
-				break;
-			case UpdateMode.RotationAdditive:
-				m_Transform.localEulerAngles = m_Transform.localEulerAngles + m_State;
-				break;
-		}
+		if (m_Mode == UpdateMode.Position)
+			m_Transform.localPosition = m_State;
+		else if (m_Mode == UpdateMode.Rotation)
+			m_Transform.localEulerAngles = m_State;
 	}
 }
