@@ -31,11 +31,6 @@ public class vp_Activity : vp_Event
 	/// </summary>
 	internal Action<bool> StateChanged;
 
-	public vp_Activity()
-	{
-		m_AutoStop.CancelOnLoad = false;
-	}
-
 	public bool Active
 	{
 		get { return m_Active; }
@@ -112,7 +107,7 @@ public class vp_Activity<V> : vp_Activity
 	/// <summary>
 	/// Tries to start with this argument; on refusal the previous argument is kept.
 	/// </summary>
-	public bool TryStart<T>(T argument)
+	public bool TryStart(V argument)
 	{
 		object previous = Argument;
 		Argument = argument;
