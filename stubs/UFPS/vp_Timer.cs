@@ -20,16 +20,10 @@ public class vp_Timer : MonoBehaviour
 	{
 		internal Callback m_Callback;
 		internal float m_DueTime;
-		bool m_CancelOnLoad = true;
-
 		/// <summary>
 		/// True (the default) to cancel the call when a level loads.
 		/// </summary>
-		public bool CancelOnLoad
-		{
-			get { return m_CancelOnLoad; }
-			set { m_CancelOnLoad = value; }
-		}
+		public bool CancelOnLoad = true;
 
 		/// <summary>
 		/// Drops the waiting call, if any.
@@ -85,8 +79,6 @@ public class vp_Timer : MonoBehaviour
 
 	void Update()
 	{
-		if (s_Host != this)
-			return;
 		float now = Time.time;
 		foreach (Handle h in s_Pending.ToArray())
 		{
