@@ -7,15 +7,7 @@ using System;
 /// </summary>
 public class vp_Attempt : vp_Event
 {
-	public delegate bool Tryer();
-	public Tryer Try;
-
-	public vp_Attempt()
-	{
-		Try = TryAll;
-	}
-
-	bool TryAll()
+	public bool Try()
 	{
 		bool done = false;
 		foreach (Func<bool> f in Each<Func<bool>>(0))
@@ -34,15 +26,7 @@ public class vp_Attempt : vp_Event
 /// </summary>
 public class vp_Attempt<V> : vp_Attempt
 {
-	public delegate bool Tryer<T>(T value);
-	public new Tryer<V> Try;
-
-	public vp_Attempt()
-	{
-		Try = TryAll;
-	}
-
-	bool TryAll(V value)
+	public bool Try(V value)
 	{
 		bool done = false;
 		foreach (Func<V, bool> f in Each<Func<V, bool>>(0))
