@@ -19,7 +19,6 @@ public static class vp_Layer
 	{
 		if (obj == null)
 			return;
-		obj.layer = layer;
 		foreach (Transform t in obj.transform.GetComponentsInChildren<Transform>(true))
 			t.gameObject.layer = layer;
 	}
