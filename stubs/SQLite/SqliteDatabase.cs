@@ -1,6 +1,4 @@
 // Stand-in for the SQLite kit (SqliteDatabase): runs queries on a database file in StreamingAssets.
-using System;
-using System.Globalization;
 using System.IO;
 using Microsoft.Data.Sqlite;
 using UnityEngine;
@@ -26,8 +24,8 @@ public class SqliteDatabase
 
 	/// <summary>
 	/// Runs the SQL and returns its result set (empty for a statement without one). Cells are
-	/// int for INTEGER, float for REAL, string for TEXT and null for NULL, by the column's
-	/// declared type, or by the value's storage class when none is declared.
+	/// int for INTEGER, float for REAL, string for TEXT and null for NULL, by the value's storage
+	/// class (SQLite stores each value in the class its column declares).
 	/// </summary>
 	public DataTable ExecuteQuery(string query)
 	{
@@ -63,14 +61,6 @@ public class SqliteDatabase
 		if (reader.IsDBNull(i))
 			return null;
 		object value = reader.GetValue(i);
-		// SQLite's type affinity rules, applied to the declared type.
-		string declared = reader.GetDataTypeName(i).ToUpperInvariant();
-		if (declared.Contains("INT"))
-			return Convert.ToInt32(value, CultureInfo.InvariantCulture);
-		if (declared.Contains("CHAR") || declared.Contains("CLOB") || declared.Contains("TEXT"))
-			return Convert.ToString(value, CultureInfo.InvariantCulture);
-		if (declared.Contains("REAL") || declared.Contains("FLOA") || declared.Contains("DOUB"))
-			return Convert.ToSingle(value, CultureInfo.InvariantCulture);
 		if (value is long)
 			return (int)(long)value;
 		if (value is double)
