@@ -107,7 +107,7 @@ public class vp_Activity<V> : vp_Activity
 	/// <summary>
 	/// Tries to start with this argument; on refusal the previous argument is kept.
 	/// </summary>
-	public bool TryStart(V argument)
+	public bool TryStart<T>(T argument)
 	{
 		object previous = Argument;
 		Argument = argument;

@@ -7,7 +7,15 @@ using System;
 /// </summary>
 public class vp_Attempt : vp_Event
 {
-	public bool Try()
+	public delegate bool Tryer();
+	public Tryer Try;
+
+	public vp_Attempt()
+	{
+		Try = TryAll;
+	}
+
+	bool TryAll()
 	{
 		bool done = false;
 		foreach (Func<bool> f in Each<Func<bool>>(0))
@@ -26,7 +34,15 @@ public class vp_Attempt : vp_Event
 /// </summary>
 public class vp_Attempt<V> : vp_Attempt
 {
-	public bool Try(V value)
+	public delegate bool Tryer<T>(T value);
+	public new Tryer<V> Try;
+
+	public vp_Attempt()
+	{
+		Try = TryAll;
+	}
+
+	bool TryAll(V value)
 	{
 		bool done = false;
 		foreach (Func<V, bool> f in Each<Func<V, bool>>(0))

@@ -6,7 +6,15 @@ using System;
 /// </summary>
 public class vp_Message : vp_Event
 {
-	public void Send()
+	public delegate void Sender();
+	public Sender Send;
+
+	public vp_Message()
+	{
+		Send = SendToAll;
+	}
+
+	void SendToAll()
 	{
 		foreach (Action a in Each<Action>(0))
 			a();
@@ -31,7 +39,15 @@ public class vp_Message<V> : vp_Message
 /// </summary>
 public class vp_Message<V, VResult> : vp_Message
 {
-	public VResult Send(V value)
+	public delegate TResult Sender<T, TResult>(T value);
+	public new Sender<V, VResult> Send;
+
+	public vp_Message()
+	{
+		Send = SendToAll;
+	}
+
+	VResult SendToAll(V value)
 	{
 		VResult result = default(VResult);
 		foreach (Func<V, VResult> f in Each<Func<V, VResult>>(0))

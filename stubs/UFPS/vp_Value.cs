@@ -9,7 +9,15 @@ using System.Reflection;
 /// </summary>
 public class vp_Value<V> : vp_Event
 {
-	public V Get()
+	public delegate T Getter<T>();
+	public Getter<V> Get;
+
+	public vp_Value()
+	{
+		Get = GetLast;
+	}
+
+	V GetLast()
 	{
 		List<Func<V>> getters = Each<Func<V>>(0);
 		return getters.Count > 0 ? getters[getters.Count - 1]() : default(V);
