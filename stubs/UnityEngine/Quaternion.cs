@@ -67,18 +67,13 @@ namespace UnityEngine
 			return Euler(euler.x, euler.y, euler.z);
 		}
 
+		/// <summary>The rotation whose z axis looks along forward and whose y axis is as close to up as it can be.</summary>
 		public static Quaternion LookRotation(Vector3 forward)
-		{
-			return LookRotation(forward, Vector3.up);
-		}
-
-		/// <summary>The rotation whose z axis looks along forward and whose y axis is as close to upwards as it can be.</summary>
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
 			if (forward.sqrMagnitude < 1E-10f)
 				return identity;
 			Vector3 f = forward.normalized;
-			Vector3 r = Vector3.Cross(upwards, f);
+			Vector3 r = Vector3.Cross(Vector3.up, f);
 			if (r.sqrMagnitude < 1E-10f)
 				return FromToRotation(Vector3.forward, f);
 			r = r.normalized;

@@ -16,48 +16,31 @@ namespace UnityEngine
 	{
 		internal Transform m_parent;
 		internal readonly List<Transform> m_children = new List<Transform>();
-		Vector3 m_localPosition;
-		Quaternion m_localRotation = Quaternion.identity;
-		Vector3 m_localScale = Vector3.one;
 
 		internal Transform()
 		{
 		}
 
-		public Vector3 localPosition
-		{
-			get { return m_localPosition; }
-			set { m_localPosition = value; }
-		}
-
-		public Quaternion localRotation
-		{
-			get { return m_localRotation; }
-			set { m_localRotation = value; }
-		}
-
-		public Vector3 localScale
-		{
-			get { return m_localScale; }
-			set { m_localScale = value; }
-		}
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Vector3 localEulerAngles
 		{
-			get { return m_localRotation.eulerAngles; }
-			set { m_localRotation = Quaternion.Euler(value); }
+			get { return localRotation.eulerAngles; }
+			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 position
 		{
-			get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
-			set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
+			get { return m_parent == null ? localPosition : m_parent.TransformPoint(localPosition); }
+			set { localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
-			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+			get { return m_parent == null ? localRotation : m_parent.rotation * localRotation; }
+			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles
@@ -68,7 +51,7 @@ namespace UnityEngine
 		/// <summary>The scale in world space (product of the scales up the hierarchy).</summary>
 		public Vector3 lossyScale
 		{
-			get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
+			get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
 		}
 
 		public Vector3 forward
@@ -103,7 +86,7 @@ namespace UnityEngine
 			position = pos;
 			rotation = rot;
 			Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
-			m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			m_gameObject.Refresh();
 		}
 
@@ -140,20 +123,20 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
-			Vector3 p = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, position);
+			Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, position);
 			return m_parent == null ? p : m_parent.TransformPoint(p);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 p = m_parent == null ? position : m_parent.InverseTransformPoint(position);
-			p = Quaternion.Inverse(m_localRotation) * (p - m_localPosition);
-			return new Vector3(Div(p.x, m_localScale.x), Div(p.y, m_localScale.y), Div(p.z, m_localScale.z));
+			p = Quaternion.Inverse(localRotation) * (p - localPosition);
+			return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
 		}
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
 		{
-			m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles);
+			localRotation = localRotation * Quaternion.Euler(eulerAngles);
 		}
 
 		public void Rotate(float xAngle, float yAngle, float zAngle)
@@ -163,19 +146,14 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 axis, float angle)
 		{
-			m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
+			localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 		}
 
 		public void LookAt(Vector3 worldPosition)
 		{
-			LookAt(worldPosition, Vector3.up);
-		}
-
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
 			Vector3 dir = worldPosition - position;
 			if (dir.sqrMagnitude > 0f)
-				rotation = Quaternion.LookRotation(dir, worldUp);
+				rotation = Quaternion.LookRotation(dir);
 		}
 	}
 }
