@@ -65,11 +65,9 @@ namespace UnityEngine
 	}
 
 	/// <summary>A shape that rays can hit, by its world bounds (given by subclasses).</summary>
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
-		public bool enabled = true;
-
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public abstract Bounds bounds { get; }
 	}
 
 	/// <summary>A box collider: center and size in local space; its world bounds enclose the transformed box.</summary>
@@ -97,7 +95,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Ray tests against the enabled colliders of live objects (box shapes), nearest hit first.</summary>
+	/// <summary>Ray tests against the colliders of live objects (box shapes), nearest hit first.</summary>
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
@@ -110,7 +108,7 @@ namespace UnityEngine
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
 				float d;
-				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.IntersectRay(ray, out d) && d <= maxDistance && (!found || d < hitInfo.distance))
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.IntersectRay(ray, out d) && d <= maxDistance && (!found || d < hitInfo.distance))
 				{
 					hitInfo = new RaycastHit { distance = d, collider = c };
 					found = true;
