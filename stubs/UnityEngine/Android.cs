@@ -41,13 +41,8 @@ namespace UnityEngine
 
 		public T GetStatic<T>(string fieldName)
 		{
-			return Default<T>(m_className + "." + fieldName);
-		}
-
-		static T Default<T>(string name)
-		{
 			if (typeof(T) == typeof(AndroidJavaObject))
-				return (T)(object)new AndroidJavaObject(name);
+				return (T)(object)new AndroidJavaObject(m_className + "." + fieldName);
 			return default(T);
 		}
 

@@ -12,7 +12,7 @@ namespace UnityEngine
 			if ((object)context != null)
 				line += " (" + context.name + ")";
 			Console.WriteLine(line);
-			Engine.AddLog(line);
+			Engine.Log.Add(line);
 		}
 
 		public static void Log(object message) { Write("Log", message, null); }

@@ -169,19 +169,9 @@ namespace UnityEngine
 					Call(b, message, arg);
 		}
 
-		internal static void AddObject(GameObject go)
-		{
-			Objects.Add(go);
-		}
-
 		internal static void AddBehaviour(MonoBehaviour b)
 		{
 			s_behaviours.Add(b);
-		}
-
-		internal static void AddLog(string line)
-		{
-			s_log.Add(line);
 		}
 
 		// ---- messages

@@ -32,7 +32,7 @@ namespace UnityEngine
 			m_transform = new Transform();
 			m_transform.m_gameObject = this;
 			m_components.Add(m_transform);
-			Engine.AddObject(this);
+			Engine.Objects.Add(this);
 			Refresh();
 		}
 

@@ -14,10 +14,6 @@ namespace UnityEngine
 		/// <summary>Last announced enabled state (OnEnable sent, OnDisable not yet).</summary>
 		internal bool m_on;
 
-		public MonoBehaviour()
-		{
-		}
-
 		/// <summary>Brings the messages up to date with the object's live state and the enabled flag.</summary>
 		internal void SyncState()
 		{

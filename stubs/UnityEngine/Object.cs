@@ -12,12 +12,7 @@ namespace UnityEngine
 		static int s_nextId;
 		internal string m_name = "";
 		internal bool m_destroyed;
-		internal int m_id = NextId();
-
-		internal static int NextId()
-		{
-			return ++s_nextId;
-		}
+		internal int m_id = ++s_nextId;
 
 		public string name
 		{
