@@ -11,7 +11,6 @@ public static class Program
 	public static int Main()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "example-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Application.persistentDataPath);
 
 		GameObject boot = new GameObject("Initialize");
 		boot.AddComponent<Initialize>();
