@@ -43,12 +43,10 @@ namespace UnityEngine
 			m_routine = routine;
 		}
 
-		internal bool waitsForEndOfFrame { get { return m_wait is WaitForEndOfFrame; } }
-
 		/// <summary>True when what it waits for has come (frame, time).</summary>
 		internal bool Ready(bool endOfFrame)
 		{
-			if (waitsForEndOfFrame)
+			if (m_wait is WaitForEndOfFrame)
 				return endOfFrame && Engine.s_endCount > m_end;
 			if (endOfFrame || Time.frameCount <= m_frame)
 				return false;
