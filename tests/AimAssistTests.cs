@@ -46,6 +46,7 @@ public class AimAssistTests : GameTest
 		Child(go, "Chest").transform.localPosition = Vector3.up;
 		var monster = go.AddComponent<MonsterInfo>();
 		monster.MonsterProp = new MonsterProps { Model = model, HP = "100" };
+		monster.autoTrackPrefab = new GameObject("Mark").transform;
 		return monster;
 	}
 
@@ -60,6 +61,7 @@ public class AimAssistTests : GameTest
 	public void AutoTrackingSlowsTimeLocksOnlyAVisibleMonsterThenEndsAndCoolsDown()
 	{
 		AutoTrackingAliveMonster button = Button(1f);
+		new GameObject("HUDRoot").AddComponent<HUDRoot>();
 		Monster(-10, "Hostage");
 		BoxCollider wall = Monster(10).gameObject.AddComponent<BoxCollider>();
 		wall.center = new Vector3(-5, 0, -5);
@@ -77,8 +79,10 @@ public class AimAssistTests : GameTest
 		Assert.False(NGUITouchLook.CanControlLook);
 		Near(-11.31f, 0, rig.Camera.Angle);
 		Assert.Equal(0.5f, button.spProcess.fillAmount, 1);
+		Assert.Equal(1, HUDRoot.go.childCount);
 		Tick(31);
 		Assert.False(button.IsRunning || cross.activeSelf);
+		Assert.Equal(0, HUDRoot.go.childCount);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1f, control.alpha);
 		button.SendMessage("OnClick");

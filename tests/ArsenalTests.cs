@@ -27,7 +27,8 @@ public class ArsenalTests : GameTest
 		Assert.Equal(37.5f * 50 * 800 / (60 * 49 + 800 * 1.1f) * 1.05f, m4.MaxLevelDPS, 2);
 		Assert.Equal(new[] { 2600, 10, 40, 40 }, new[] { m4.CurrentUpgradePrice, m4.CurrentUpgradeSuccessRate, m4.DiamondPrice, m4.DiscountDiamondPrice });
 		float d = 26.25f, c = 0.1f, m = 32 * 1.2f;
-		Assert.Equal(d * m * 710 / (60 * (m - 1) + 710 * 2.09f) * (1 + c) - m4.DPS, m4.CalculateDPSAdd(Db.GetAlly("2")), 1);
+		m4.Count = 2;
+		Assert.Equal(d * m * 710 / (60 * (m - 1) + 710 * 2.09f) * (1 + c) * 2 - m4.DPS, m4.CalculateDPSAdd(Db.GetAlly("2")), 1);
 		m4.CurrentLevel = 7;
 		Assert.Equal(3, m4.CurrentUpgradeSuccessRate);
 		m4.CurrentLevel = 10;

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
@@ -112,5 +113,27 @@ public class BossTests : LevelScene
 		Assert.True(move.enabled && attack.enabled);
 		Assert.False(parts[2].TakeDownOnDamage);
 		Assert.Equal(4800f, CurrentHP);
+	}
+
+	[Fact]
+	public void APartChosenAgainStopsPulsingWhenItsPhaseEndsAndAnEmptyPhaseEndsQuietly()
+	{
+		BuildBoss(0);
+		PlayerRig.Set(states, "partStateSequence", new[]
+		{
+			new BossPartsStates.PartState { randomPart = new[] { 3 } },
+			new BossPartsStates.PartState { randomPart = new[] { 3 } },
+			new BossPartsStates.PartState { randomPart = new int[0] },
+		});
+		var back = ((BossPartsStates.PartColliderMaterial[])typeof(BossPartsStates).GetField("partColliderMaterials", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(states))[2];
+		states.CurrentStateSequenceIndex = 0;
+		Tick(36);
+		states.CurrentStateSequenceIndex = 1;
+		Tween pulse = back.tweenSequence;
+		Tick(36);
+		states.CurrentStateSequenceIndex = 2;
+		Assert.False(pulse.IsActive());
+		states.CurrentStateSequenceIndex = 3;
+		Assert.Empty(Markers());
 	}
 }

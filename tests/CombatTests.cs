@@ -151,7 +151,7 @@ public class CombatTests : LevelScene
 	}
 
 	[Fact]
-	public void PropsTakeAllHitsButRangeAndFruitShowsTheModesPoints()
+	public void PropsTakeAllHitsAndFruitShowsTheModesPoints()
 	{
 		BuildLevel(LevelMode.FruitTime);
 		new GameObject("FruitManager").AddComponent<FruitManager>();
@@ -168,7 +168,7 @@ public class CombatTests : LevelScene
 		Assert.Equal(A(Color.red, 0.8f), Numbers().Last().color);
 		ZoneOf(box, "Body").OnRangeDamage(Player, 50, Vector3.zero, "rpg", E_DamageType.Explosion);
 		ZoneOf(box, "Body").OnMeleeHit(new DamageData { Attacker = Player, Damage = 5 });
-		Assert.Equal(65f, Health(box));
+		Assert.Equal(15f, Health(box));
 
 		ZoneOf(bird, "Body").OnProjectileHit(Shot(Gatling), null);
 		Assert.Equal(new[] { "10", Color.red.ToString() }, new[] { Numbers().Last().text, Numbers().Last().color.ToString() });

@@ -155,7 +155,7 @@ public class ShopOfferTests : GameTest
 		Assert.Equal("$4.99 x80 x70 x" + 100000.ToString("N0"), string.Join(" ", p.price_SaleGoldPack.text, gold.lbDiamond.text, gold.lbAddDiamond.text, gold.lbAddCoin.text));
 		PopupFsm.Answer(R.Cancel);
 		Assert.Equal("Done", fsm.ActiveStateName);
-		Assert.Equal("A", Run(new PrepareSale()).ActiveStateName);
+		Assert.Equal("Done", Run(new PrepareSale()).ActiveStateName);
 		GameManager.CurrentPlayingGameMap.Chapter = "Chapter1";
 		GameManager.CurrentPlayingGameMap.UnLockIndex = 4;
 		PrepareSale.ShowSale = true;
@@ -165,6 +165,11 @@ public class ShopOfferTests : GameTest
 		PopupFsm.Answer(R.Cancel);
 		PrepareSale.ShowSale = true;
 		Rolls(2);
+		Assert.Equal("Done", Run(new PrepareSale()).ActiveStateName);
+		Assert.Equal("Idle", PopupFsm.State);
+		GameManager.CurrentPlayingGameMap.UnLockIndex = 5;
+		PrepareSale.ShowSale = true;
+		Rolls(1);
 		Assert.Equal("Done", Run(new PrepareSale()).ActiveStateName);
 		Assert.Equal("Idle", PopupFsm.State);
 	}

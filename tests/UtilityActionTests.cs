@@ -111,6 +111,11 @@ public class UtilityActionTests : GameTest
 		Assert.Contains("[Log] Messenger error!", Engine.Log);
 		Assert.Equal(9, heard.FindAll(h => h == "each").Count);
 		Assert.Equal(2, heard.FindAll(h => h == "timed").Count);
+		// Entered late, the timed broadcast still waits its interval after the one on enter.
+		Messenger.AddListener<AudioClip>("Late", c => heard.Add("late"));
+		Fsm(new GameObject("late"), new MessengerPlayAudioClip { messengerEvent = "Late", audioClip = new FsmObject { Value = clip }, everySeconds = 1f });
+		Tick(3, 0.25f);
+		Assert.Single(heard.FindAll(h => h == "late"));
 
 		Localization.language = "Chinese";
 		Fsm(new GameObject("cn"), new MessengerPlayAudioClipChinese { messengerEvent = "Cn", audioClip = new FsmObject { Value = clip } });

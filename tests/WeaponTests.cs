@@ -273,6 +273,7 @@ public class WeaponTests : GameTest
 		bar.backgroundWidget = Child(go, "Back").AddComponent<UIWidget>();
 		bar.backgroundWidget.width = 232;
 		slider.subSlider = Child(go, "Sub").AddComponent<UISlider>();
+		slider.SetSliderValue(1.5f);
 		slider.SetSliderLength(0.5f);
 		Assert.Equal(132, bar.backgroundWidget.width);
 		slider.SetActive(true);
@@ -280,7 +281,6 @@ public class WeaponTests : GameTest
 		Assert.Equal(232, bar.backgroundWidget.width);
 		slider.SetSliderLength(-1f);
 		Assert.Equal(32, bar.backgroundWidget.width);
-		slider.SetSliderValue(1.5f);
 		slider.SetSubSliderValue(0.25f);
 		Assert.Equal(1f, bar.value);
 		Assert.Equal(0.25f, slider.subSlider.value);

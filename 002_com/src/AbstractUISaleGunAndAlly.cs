@@ -112,9 +112,9 @@ public abstract class AbstractUISaleGunAndAlly : AbstractUISale {
 			return false;
 		}
 
-		// Starbox sets no item, so this guard cannot stop a second starbox draw.
-		if(item != null) {
-			DEBUG.LogError(string.Format("Aready draw [{0}]!", item.Name), null);
+		// Starbox sets no item, so a drawn model also refuses a second draw.
+		if(item != null || go) {
+			DEBUG.LogError(string.Format("Aready draw [{0}]!", go ? go.name : item.Name), null);
 			return false;
 		}
 
@@ -127,9 +127,11 @@ public abstract class AbstractUISaleGunAndAlly : AbstractUISale {
 			vp_Layer.Set(go, UIMapState.UIModelLayer, true);
 			go.SetActive(true);
 
-			// The Animator is turned on 0.4 s after spawning.
+			// The Animator is turned on 0.4 s after spawning, unless the model is gone by then.
+			GameObject model = go;
 			vp_Timer.In(0.4f, () => {
-				go.GetComponent<Animator>().enabled = true;
+				if(model)
+					model.GetComponent<Animator>().enabled = true;
 			});
 		}
 
@@ -149,11 +151,12 @@ public abstract class AbstractUISaleGunAndAlly : AbstractUISale {
 	}
 
 	/// <summary>
-	/// Clearing item allows the next draw.
+	/// Clearing item and the model allows the next draw.
 	/// </summary>
 	public override void Purge() {
 		base.Purge();
 		item = null;
 		Destroy(go);
+		go = null;
 	}
 }

@@ -140,6 +140,8 @@ public class AutoTrackingAliveMonster : CooldownItemButton
         weapon.autoTrackingCrosshair.SetActive (false);
 
         this.search.Stop ();
+        if (target)
+            target.ShowAutoTrack(false);
         target = null;
 
         TimeManager.StopSlowTimeWithTag(this);

@@ -101,7 +101,7 @@ public class BossPartsStates : MonoBehaviour
 
             // Ends the previous phase's chosen part before the new one starts, so two parts are
             // never active from this setter.
-            if (previousStep >= 0 && previousStep < partStateSequence.Length)
+            if (previousStep >= 0 && previousStep < partStateSequence.Length && partStateSequence[previousStep].randomPart.Length > 0)
             {
                 DoEndPartState(partStateSequence[previousStep].randomPart[partStateSequence[previousStep].currentPartIndex]);
             }
@@ -151,6 +151,12 @@ public class BossPartsStates : MonoBehaviour
         {
             if (renderer != null && pcm.highLightMaterialsIndex.Length > 0)
             {
+                // A part chosen again right after it ended still runs its end tween; it is killed
+                // so its OnKill cannot clear the new pulse.
+                if (pcm.tweenSequence != null)
+                {
+                    pcm.tweenSequence.Kill();
+                }
                 Material[] mats = renderer.materials;
                 pcm.currentMaterialRimColor = defaultMaterialRimColor;
                 // Rim power and colour tween in together over 0.5 s, then alpha pulses yoyo up to

@@ -32,9 +32,8 @@ public class DamageableComponent : MonoBehaviour, IHitZoneOwner
 
 	void IHitZoneOwner.OnHitZoneRangeDamage(HitZone zone, Agent attacker, float damage, Vector3 impulse, string wpnID, E_DamageType wpnType)
 	{
-		// GetBodyPart always returns Body, so range damage arriving through a hit zone never
-		// reaches OnReceiveRangeDamage.
-		if (IsAlive && GetBodyPart(zone) == E_BodyPart.Head)
+		// Range damage counts on body zones; GetBodyPart always returns Body.
+		if (IsAlive && GetBodyPart(zone) == E_BodyPart.Body)
 		{
 			OnReceiveRangeDamage(attacker, damage, impulse, wpnID, wpnType);
 		}

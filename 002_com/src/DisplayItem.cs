@@ -37,11 +37,12 @@ public class DisplayItem : MonoBehaviour
     Tween upTween = null;
 
     /// <summary>
-    /// Captured once; the position is reused across pool respawns.
+    /// Captured once; the position is reused across pool respawns. Without a GamingManager
+    /// nothing is captured.
     /// </summary>
     void Start()
     {
-        if (playerPosition == Vector3.zero)
+        if (playerPosition == Vector3.zero && GamingManager.Instance)
             playerPosition = GamingManager.Instance.AllPositions["Target"].position;
     }
 
@@ -61,6 +62,11 @@ public class DisplayItem : MonoBehaviour
 
     public void OnDespawned()
     {
+        // Tweens still running stop here, so they cannot move or despawn the next spawn.
+        if (rotateTween != null)
+            rotateTween.Kill();
+        if (upTween != null)
+            upTween.Kill();
         DespawnEffect();
     }
 

@@ -81,8 +81,9 @@ public class FPSEventHandler : vp_FPPlayerEventHandler
 
     protected virtual void OnDestroy()
 	{
-		// cancel all timers
-		vp_Timer.CancelAll();
+		// cancel all timers, unless this is a duplicate that destroyed itself in Awake
+		if (m_FPSEventHandler == this)
+			vp_Timer.CancelAll();
 	}
 
     public void ExplosionEarthquake(Vector3 explosion, float factor = 1)

@@ -45,10 +45,16 @@ public class FPSGunSlider : MonoBehaviour {
 	}
 
 	public void SetSliderValue(float sliderValuePencentage){
+		if(m_GameObject == null){
+			Init();
+		}
 		slider.value = Mathf.Clamp01(sliderValuePencentage);
 	}
 
 	public void SetLabelText(string localizedText){
+		if(m_GameObject == null){
+			Init();
+		}
 		label.text = localizedText;
 	}
 

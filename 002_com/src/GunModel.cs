@@ -324,7 +324,7 @@ public class GunModel : AbstractGunModel
 
     /// <summary>
     /// Returns only the gain over the current DPS. Buffs are percentages, e.g. 20 means +20%. Count
-    /// is not applied here.
+    /// applies as in DPS.
     /// </summary>
     public float CalculateDPSAdd(AllyModel ally)
     {
@@ -333,7 +333,7 @@ public class GunModel : AbstractGunModel
         
         float m = CurrentMaxAmmo * (1 + ally.AmmoBuff / 100.0f);
         
-        float dps = (d * m * FrequencyPerMin) / (60f * (m - 1) + FrequencyPerMin * CurrentReloadDuration) * (1 + c);
+        float dps = (d * m * FrequencyPerMin) / (60f * (m - 1) + FrequencyPerMin * CurrentReloadDuration) * (1 + c) * Count;
         
         return dps - DPS;
     }

@@ -33,8 +33,9 @@ public class NotificationManager : MonoBehaviour
 
     void Awake()
     {
-        // Always uses the Android implementation. Pending notifications are dropped at start.
-        notifaction = new NotifactionAndroid();
+        // Android uses its notifier; other platforms get one that does nothing. Pending
+        // notifications are dropped at start.
+        notifaction = Platforms.Is(Platform.Android) ? (INotification)new NotifactionAndroid() : new NotifactionDisable();
         CleanNotification();
     }
 

@@ -20,10 +20,13 @@ public class SaleItem : MonoBehaviour {
 	void check() {
 		if(!awake || gameObject == null)
 			return;
+		// The parents are looked up while the entry is active; a hidden entry finds none.
+		UIGrid grid = GetComponentInParent<UIGrid>();
+		UIScrollView scrollView = GetComponentInParent<UIScrollView>();
 		gameObject.SetActive(SaleManager.GetSale(promotion) != null);
 		// Lays out the grid again and resets the scroll after the entry shows or hides.
-		GetComponentInParent<UIGrid>().Reposition();
-		GetComponentInParent<UIScrollView>().ResetPosition();
+		grid.Reposition();
+		scrollView.ResetPosition();
 	}
 
 	public void ShowSale(System.Action<bool> action = null) {

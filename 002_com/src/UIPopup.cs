@@ -422,6 +422,7 @@ public class UIPopup : FsmStateAction
         special_sale.Purge();
         sale_package.Purge();
         sale_items.Purge();
+        sale_goldpack.Purge();
         sale_vip.Purge();
     }
 
@@ -464,6 +465,13 @@ public class UIPopup : FsmStateAction
     /// </summary>
     public override void OnUpdate()
     {
+        // A task whose page could not be drawn is answered with Cancel before the next is taken.
+        if (task != null)
+        {
+            storeResult.Value = (int)UIPopupResult.Cancel;
+            OnEnter();
+        }
+
         // handle popup queue
         if (taskQueue.Count > 0)
         {
@@ -595,7 +603,7 @@ public class UIPopup : FsmStateAction
                 case Type.Trial:
                 case Type.TrialSale:
                     // When a sale view fails to draw, the method returns before the page event.
-                    // The task stays current, but no page opens for it.
+                    // No page opens, and the next update answers the task with Cancel.
                     if (!normal_sale.DrawGun(GameManager.CurrentPlayingGameMap.RecommendGun))
                         return;
                     break;
@@ -823,12 +831,12 @@ public class UIPopup : FsmStateAction
     /// <param name="title">Title.</param>
     public static void ShowMessage(string msg, Action<UIPopupResult> callback = null, string title = null)
     {
-        // A missing popup FSM answers the callback at once with OK. The task is still enqueued
-        // afterwards.
+        // A missing popup FSM answers the callback at once with OK, and nothing is queued.
         if (!FSM)
         {
             if (callback != null)
                 callback(UIPopupResult.OK);
+            return;
         } 
 
         taskQueue.Enqueue(new Task 
@@ -852,6 +860,7 @@ public class UIPopup : FsmStateAction
         {
             if (callback != null)
                 callback(UIPopupResult.OK);
+            return;
         }
 
         taskQueue.Enqueue(new Task
@@ -876,6 +885,7 @@ public class UIPopup : FsmStateAction
         {
             if (callback != null)
                 callback(UIPopupResult.OK);
+            return;
         }
 
         // Alert, Message and ActivityIndicator are rejected here with only a logged error. They
@@ -913,6 +923,7 @@ public class UIPopup : FsmStateAction
         {
             if (callback != null)
                 callback(UIPopupResult.OK);
+            return;
         }
 
         taskQueue.Enqueue(new Task

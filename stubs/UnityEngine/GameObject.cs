@@ -160,7 +160,7 @@ namespace UnityEngine
 			return Cast<T>(Collect(typeof(T), true, false, includeInactive, false));
 		}
 
-		/// <summary>This object and then its parents; only active objects are searched.</summary>
+		/// <summary>This object and then its parents; an inactive object finds nothing.</summary>
 		public T GetComponentInParent<T>()
 		{
 			List<Component> l = Collect(typeof(T), false, true, false, true);
@@ -180,8 +180,8 @@ namespace UnityEngine
 			List<Component> into = new List<Component>();
 			if (parents)
 			{
-				for (Transform t = m_transform; t != null && !(first && into.Count > 0); t = t.m_parent)
-					if (includeInactive || t.m_gameObject.activeInHierarchy)
+				if (includeInactive || activeInHierarchy)
+					for (Transform t = m_transform; t != null && !(first && into.Count > 0); t = t.m_parent)
 						t.m_gameObject.CollectOwn(type, into);
 			}
 			else if (children)

@@ -23,6 +23,7 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnEnter()
 		{
+			this.time = Time.time;
 			bool isNone = this.messengerEvent.IsNone;
 			if (isNone)
 			{
@@ -53,8 +54,8 @@ namespace HutongGames.PlayMaker.Actions
 			}
 			else
 			{
-				// time starts at zero, so the first timed repeat fires on the first update once
-				// Time.time exceeds everySeconds.
+				// time is set on enter, so the first timed repeat fires everySeconds after the
+				// broadcast on enter.
 				bool flag2 = this.everySeconds > 0f && Time.time - this.time > this.everySeconds;
 				if (flag2)
 				{

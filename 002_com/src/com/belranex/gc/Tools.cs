@@ -43,5 +43,7 @@ public class CMGC_Exit : MonoBehaviour {
 			DEBUG.Log("Application Quit.");
 			Application.Quit();
 		}
+		// Each exit request makes its own receiver, so this one goes once answered.
+		Destroy(gameObject);
 	}
 }

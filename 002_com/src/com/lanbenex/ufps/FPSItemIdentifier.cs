@@ -12,9 +12,11 @@ namespace com.lanbenex.ufps
         }
 
 		/// <summary>
-		/// Subscribes again on each level load and applies the current buff immediately.
+		/// Subscribes once, whatever the number of level loads, and applies the current buff
+		/// immediately.
 		/// </summary>
 		public void OnLevelWasLoaded (int level) {
+            AlliesController.OnAlliesEffectChange -= OnAlliesEffectChange;
             AlliesController.OnAlliesEffectChange += OnAlliesEffectChange;
             OnAlliesEffectChange();
             

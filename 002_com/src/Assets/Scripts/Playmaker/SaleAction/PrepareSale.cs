@@ -15,7 +15,10 @@ namespace Assets.Scripts.Playmaker.SaleAction
         public override void OnEnter()
         {
             if (GameManager.IsGuiding || !ShowSale)
+            {
+                Finish();
                 return;
+            }
             ShowSale = false;
 
             var map = GameManager.CurrentPlayingGameMap.ChapterValue;
@@ -32,7 +35,7 @@ namespace Assets.Scripts.Playmaker.SaleAction
 
             // Finish runs from the purchase callback, so the state waits until the offer closes.
             // Chapter 1 unlock indices 4 and 6, and chapter 2 indices 1, 3, 6 and 8, pick the
-            // offer.
+            // offer; any other level finishes at once.
             switch (map)
             {
                 case 1:
@@ -49,6 +52,9 @@ namespace Assets.Scripts.Playmaker.SaleAction
                             {
                                 Finish();
                             });
+                            break;
+                        default:
+                            Finish();
                             break;
                     }
                     
@@ -70,7 +76,13 @@ namespace Assets.Scripts.Playmaker.SaleAction
                                 Finish();
                             });
                             break;
+                        default:
+                            Finish();
+                            break;
                     }
+                    break;
+                default:
+                    Finish();
                     break;
             }
         }
