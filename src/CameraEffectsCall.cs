@@ -11,12 +11,11 @@ public class CameraEffectsCall : UIStateMonoBehaviour
 
 	protected override void OnStateChange(UIState state)
 	{
-		UIState uIState = state;
 		// AWAKE and START register the call; STOP and SLEEP unregister it. Other states leave it
 		// as is.
-		if (uIState != UIState.AWAKE && uIState != UIState.START)
+		if (state != UIState.AWAKE && state != UIState.START)
 		{
-			if (uIState == UIState.STOP || uIState == UIState.SLEEP)
+			if (state == UIState.STOP || state == UIState.SLEEP)
 			{
 				CameraEffectsBase.Remove(this);
 			}

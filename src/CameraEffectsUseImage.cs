@@ -10,12 +10,10 @@ public class CameraEffectsUseImage : CameraEffectsBase
 		// either.
 		if (this.images.Length > 0 && base.doRender(depth))
 		{
-			GameObject[] array = this.images;
-			for (int i = 0; i < array.Length; i++)
+			foreach (GameObject image in this.images)
 			{
-				GameObject gameObject = array[i];
 				// Images follow the camera's enabled state, which the base just set.
-				gameObject.SetActive(this.mCamera.enabled);
+				image.SetActive(this.mCamera.enabled);
 			}
 			return true;
 		}

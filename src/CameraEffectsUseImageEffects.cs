@@ -9,11 +9,9 @@ public class CameraEffectsUseImageEffects : CameraEffectsBase
 		// With an empty array the base is never called, so the camera is left untouched.
 		if (this.imageEffects.Length > 0 && base.doRender(depth))
 		{
-			MonoBehaviour[] array = this.imageEffects;
-			for (int i = 0; i < array.Length; i++)
+			foreach (MonoBehaviour imageEffect in this.imageEffects)
 			{
-				MonoBehaviour monoBehaviour = array[i];
-				monoBehaviour.enabled = this.mCamera.enabled;
+				imageEffect.enabled = this.mCamera.enabled;
 			}
 			return true;
 		}
