@@ -51,9 +51,7 @@ public class AgentEnemy : Agent, IHitZoneOwner
         if (IsFriend(Data.Attacker))
             return;
 
-        float inDamage = Data.Damage;
-
-        TakeDamage(Data.Attacker, inDamage, this.Transform, Data.Impulse, Data.WeaponID, Data.WeaponType, bodyPart, bodyPartDestroyed);
+        TakeDamage(Data.Attacker, Data.Damage, this.Transform, Data.Impulse, Data.WeaponID, Data.WeaponType, bodyPart, bodyPartDestroyed);
 	}
 
 	public virtual void OnProjectileHit(Projectile projectile, HitZone hitZone = null, HitInfo hit = null, E_BodyPart bodyPart = E_BodyPart.Body, bool bodyPartDestroyed = false) 

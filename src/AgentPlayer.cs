@@ -63,9 +63,7 @@ public class AgentPlayer : Agent, IHitZoneOwner
 	{
 		if (IsAlive && !IsFriend(Data.Attacker))
 		{
-			float hitDamage = Data.Damage;
-
-			TakeDamage(Data.Attacker, hitDamage, null, Data.Impulse, Data.WeaponID, Data.WeaponType, bodyPart, bodyPartDestroyed);
+			TakeDamage(Data.Attacker, Data.Damage, null, Data.Impulse, Data.WeaponID, Data.WeaponType, bodyPart, bodyPartDestroyed);
 		}
 	}
 

@@ -179,8 +179,7 @@ public class AlliesController : MonoBehaviour
 			if (allAllies[ct] == null)
 				continue;
 
-			Transform allyTransform = allAllies[ct].Transform;
-			allyTransform.position = transforms[ct].position;
+			allAllies[ct].Transform.position = transforms[ct].position;
 		}
 	}
 

@@ -27,10 +27,8 @@ public class CaculateGunProperties {
     
     public static float CaculateTulletFrequencyPerMin(int gunLevel, float baseFrequencyPerMin)
     {
-        float frequency = 0;
         // Adds a flat 10 shots per minute per level, e.g. base 600 at level 3 gives 630.
-        frequency = baseFrequencyPerMin + gunLevel * 10;
-        return frequency;
+        return baseFrequencyPerMin + gunLevel * 10;
     }
     
     /// <summary>
