@@ -21,13 +21,13 @@ namespace Assets.Scripts.Playmaker.SaleAction
             }
             ShowSale = false;
 
-            var map = GameManager.CurrentPlayingGameMap.ChapterValue;
-            var ui = GameManager.CurrentPlayingGameMap.UnLockIndex;
+            var chapter = GameManager.CurrentPlayingGameMap.ChapterValue;
+            var unlockIndex = GameManager.CurrentPlayingGameMap.UnLockIndex;
 
-            // Integer Random.Range excludes the upper bound, so rd is 1 or 2, giving each offer a
+            // Integer Random.Range excludes the upper bound, so roll is 1 or 2, giving each offer a
             // one-in-two chance.
-            var rd = Random.Range(1, 3);
-            if (rd > 1)
+            var roll = Random.Range(1, 3);
+            if (roll > 1)
             {
                 Finish();
                 return;
@@ -36,10 +36,10 @@ namespace Assets.Scripts.Playmaker.SaleAction
             // Finish runs from the purchase callback, so the state waits until the offer closes.
             // Chapter 1 unlock indices 4 and 6, and chapter 2 indices 1, 3, 6 and 8, pick the
             // offer; any other level finishes at once.
-            switch (map)
+            switch (chapter)
             {
                 case 1:
-                    switch (ui)
+                    switch (unlockIndex)
                     {
                         case 4:
                             GameManager.BuyVIP(b =>
@@ -60,7 +60,7 @@ namespace Assets.Scripts.Playmaker.SaleAction
                     
                     break;
                 case 2:
-                    switch (ui)
+                    switch (unlockIndex)
                     {
                         case 1:
                         case 6:

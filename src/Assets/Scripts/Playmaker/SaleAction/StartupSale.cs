@@ -20,9 +20,9 @@ namespace Assets.Scripts.Playmaker.SaleAction
             BatchManager.RedeemAppGratis();
             if (!CACHE.DoCache(CACHE_ENUM.StartupSale)) return;
 
-            // rd is 1 or 2; on 2 the sale is skipped and only the membership roll runs.
-            var rd = Random.Range(1, 3);
-            if (rd > 1)
+            // roll is 1 or 2; on 2 the sale is skipped and only the membership roll runs.
+            var roll = Random.Range(1, 3);
+            if (roll > 1)
             {
                 VIP();
                 return;
@@ -38,8 +38,8 @@ namespace Assets.Scripts.Playmaker.SaleAction
         void VIP()
         {
             // A separate one-in-two roll.
-            var rd = Random.Range(1, 3);
-            if (rd > 1)
+            var roll = Random.Range(1, 3);
+            if (roll > 1)
                 return;
             GameManager.BuyVIP(b =>{}, true);
         }
