@@ -210,13 +210,13 @@ public class BossPartsStates : MonoBehaviour
                      pcm.tweenSequence = null;
                  });
             }
-            int count2 = pcm.damageAbleParts.Length;
-            while (count2 > 0)
+            int partCount = pcm.damageAbleParts.Length;
+            while (partCount > 0)
             {
-                count2 -= 1;
-                pcm.damageAbleParts[count2].DamageModifier = pcm.damageAblePartDamageModifier;
-                pcm.damageAbleParts[count2].TakeDownOnDamage = true;
-                ShowHighLightAt(pcm.damageAbleParts[count2].transform);
+                partCount -= 1;
+                pcm.damageAbleParts[partCount].DamageModifier = pcm.damageAblePartDamageModifier;
+                pcm.damageAbleParts[partCount].TakeDownOnDamage = true;
+                ShowHighLightAt(pcm.damageAbleParts[partCount].transform);
             }
             TimeManager.SlowTime(pcm.slowPercent, pcm.slowModeDuration, true);
         }
@@ -270,12 +270,12 @@ public class BossPartsStates : MonoBehaviour
                 });
             }
 
-            int count2 = pcm.damageAbleParts.Length;
-            while (count2 > 0)
+            int partCount = pcm.damageAbleParts.Length;
+            while (partCount > 0)
             {
-                count2 -= 1;
-                pcm.damageAbleParts[count2].DamageModifier = defaultDamageAblePartDamageModifier;
-                pcm.damageAbleParts[count2].TakeDownOnDamage = false;
+                partCount -= 1;
+                pcm.damageAbleParts[partCount].DamageModifier = defaultDamageAblePartDamageModifier;
+                pcm.damageAbleParts[partCount].TakeDownOnDamage = false;
             }
             if (isTakeDown)
             {
@@ -283,7 +283,7 @@ public class BossPartsStates : MonoBehaviour
             }
         }
         // Runs even when no part matched, so all markers are always removed.
-        HideAllHights();
+        HideAllHighLights();
     }
 
     bool isTakeDown = false;
@@ -337,7 +337,7 @@ public class BossPartsStates : MonoBehaviour
 
     List<Transform> highLights = new List<Transform>();
     /// <summary>
-    /// Markers spawned here are kept so HideAllHights can return every one to the pool.
+    /// Markers spawned here are kept so HideAllHighLights can return every one to the pool.
     /// </summary>
     void ShowHighLightAt(Transform transform)
     {
@@ -351,7 +351,7 @@ public class BossPartsStates : MonoBehaviour
         }
     }
 
-    void HideAllHights()
+    void HideAllHighLights()
     {
         int count = highLights.Count;
         while (count > 0)
