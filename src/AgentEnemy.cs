@@ -164,12 +164,12 @@ public class AgentEnemy : Agent, IHitZoneOwner
     {
         var Vector = (Point - this.Transform.position);
 
-        var Height = 0.5f;
+        var Radius = 0.5f;
         var DistancepowerXZ = (Vector.x * Vector.x + Vector.z * Vector.z);
 
-        if (DistancepowerXZ > (Height * Height))
+        if (DistancepowerXZ > (Radius * Radius))
         {
-            var k = Height / Mathf.Sqrt(DistancepowerXZ);
+            var k = Radius / Mathf.Sqrt(DistancepowerXZ);
 
             Point.x = this.Position.x + Vector.x * k;
             Point.z = this.Position.z + Vector.z * k;

@@ -8,7 +8,7 @@ public class BaseItemModel
     private string id;
     private string name;
     private int cashPrice;
-    private int unloclkLevel;
+    private int unlockLevel;
     private int scale = 300;
 
     protected ItemTypes type;
@@ -83,8 +83,8 @@ public class BaseItemModel
     }
 
     public int UnlockLevel{
-        get{ return unloclkLevel; }
-        set{ unloclkLevel = value; }
+        get{ return unlockLevel; }
+        set{ unlockLevel = value; }
     }
 
     public int Scale

@@ -8,16 +8,16 @@ public class CACHE {
 
 	public static List<CACHE_ENUM> LIST = new List<CACHE_ENUM>();
 	
-	public static bool DoCache(CACHE_ENUM idx){
-		if(!LIST.Contains(idx)){
-			LIST.Add(idx);
+	public static bool DoCache(CACHE_ENUM key){
+		if(!LIST.Contains(key)){
+			LIST.Add(key);
 			return true;
 		}else{
 			return false;
 		}
 	}
 
-	public static void UndoCache(CACHE_ENUM idx){
-		LIST.Remove(idx);
+	public static void UndoCache(CACHE_ENUM key){
+		LIST.Remove(key);
 	}
 }
