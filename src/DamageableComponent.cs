@@ -103,7 +103,7 @@ public class DamageableComponent : MonoBehaviour, IHitZoneOwner
         color.a = critical ? 0.8f : 0.6f;
 		// Uses the hit point when one exists. Melee and range damage pass this object's transform
 		// instead.
-		ShowDamageMessage((object)inDamage, hit != null ? hit.point : inHitTransform.position, color, critical ? 40 : 20);
+		ShowDamageMessage(inDamage, hit != null ? hit.point : inHitTransform.position, color, critical ? 40 : 20);
 		
 	}
 

@@ -23,18 +23,18 @@ public class FruitDamageableComponent : DamageableComponent
         if (transform.name.StartsWith("fruit")) {
             messagePosition = hit != null ? hit.point : inHitTransform.position;
             if (critical) {
-                ShowDamageMessage((object)FruitManager.Instance.BirdHitAdd, messagePosition, color);
+                ShowDamageMessage(FruitManager.Instance.BirdHitAdd, messagePosition, color);
             } else if (GamingManager.Instance.CurrentPlayingMap.LevelMode == LevelMode.FruitTime){
                 // The field array is reused and overwritten on every hit. In FruitTime mode,
                 // fruitInfo must be present.
                 msgArr[0] = FruitManager.Instance.FruitHitAdd;
                 msgArr[1] = fruitInfo.CurrentFruitData.GetPoints;
-                ShowDamageMessage((object)msgArr, messagePosition, color);
+                ShowDamageMessage(msgArr, messagePosition, color);
             } else if (GamingManager.Instance.CurrentPlayingMap.LevelMode == LevelMode.FruitHP 
             && fruitInfo != null){
                 // Points are boxed as a float and shown in yellow, whatever colour was picked
                 // above.
-                ShowDamageMessage((object)(float)fruitInfo.CurrentFruitData.GetPoints, messagePosition, Color.yellow);
+                ShowDamageMessage((float)fruitInfo.CurrentFruitData.GetPoints, messagePosition, Color.yellow);
             }
         } 
     }

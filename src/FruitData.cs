@@ -34,7 +34,7 @@ public class FruitData
     {
         get
         {
-            return (float)PositionY / (float)Height;
+            return (float)PositionY / Height;
         }
     }
 
