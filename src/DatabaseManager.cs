@@ -39,15 +39,15 @@ public class DatabaseManager
     {
         T[] result = null;
         DataTable table = Instance.db.ExecuteQuery(sql);
-        int row = table.Rows.Count;
-        if (row > 0)
+        int rowCount = table.Rows.Count;
+        if (rowCount > 0)
         {
-            result = new T[row];
-            int cloumn = table.Columns.Count;
-            for (int i = 0; i < row; i++)
+            result = new T[rowCount];
+            int columnCount = table.Columns.Count;
+            for (int i = 0; i < rowCount; i++)
             {
                 T res = new T();
-                for (int j = 0; j < cloumn; j++)
+                for (int j = 0; j < columnCount; j++)
                 {
                     PropertyInfo prop = res.GetType().GetProperty(table.Columns[j]);
                     if (prop != null && prop.CanWrite)
@@ -56,7 +56,7 @@ public class DatabaseManager
                         // number is converted directly, anything else goes through Enum.Parse,
                         // which throws on an unknown name.
                         bool isEnum = typeof(System.Enum).IsAssignableFrom(prop.PropertyType);
-                        if (isEnum == true)
+                        if (isEnum)
                         {
                             string value = table.Rows[i][table.Columns[j]].ToString();
                             int enumValue = 0;
@@ -92,18 +92,18 @@ public class DatabaseManager
     public static T QuerySelectOne<T>(string sql) where T : new()
     {
         DataTable table = Instance.db.ExecuteQuery(sql);
-        int row = table.Rows.Count;
-        if (row > 0)
+        int rowCount = table.Rows.Count;
+        if (rowCount > 0)
         {
-            int cloumn = table.Columns.Count;
+            int columnCount = table.Columns.Count;
             T res = new T();
-            for (int i = 0; i < cloumn; i++)
+            for (int i = 0; i < columnCount; i++)
             {
                 PropertyInfo prop = res.GetType().GetProperty(table.Columns[i]);
                 if (prop != null && prop.CanWrite)
                 {
                     bool isEnum = typeof(System.Enum).IsAssignableFrom(prop.PropertyType);
-                    if (isEnum == true)
+                    if (isEnum)
                     {
                         // Unlike QuerySelectMany, enums here only go through Enum.Parse, which
                         // also accepts numeric strings.
