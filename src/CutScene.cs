@@ -25,11 +25,10 @@ public class CutScene : FsmStateAction {
     /// </summary>
     static TypewriterEffect current;
     public CutScene() {
-        var _dict = new Dictionary<Who, string>();
-        _dict.Add(Who.Player, "Talking_Player");
-        _dict.Add(Who.Assistant, "Talking_Default");
-        _dict.Add(Who.Ghost, "Talking_Allies_6");
-        dict = _dict;
+        dict = new Dictionary<Who, string>();
+        dict.Add(Who.Player, "Talking_Player");
+        dict.Add(Who.Assistant, "Talking_Default");
+        dict.Add(Who.Ghost, "Talking_Allies_6");
     }
     public override void Awake() {
         if (Application.isPlaying) {
