@@ -16,7 +16,7 @@ public class GOSSpecialSale : SaleWorker {
             if (SaleManager.tick == SaleManager.Promotion._MAX) {
                 SaleManager.tick = SaleManager.Promotion.Halo;
             } else {
-                SaleManager.tick = SaleManager.tick += 1;
+                SaleManager.tick += 1;
             }
             // Enum values may have gaps; an undefined tick is skipped and the loop advances again.
             if (!Enum.IsDefined(typeof(SaleManager.Promotion), SaleManager.tick)) {
