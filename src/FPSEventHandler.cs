@@ -93,9 +93,9 @@ public class FPSEventHandler : vp_FPPlayerEventHandler
         var distance = Vector3.Distance(explosion, Position.Get());
         // Strength is 32 / distance clamped to 1..3: 8 units gives 3, 16 gives 2, beyond 32 it
         // stays 1; a distance of 0 gives infinity and clamps to 3.
-        var elastic = Mathf.Clamp(32f / distance, 1, 3);
-        var rando = new Vector3(1, 1, 0.5f);
-        Earthquake.Argument = rando * elastic * factor;
+        var strength = Mathf.Clamp(32f / distance, 1, 3);
+        var axisScale = new Vector3(1, 1, 0.5f);
+        Earthquake.Argument = axisScale * strength * factor;
         Earthquake.Start();
     }
 }
