@@ -81,17 +81,17 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
         }
     }
 
-    private int Scopes = 0;
+    private int scopeCount = 0;
 
 	public void SetWeaponSetting(FPSWeaponSetting setting)
 	{
         // Counts configured scope names, 0 to 2; a null or empty name counts as none.
-        Scopes = 0;
+        scopeCount = 0;
 		if(!string.IsNullOrEmpty(setting.Gun.Scope1)){
-            Scopes++;
+            scopeCount++;
         }
         if(!string.IsNullOrEmpty(setting.Gun.Scope2)){
-            Scopes++;
+            scopeCount++;
         }
 	}
 
@@ -132,7 +132,7 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
 	}
 
     /// <summary>
-    /// Clamped to 0..Scopes before each use, so a weapon with no scopes ends up at 0.
+    /// Clamped to 0..scopeCount before each use, so a weapon with no scopes ends up at 0.
     /// </summary>
     private int currentScope = 1;
 
@@ -156,7 +156,7 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
 		// Any pending delayed call is cancelled first, so only the latest request runs.
 		scopeHanlder.Cancel();
 
-        currentScope = Mathf.Clamp(currentScope, 0, Scopes);
+        currentScope = Mathf.Clamp(currentScope, 0, scopeCount);
 
         vp_Timer.Callback scopeCall = null;
 
@@ -243,7 +243,7 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
 			return false;
 		}
 
-        return Scopes>=1;
+        return scopeCount>=1;
 	}
 
     protected virtual bool CanStart_Scope2()
@@ -253,7 +253,7 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
             return false;
         }
 
-        return Scopes >= 2;
+        return scopeCount >= 2;
     }
 
     /// <summary>
