@@ -154,7 +154,7 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
 	{
 
 		// Any pending delayed call is cancelled first, so only the latest request runs.
-		scopeHanlder.Cancel();
+		scopeTimer.Cancel();
 
         currentScope = Mathf.Clamp(currentScope, 0, scopeCount);
 
@@ -191,7 +191,7 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
 		// does nothing.
 		if (scopeCall!=null && delay > 0)
 		{
-			vp_Timer.In(delay, scopeCall, scopeHanlder);
+			vp_Timer.In(delay, scopeCall, scopeTimer);
 		}
 		else if (scopeCall!=null && delay == 0)
 		{
@@ -201,10 +201,10 @@ public class FPSWeapon : vp_FPWeapon,IFPSWeaponSetting
     
      private void CancelTimers()
      {
-         scopeHanlder.Cancel();
+         scopeTimer.Cancel();
      }
 
-	protected vp_Timer.Handle scopeHanlder = new vp_Timer.Handle();
+	protected vp_Timer.Handle scopeTimer = new vp_Timer.Handle();
 
 	/// <summary>
 	/// The weapon model stops rendering while either scope is active.
