@@ -14,7 +14,7 @@ public static class GameObjectUtils
 		{
 			return null;
 		}
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		go.name = prefab.name;
 		go.SetActive(true);
 		return go;

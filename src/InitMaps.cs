@@ -52,7 +52,7 @@ public abstract class InitMaps : FsmStateAction
 	protected void buildLevel(KeyValuePair<string, List<GameMapModel>> chapter)
 	{
 		int chapterUnlockValue = chapter.Key.ToChapterValue();
-		Transform chapterTransform = UnityEngine.Object.Instantiate(templateChapter) as Transform;
+		Transform chapterTransform = UnityEngine.Object.Instantiate(templateChapter);
 		// Clone is named by chapter number so it can be found by name.
 		chapterTransform.name = chapterUnlockValue.ToString();
 		chapterTransform.parent = templateChapter.parent;
@@ -68,7 +68,7 @@ public abstract class InitMaps : FsmStateAction
 				continue;
 			}
 
-			Transform levelTransform = UnityEngine.Object.Instantiate(templateLevel) as Transform;
+			Transform levelTransform = UnityEngine.Object.Instantiate(templateLevel);
 			// Named "index.branch", e.g. "3.0", so branches of one level keep distinct names.
 			levelTransform.name = string.Format("{0}.{1}", level.UnLockIndex, level.Branch);
 			levelTransform.parent = chapterTransform;

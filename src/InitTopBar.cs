@@ -16,7 +16,7 @@ public class InitTopBar : FsmStateAction {
         var scale = TopBar.localScale;
 
         for (int i = 0; i < Parents.Length; i++) {
-            var bar = (Transform) Object.Instantiate(TopBar);
+            var bar = Object.Instantiate(TopBar);
             var fsm = bar.gameObject.GetComponent<PlayMakerFSM>();
             fsm.FsmVariables.GetFsmBool("CanBack").Value = !Cotrols[i].NoBack;
             fsm.FsmVariables.GetFsmBool("CanSale").Value = !Cotrols[i].NoSale;
