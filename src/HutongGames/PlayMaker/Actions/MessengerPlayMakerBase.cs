@@ -24,8 +24,7 @@ namespace HutongGames.PlayMaker.Actions
 		public override void OnEnter()
 		{
 			this.time = Time.time;
-			bool isNone = this.messengerEvent.IsNone;
-			if (isNone)
+			if (this.messengerEvent.IsNone)
 			{
 				NGUIDebug.Log(new object[]
 				{
@@ -37,8 +36,7 @@ namespace HutongGames.PlayMaker.Actions
 				this.DoMessenger();
 			}
 			// With neither repeat option set, the action broadcasts once and finishes.
-			bool flag = !this.everyFrame && this.everySeconds <= 0f;
-			if (flag)
+			if (!this.everyFrame && this.everySeconds <= 0f)
 			{
 				base.Finish();
 			}
@@ -47,8 +45,7 @@ namespace HutongGames.PlayMaker.Actions
 		public override void OnUpdate()
 		{
 			// everyFrame wins over everySeconds when both are set.
-			bool flag = this.everyFrame;
-			if (flag)
+			if (this.everyFrame)
 			{
 				this.DoMessenger();
 			}
@@ -56,8 +53,7 @@ namespace HutongGames.PlayMaker.Actions
 			{
 				// time is set on enter, so the first timed repeat fires everySeconds after the
 				// broadcast on enter.
-				bool flag2 = this.everySeconds > 0f && Time.time - this.time > this.everySeconds;
-				if (flag2)
+				if (this.everySeconds > 0f && Time.time - this.time > this.everySeconds)
 				{
 					this.time = Time.time;
 					this.DoMessenger();
