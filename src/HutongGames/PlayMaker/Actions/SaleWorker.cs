@@ -19,9 +19,8 @@ namespace HutongGames.PlayMaker.Actions
 
 		protected bool ShowSale(SaleManager.Sale sale, Action action = null)
 		{
-			bool flag = sale != null;
 			bool shown;
-			if (flag)
+			if (sale != null)
 			{
 				AnalyticsManager.logEventWithSingleParam("Gift_Pack", SaleManager.tick.ToString(), "Detail", "Click");
 				// The info is read when shown; the grant uses this snapshot even if the current
@@ -50,8 +49,7 @@ namespace HutongGames.PlayMaker.Actions
 						ItemsDataBase.Instance.GetItem("Invincible").ItemsStock += this.info.Invincible;
 					}
 					// action runs on both success and failure, after any grant.
-					bool flag4 = action != null;
-					if (flag4)
+					if (action != null)
 					{
 						action.Invoke();
 					}
