@@ -19,22 +19,22 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnEnter()
 		{
-			GameObject safe = base.Fsm.GetOwnerDefaultTarget(this.Owner);
-			if (safe != null)
+			GameObject target = base.Fsm.GetOwnerDefaultTarget(this.Owner);
+			if (target != null)
 			{
-				Rigidbody[] component = safe.GetComponentsInChildren<Rigidbody>();
-				int i = component.Length;
+				Rigidbody[] rigidbodies = target.GetComponentsInChildren<Rigidbody>();
+				int i = rigidbodies.Length;
 				while (i > 0)
 				{
 					i--;
-					component[i].isKinematic = !this.enable.Value;
+					rigidbodies[i].isKinematic = !this.enable.Value;
 				}
-				Animator[] component2 = safe.GetComponentsInChildren<Animator>();
-				int j = component2.Length;
+				Animator[] animators = target.GetComponentsInChildren<Animator>();
+				int j = animators.Length;
 				while (j > 0)
 				{
 					j--;
-					component2[j].enabled = !this.enable.Value;
+					animators[j].enabled = !this.enable.Value;
 				}
 			}
 			base.Finish();
