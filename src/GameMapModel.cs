@@ -16,9 +16,9 @@ public class GameMapModel
     private ItemTypes forcibleWeapon;
     private int reward;
     private GameMissionType mission1;
-    private int traget1;
+    private int target1;
     private GameMissionType mission2;
-    private int traget2;
+    private int target2;
     private string chatKeys;
     private bool startAttack;
     public bool StartAttack
@@ -181,11 +181,11 @@ public class GameMapModel
     {
         get
         {
-            return traget1;
+            return target1;
         }
         set
         {
-            traget1 = value;
+            target1 = value;
         }
     }
     public GameMissionType Mission2
@@ -203,11 +203,11 @@ public class GameMapModel
     {
         get
         {
-            return traget2;
+            return target2;
         }
         set
         {
-            traget2 = value;
+            target2 = value;
         }
     }
     public string ChatKeys
