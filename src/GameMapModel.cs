@@ -267,16 +267,16 @@ public class GameMapModel
         {
             // Chapter must be a key of ChapterUnlockIndex. A map opens one step past the chapter's
             // progress, so with CurrentUnlockIndex 2, indices up to 3 are open.
-            bool indexFixed = UnLockIndex <= GameManager.ChapterUnlockIndex[Chapter].CurrentUnlockIndex + 1;
+            bool indexOpen = UnLockIndex <= GameManager.ChapterUnlockIndex[Chapter].CurrentUnlockIndex + 1;
             // Chapter 1 has no earlier chapter to wait for.
             if (ChapterValue == 1)
             {
-                return indexFixed;
+                return indexOpen;
             }
             else
             {
                 // 前一章未完成则不开启
-                return indexFixed && GameManager.IsChapterFinished(ChapterValue - 1);
+                return indexOpen && GameManager.IsChapterFinished(ChapterValue - 1);
             }
         }
     }
