@@ -28,8 +28,7 @@ public class InitTopBar : FsmStateAction {
             bar.localScale = scale;
             bar._TweenAlpha(true);
             bar.gameObject.SetActive(true);
-            // 10 is passed as given to ProgressGrid.Initialize.
-            bar.GetComponentInChildren<ProgressGrid>().Initialize(10);
+            bar.GetComponentInChildren<ProgressGrid>().Initialize(StaminaManager.MAX_STAMINA);
         }
 
         // Runs only after every clone is made, so the template stays usable throughout the loop.
