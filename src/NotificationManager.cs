@@ -35,7 +35,7 @@ public class NotificationManager : MonoBehaviour
     {
         // Android uses its notifier; other platforms get one that does nothing. Pending
         // notifications are dropped at start.
-        notifaction = Platforms.Is(Platform.Android) ? (INotification)new NotifactionAndroid() : new NotifactionDisable();
+        notifaction = Platforms.Is(Platform.Android) ? new NotifactionAndroid() : new NotifactionDisable();
         CleanNotification();
     }
 

@@ -39,7 +39,7 @@ public class ProgressGrid : MonoBehaviour
 		cellTemplate.gameObject.SetActive(false);
 		for (int i = 0; i < count; i++)
 		{
-			UISprite cell = (UISprite)Instantiate(cellTemplate);
+			UISprite cell = Instantiate(cellTemplate);
 			cell.name = i.ToString();
 			cell.transform.parent = cellTemplate.transform.parent;
 			cell.transform.localPosition = cellTemplate.transform.localPosition + spacing * i;
