@@ -129,7 +129,7 @@ public class UIMapState : MonoBehaviour {
 
 	private void OnLocalize() {
 		if(GameManager.CurrentPlayingGameMap != null) {
-			lbMissionMain.text = Localization.Get((int)GameManager.CurrentPlayingGameMap.Infinity == 0 ? "MainMission" : "SpecialMission");
+			lbMissionMain.text = Localization.Get(GameManager.CurrentPlayingGameMap.Infinity == MapMode.Chapter ? "MainMission" : "SpecialMission");
 			lbMission1.text = GameManager.CurrentPlayingGameMap.LocalizedMission1Description;
 			lbMission2.text = GameManager.CurrentPlayingGameMap.LocalizedMission2Description;
 		}
