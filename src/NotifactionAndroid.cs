@@ -38,13 +38,13 @@ public class NotifactionAndroid : INotification
     /// </summary>
     private static long ConvertTimeMillis(DateTime date)
     {
-        long sinceTicks = date.ToUniversalTime().Ticks;
+        long utcTicks = date.ToUniversalTime().Ticks;
         TimeSpan span;
         {
             // convert to millis
-            DateTime unity_Start_epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-            span = new TimeSpan(sinceTicks - unity_Start_epoch.Ticks);
+            span = new TimeSpan(utcTicks - unixEpoch.Ticks);
         }
         return (long)span.TotalMilliseconds;
     }
