@@ -132,22 +132,22 @@ public class StaminaManager : MonoBehaviour
             // fills to max.
             var ticks = xDataPrefs.Get("UserDocument", "StaminaStartRecoveryTime", 0L);
             StaminaStartingRecoveryTime = new DateTime(ticks);
-            WaitUntilNetworkTime();
+            RecoverElapsedStamina();
         }
     }
 
-    void WaitUntilNetworkTime()
+    void RecoverElapsedStamina()
     {
         var span = DateTime.UtcNow - StaminaStartingRecoveryTime;
 
-        var stepSeconds = span.TotalSeconds;
+        var elapsedSeconds = span.TotalSeconds;
 
         // Each whole interval adds one point. For example, 750 s elapsed adds 2 points and leaves
         // 150 s over.
-        Stamina = Mathf.Clamp(Stamina + (int)(stepSeconds / STAMINE_RECOVERY_TIME_IN_SECONDS), 0, MAX_STAMINA);
+        Stamina = Mathf.Clamp(Stamina + (int)(elapsedSeconds / STAMINE_RECOVERY_TIME_IN_SECONDS), 0, MAX_STAMINA);
         if (Stamina < MAX_STAMINA)
         {
-            float modSeconds = (float)(stepSeconds % STAMINE_RECOVERY_TIME_IN_SECONDS);
+            float modSeconds = (float)(elapsedSeconds % STAMINE_RECOVERY_TIME_IN_SECONDS);
             // Backdating the start by the remainder keeps partial progress. With 150 s over, 150 s
             // remain until the next point.
             StaminaStartingRecoveryTime = DateTime.UtcNow.AddSeconds(-modSeconds);
