@@ -83,7 +83,7 @@ namespace com.lanbenex.fps.AI.Weapons
 
 		private GameObject Create()
 		{
-			GameObject obj = (GameObject)Object.Instantiate(m_Prefab);
+			GameObject obj = Object.Instantiate(m_Prefab);
 			obj.name = m_Prefab.name;
 			obj.SetActive(false);
 			if (m_Parent != null)
