@@ -10,8 +10,7 @@ public class WeaponEffectF3D : WeaponEffectBase {
     void Awake()
     {
         mTransform = transform;
-        F3DBeam[] arr = mTransform.GetComponentsInChildren<F3DBeam>(true);
-        foreach (var item in arr)
+        foreach (var item in mTransform.GetComponentsInChildren<F3DBeam>(true))
         {
             item.fxType = F3DFXType.LASER;
         }
