@@ -505,7 +505,7 @@ public class UIPopup : FsmStateAction
 
                         // When Stamina equals 10, the purchase prompt opens after a one-second
                         // tween that animates nothing and serves only as a delay.
-                        if (StaminaManager.Instance.Stamina == 10)
+                        if (StaminaManager.Instance.Stamina == StaminaManager.MAX_STAMINA)
                         {
                             DOTween.To(() => 0, x => { }, 1, 1).OnComplete(() =>
                             {
