@@ -48,8 +48,8 @@ public class UIToast : FsmStateAction {
         var uiPoint = uiCamera.ViewportToWorldPoint(mouse);
         var point = new Vector3(uiPoint.x, uiPoint.y, 0);
 
-        var transform = Fsm.GameObject.transform.parent;
-        var result = transform.InverseTransformPoint(point);
+        var parent = Fsm.GameObject.transform.parent;
+        var result = parent.InverseTransformPoint(point);
         return new Vector3(result.x, result.y);
     }
 

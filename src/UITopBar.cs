@@ -100,21 +100,21 @@ public class UITopBar : FsmStateAction {
     private void RefreshExp(bool tween) {
         // bar should display exp of current level(this.CurrentLevel) only, not the player level(GameManager.PlayerLevel)
         if (Exp.activeInHierarchy) {
-            uint currentExp = GameManager.LevelExp(CurrentLevel);
+            uint levelStartExp = GameManager.LevelExp(CurrentLevel);
             uint nextExp = GameManager.LevelExp(CurrentLevel + 1);
             float value = 0;
             uint exp = 0;
             if (CurrentLevel == GameManager.PlayerLevel) {
                 // Fraction of the way through the current level. Example: level starts at 100,
                 // next at 200, exp 150 gives 0.5.
-                value = (float)(CurrentExp - currentExp) / (nextExp - currentExp);
+                value = (float)(CurrentExp - levelStartExp) / (nextExp - levelStartExp);
                 exp = CurrentExp;
             } else if (CurrentLevel < GameManager.PlayerLevel) {
                 value = 1;
                 exp = nextExp;
             } else {
                 value = 0;
-                exp = currentExp;
+                exp = levelStartExp;
             }
 
             var duration = tween ? 1 : 0;
