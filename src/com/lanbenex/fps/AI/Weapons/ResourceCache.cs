@@ -48,10 +48,10 @@ namespace com.lanbenex.fps.AI.Weapons
 		{
 			while (m_Free.Count > 0)
 			{
-				GameObject obj = m_Free.Pop();
-				if (obj != null)
+				GameObject instance = m_Free.Pop();
+				if (instance != null)
 				{
-					return obj;
+					return instance;
 				}
 			}
 
@@ -67,31 +67,31 @@ namespace com.lanbenex.fps.AI.Weapons
 		/// Takes back an instance of this cache: it is deactivated and handed out again later.
 		/// Objects that did not come from this cache, and second returns, are ignored.
 		/// </summary>
-		public void Return(GameObject obj)
+		public void Return(GameObject instance)
 		{
-			if (obj == null || !m_All.Contains(obj) || m_Free.Contains(obj))
+			if (instance == null || !m_All.Contains(instance) || m_Free.Contains(instance))
 			{
 				return;
 			}
-			obj.SetActive(false);
+			instance.SetActive(false);
 			if (m_Parent != null)
 			{
-				obj.transform.parent = m_Parent;
+				instance.transform.parent = m_Parent;
 			}
-			m_Free.Push(obj);
+			m_Free.Push(instance);
 		}
 
 		private GameObject Create()
 		{
-			GameObject obj = Object.Instantiate(m_Prefab);
-			obj.name = m_Prefab.name;
-			obj.SetActive(false);
+			GameObject instance = Object.Instantiate(m_Prefab);
+			instance.name = m_Prefab.name;
+			instance.SetActive(false);
 			if (m_Parent != null)
 			{
-				obj.transform.parent = m_Parent;
+				instance.transform.parent = m_Parent;
 			}
-			m_All.Add(obj);
-			return obj;
+			m_All.Add(instance);
+			return instance;
 		}
 	}
 }
