@@ -16,9 +16,9 @@ public class GameMapModel
     private ItemTypes forcibleWeapon;
     private int reward;
     private GameMissionType mission1;
-    private int traget1;
+    private int target1;
     private GameMissionType mission2;
-    private int traget2;
+    private int target2;
     private string chatKeys;
     private bool startAttack;
     public bool StartAttack
@@ -181,11 +181,11 @@ public class GameMapModel
     {
         get
         {
-            return traget1;
+            return target1;
         }
         set
         {
-            traget1 = value;
+            target1 = value;
         }
     }
     public GameMissionType Mission2
@@ -203,11 +203,11 @@ public class GameMapModel
     {
         get
         {
-            return traget2;
+            return target2;
         }
         set
         {
-            traget2 = value;
+            target2 = value;
         }
     }
     public string ChatKeys
@@ -267,16 +267,16 @@ public class GameMapModel
         {
             // Chapter must be a key of ChapterUnlockIndex. A map opens one step past the chapter's
             // progress, so with CurrentUnlockIndex 2, indices up to 3 are open.
-            bool indexFixed = UnLockIndex <= GameManager.ChapterUnlockIndex[Chapter].CurrentUnlockIndex + 1;
+            bool indexOpen = UnLockIndex <= GameManager.ChapterUnlockIndex[Chapter].CurrentUnlockIndex + 1;
             // Chapter 1 has no earlier chapter to wait for.
             if (ChapterValue == 1)
             {
-                return indexFixed;
+                return indexOpen;
             }
             else
             {
                 // 前一章未完成则不开启
-                return indexFixed && GameManager.IsChapterFinished(ChapterValue - 1);
+                return indexOpen && GameManager.IsChapterFinished(ChapterValue - 1);
             }
         }
     }

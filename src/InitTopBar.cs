@@ -16,7 +16,7 @@ public class InitTopBar : FsmStateAction {
         var scale = TopBar.localScale;
 
         for (int i = 0; i < Parents.Length; i++) {
-            var bar = (Transform) Object.Instantiate(TopBar);
+            var bar = Object.Instantiate(TopBar);
             var fsm = bar.gameObject.GetComponent<PlayMakerFSM>();
             fsm.FsmVariables.GetFsmBool("CanBack").Value = !Cotrols[i].NoBack;
             fsm.FsmVariables.GetFsmBool("CanSale").Value = !Cotrols[i].NoSale;
@@ -28,8 +28,7 @@ public class InitTopBar : FsmStateAction {
             bar.localScale = scale;
             bar._TweenAlpha(true);
             bar.gameObject.SetActive(true);
-            // 10 is passed as given to ProgressGrid.Initialize.
-            bar.GetComponentInChildren<ProgressGrid>().Initialize(10);
+            bar.GetComponentInChildren<ProgressGrid>().Initialize(StaminaManager.MAX_STAMINA);
         }
 
         // Runs only after every clone is made, so the template stays usable throughout the loop.
