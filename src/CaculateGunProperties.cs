@@ -25,7 +25,7 @@ public class CaculateGunProperties {
         return result;
     }
     
-    public static float CaculateTulletFrequencyPerMin(int gunLevel, float baseFrequencyPerMin)
+    public static float CaculateBulletFrequencyPerMin(int gunLevel, float baseFrequencyPerMin)
     {
         // Adds a flat 10 shots per minute per level, e.g. base 600 at level 3 gives 630.
         return baseFrequencyPerMin + gunLevel * 10;

@@ -252,7 +252,7 @@ public class GunModel : AbstractGunModel
     /// </summary>
     public override float FrequencyPerMin {
         get {
-            return CaculateGunProperties.CaculateTulletFrequencyPerMin(CurrentLevel, this.frequencyPerMin);
+            return CaculateGunProperties.CaculateBulletFrequencyPerMin(CurrentLevel, this.frequencyPerMin);
         }
         set {
             this.frequencyPerMin = value;
@@ -262,7 +262,7 @@ public class GunModel : AbstractGunModel
         get {
             if(CurrentLevel < MaxLevel)
             {
-                return CaculateGunProperties.CaculateTulletFrequencyPerMin(CurrentLevel + 1, this.frequencyPerMin);
+                return CaculateGunProperties.CaculateBulletFrequencyPerMin(CurrentLevel + 1, this.frequencyPerMin);
             }
             else
             {
@@ -272,7 +272,7 @@ public class GunModel : AbstractGunModel
     }
     public float MaxLevelFrequencyPerMin {
         get {
-            return CaculateGunProperties.CaculateTulletFrequencyPerMin(MaxLevel, this.frequencyPerMin);
+            return CaculateGunProperties.CaculateBulletFrequencyPerMin(MaxLevel, this.frequencyPerMin);
         }
     }
     public float CriticalRating {
