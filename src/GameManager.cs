@@ -563,10 +563,10 @@ public static class GameManager
 	/// Sizes and fills a weapon stat bar. A value stands at (value - min) / (maxRange - min) of the
 	/// scale, clamped to 0..1: the bar is as long as the max-level value reaches, the main fill
 	/// shows the current value and the sub fill the next level's (the current one at max level).
-	/// With <paramref name="flag"/> 1 the values are durations where smaller is better: the caller
+	/// With <paramref name="decimals"/> 1 the values are durations where smaller is better: the caller
 	/// passes the range reversed (min is the longest), and the label shows one decimal.
 	/// </summary>
-	public static void SetLengthChangeSliderValues(FPSGunSlider slider, float current, float next, float max, float min, float maxRange, int flag = 0)
+	public static void SetLengthChangeSliderValues(FPSGunSlider slider, float current, float next, float max, float min, float maxRange, int decimals = 0)
 	{
 		float length = ScaleOf(max, min, maxRange);
 		float now = ScaleOf(current, min, maxRange);
@@ -580,7 +580,7 @@ public static class GameManager
 		}
 		if (slider.label != null)
 		{
-			slider.SetLabelText(flag == 1 ? current.ToString("0.0", CultureInfo.InvariantCulture) : Mathf.RoundToInt(current).ToString(CultureInfo.InvariantCulture));
+			slider.SetLabelText(decimals == 1 ? current.ToString("0.0", CultureInfo.InvariantCulture) : Mathf.RoundToInt(current).ToString(CultureInfo.InvariantCulture));
 		}
 	}
 

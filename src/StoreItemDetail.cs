@@ -328,10 +328,10 @@ public class StoreItemDetail : FsmStateAction, IModelState
 		SetBar(slider, current, ally.NextLevelParam(attr), ally.MaxLevelParam(attr), min, max);
 	}
 
-	private static void SetBar(FPSGunSlider slider, float current, float next, float max, float min, float maxRange, int flag = 0)
+	private static void SetBar(FPSGunSlider slider, float current, float next, float max, float min, float maxRange, int decimals = 0)
 	{
 		if (slider)
-			GameManager.SetLengthChangeSliderValues(slider, current, next, max, min, maxRange, flag);
+			GameManager.SetLengthChangeSliderValues(slider, current, next, max, min, maxRange, decimals);
 	}
 
 	private static bool IsOwned(BaseItemModel item)
