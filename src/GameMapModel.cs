@@ -8,7 +8,7 @@ public class GameMapModel
     private MapMode infinity;
     private LevelMode levelMode;
     private string chapter;
-    private string iD;
+    private string id;
     private string scene;
     private string icon;
     private int branch;
@@ -78,11 +78,11 @@ public class GameMapModel
     {
         get
         {
-            return iD;
+            return id;
         }
         set
         {
-            iD = value;
+            id = value;
         }
     }
     public string Scene

@@ -19,21 +19,21 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnEnter()
 		{
-			UILocalize uILocalize = null;
+			UILocalize target = null;
 			if (this.localize == null)
 			{
-				uILocalize = base.Fsm.GetOwnerDefaultTarget(this.localizeObject).GetComponent<UILocalize>();
+				target = base.Fsm.GetOwnerDefaultTarget(this.localizeObject).GetComponent<UILocalize>();
 			}
 			else
 			{
-				uILocalize = this.localize;
+				target = this.localize;
 			}
-			if (uILocalize != null)
+			if (target != null)
 			{
-				uILocalize.key = this.key.Value;
+				target.key = this.key.Value;
 				// Toggling enabled makes UILocalize reapply the new key right away.
-				uILocalize.enabled = false;
-				uILocalize.enabled = true;
+				target.enabled = false;
+				target.enabled = true;
 			}
 			base.Finish();
 		}
