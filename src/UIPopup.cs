@@ -503,7 +503,7 @@ public class UIPopup : FsmStateAction
                       
                         msg_bottom.text = timeleft + "\n" + msg;
 
-                        // When Stamina equals 10, the purchase prompt opens after a one-second
+                        // When Stamina is at MAX_STAMINA, the purchase prompt opens after a one-second
                         // tween that animates nothing and serves only as a delay.
                         if (StaminaManager.Instance.Stamina == StaminaManager.MAX_STAMINA)
                         {
